@@ -1,0 +1,9 @@
+public enum WayPointType
+{
+	Enter,
+	Shoot,
+	Pass,
+	Steal,
+	Tackle,
+	Jump
+}

@@ -1,0 +1,11 @@
+public enum CompetitionState
+{
+	Menu,
+	Standings,
+	GroupBoard,
+	FinalsGames,
+	Calendar,
+	Market,
+	Rankings,
+	ReloadMenu
+}

@@ -1,0 +1,24 @@
+public class GenAllEscuts : DefaultGUI {
+	public UnityEngine.GameObject generador;
+	DataTable teams;
+	int current;
+	bool init_shirts = false;
+	GenEscuts gen;
+
+	public override void CustomStart(){
+		has_competition_button = false;
+		has_home_button = false;
+		gen = generador.GetComponent<GenEscuts>();
+		teams = database.ExecuteQuery("select * from teams where id>0;");
+	}
+
+	public override void CustomUpdate(){
+		if(!init_shirts) {
+			Team t = Team.loadTeam(teams.Rows[current]);
+			gen.setColors(t.col_base, t.col_overlay, t.col_dorsal, t.shirt_type, "c:\\escuts\\" + t.flag + ".png");
+			current++;
+			if(current >= teams.Rows.Count)
+				init_shirts = true;
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CareerLevel10 : CareerDefault
+{
+
+	public CareerLevel10() : base()
+	{
+	}
+
+	public override void defineVariables()
+	{
+		//Avant del jugador, parlem amb les missions del nivell:
+		carrer_intro_steps = new CareerDefault.CareerStep[]{
+			new CareerDefault.CareerStep(1, LocaleManager.getLiteral("career_10_intro_step_1"), "diari_foto_03", LocaleManager.getLiteral("career_10_intro_step_1_1"), LocaleManager.getLiteral("career_10_intro_step_1_2")),
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_intro_step_2"), "vinyeta_07", string.Empty, string.Empty),
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_intro_step_3"), "vinyeta_07", string.Empty, string.Empty),
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_intro_step_4"), "vinyeta_07", string.Empty, string.Empty),
+			new CareerDefault.CareerStep(2, LocaleManager.getLiteral("career_10_intro_step_5"), string.Empty, string.Empty, string.Empty)
+		};
+		//Summary de les N victories for this level:
+		carrer_win_steps = new CareerDefault.CareerStep[]{
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_win_1"), "vinyeta_02", string.Empty, string.Empty),
+			new CareerDefault.CareerStep(1, LocaleManager.getLiteral("career_10_win_2"), "diari_foto_04", LocaleManager.getLiteral("career_10_win_x_1"), LocaleManager.getLiteral("career_10_win_x_2")),
+			new CareerDefault.CareerStep(1, LocaleManager.getLiteral("career_10_win_3"), "diari_foto_04", LocaleManager.getLiteral("career_10_win_x_1"), LocaleManager.getLiteral("career_10_win_x_2")),
+			new CareerDefault.CareerStep(1, LocaleManager.getLiteral("career_10_win_4"), "diari_foto_04", LocaleManager.getLiteral("career_10_win_x_1"), LocaleManager.getLiteral("career_10_win_x_2"))
+		};
+		//Summary de les N derrotes for this level:
+		carrer_lose_steps = new CareerDefault.CareerStep[]{
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_lose_1"), "vinyeta_03", string.Empty, string.Empty),
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_lose_2"), "vinyeta_03", string.Empty, string.Empty),
+			new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_10_lose_3"), "vinyeta_03", string.Empty, string.Empty)
+		};
+		initial_state_part = 2;
+		initial_state_minute = 45;
+		initial_state_event = 1;
+		initial_state_team_did_event = 0;
+		initial_state_x_pos = 500;
+		initial_state_z_pos = 80;
+		initial_state_goals_1 = 0;
+		initial_state_goals_2 = 2;
+		initial_id_rival_team = 2;
+		initial_rival_ia = 3;
+		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_id_player = 0;
+		CareerConfig.career_penalty_shootout = true;
+	}
+}

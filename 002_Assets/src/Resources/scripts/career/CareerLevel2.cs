@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CareerLevel2 : CareerDefault
+{
+	public CareerLevel2() : base()
+	{
+	}
+
+	public override void defineVariables()
+	{
+		//Avant del jugador, parlem amb les missions del nivell:
+		carrer_intro_steps = new CareerDefault.CareerStep[]{new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_2_intro_step_1"), "vinyeta_07", string.Empty, string.Empty), new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_2_intro_step_2"), "vinyeta_07", string.Empty, string.Empty), new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_2_intro_step_3"), "vinyeta_07", string.Empty, string.Empty), new CareerDefault.CareerStep(2, LocaleManager.getLiteral("career_2_intro_step_4"), string.Empty, string.Empty, string.Empty)};
+		//Summary de les N victories for this level:
+		carrer_win_steps = new CareerDefault.CareerStep[]{new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_2_win_1"), "vinyeta_07", string.Empty, string.Empty)};
+		//Summary de les N derrotes for this level:
+		carrer_lose_steps = new CareerDefault.CareerStep[]{new CareerDefault.CareerStep(0, LocaleManager.getLiteral("career_2_lose_1"), "vinyeta_03", string.Empty, string.Empty)};
+		initial_state_part = 2;
+		initial_state_minute = 60;
+		initial_state_event = 1;
+		initial_state_team_did_event = 0;
+		initial_state_x_pos = 500;
+		initial_state_z_pos = 80;
+		initial_state_goals_1 = 1;
+		initial_state_goals_2 = 1;
+		initial_id_rival_team = 14;
+		initial_rival_ia = 1;
+		
+		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_id_player = 0;
+		CareerConfig.career_penalty_shootout = false;
+	}
+}

@@ -92,7 +92,7 @@ public class CareerDefault : DefaultGUI
 
 	private DefaultGUI.GUILabel loadingLabel2;
 
-	public override void defineVariables ()
+	public virtual void defineVariables ()
 	{
 	}
 
@@ -131,7 +131,7 @@ public class CareerDefault : DefaultGUI
 	{
 	}
 
-	public override void loadStep ()
+	public void loadStep ()
 	{
 		loadingLabel2.alpha = 0;
 		if (current_steps[current_step].type == 0) {
@@ -165,10 +165,10 @@ public class CareerDefault : DefaultGUI
 	public override void completeAnim ()
 	{
 		if (!(tutorial_text.alpha >= 0.5f)) {
-			if (current_step == ((Array)current_steps).Length - 1) {
+			if (current_step == ((System.Array)current_steps).Length - 1) {
 			} else {
 				current_step++;
-				if (current_step < ((Array)current_steps).Length) {
+				if (current_step < ((System.Array)current_steps).Length) {
 					loadStep();
 				} else {
 					goBack();
@@ -176,7 +176,7 @@ public class CareerDefault : DefaultGUI
 			}
 			return;
 		}
-		if (current_step == ((Array)current_steps).Length - 1) {
+		if (current_step == ((System.Array)current_steps).Length - 1) {
 			loadingLabel2.alpha = 1;
 			return;
 		}
@@ -206,10 +206,10 @@ public class CareerDefault : DefaultGUI
 			if (GlobalData.type_carrer != 0) {
 				goBack();
 			} else {
-				if (current_step <= ((Array)current_steps).Length - 2) {
+				if (current_step <= ((System.Array)current_steps).Length - 2) {
 					iTween.Stop();
 					current_step++;
-					if (current_step < ((Array)current_steps).Length) {
+					if (current_step < ((System.Array)current_steps).Length) {
 						loadStep();
 					} else {
 						goBack();
@@ -239,18 +239,18 @@ public class CareerDefault : DefaultGUI
 			richard_bar.draw();
 			tutorial_text.draw();
 		}
-		if (current_step <= ((Array)current_steps).Length - 2 && bot_skip.button()) {
+		if (current_step <= ((System.Array)current_steps).Length - 2 && bot_skip.button()) {
 			if (GlobalData.type_carrer != 0) {
 				goBack();
 			} else {
 				iTween.Stop();
-				current_step = ((Array)current_steps).Length - 1;
+				current_step = ((System.Array)current_steps).Length - 1;
 				loadStep();
 			}
 		}
 	}
 
-	public override void goNext ()
+	public void goNext ()
 	{
 		if (GlobalData.type_carrer != 0) {
 			goBack();
@@ -325,7 +325,7 @@ public class CareerDefault : DefaultGUI
 			GlobalData.team1.siglas_name = GlobalData.team1.siglas_name.Substring(0, 3);
 		}
 		Player player = null;
-		for (int i = 0; i < ((Array)GlobalData.team1.players).Length; i++) {
+		for (int i = 0; i < ((System.Array)GlobalData.team1.players).Length; i++) {
 			player = GlobalData.team1.players[i];
 			player.stamina = (int) ((float)initial_state_stamina * (198f + player.strength) / 297f);
 		}

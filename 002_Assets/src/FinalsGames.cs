@@ -107,7 +107,7 @@ public class FinalsGames : DefaultGUI
 		}
 	}
 	
-	public override Match[] getMatchesArray(DataTable matches)
+	public Match[] getMatchesArray(DataTable matches)
 	{
 		Match[] matchesa = new Match[matches.Rows.Count];
 		int i = 0; 
@@ -126,7 +126,7 @@ public class FinalsGames : DefaultGUI
 		return matchesa;
 	}
 	
-	public override void showPartido(Match match1, Match match2, GUIObject basebox, float x, float y, int type, string title)
+	public void showPartido(Match match1, Match match2, GUIObject basebox, float x, float y, int type, string title)
 	{				
 		
 		basebox.rect.x = x*xp;

@@ -284,7 +284,7 @@ public class CompetitionMenuManager : DefaultGUI {
         label_market.draw();
     }
 
-	public override IEnumerator playNextRound() {
+	public IEnumerator playNextRound() {
         yield return null;
 		if(next_data != null) {
 	        GlobalData.currentcompetition.data = next_data.data;
@@ -373,7 +373,7 @@ public class CompetitionMenuManager : DefaultGUI {
         }
     }
     
-    public override void goBackState(CompetitionState state) {
+    public void goBackState(CompetitionState state) {
         switch(state) {
             case CompetitionState.HOME:
                 GlobalData.currentcompetition = null;
@@ -405,7 +405,7 @@ public class CompetitionMenuManager : DefaultGUI {
     
     public override void goBack() { goBackState(GlobalData.competition_state); }
     
-    public override IEnumerator fetchRecords() {
+    public IEnumerator fetchRecords() {
         WWW www = new WWW(GlobalData.records_url + "rankings.php?id=" + GlobalData.currentcompetition.record_id);
 		while (!www.isDone) yield return www;
 		string payload = System.Text.Encoding.UTF8.GetString(www.bytes);

@@ -50,7 +50,7 @@ public class PlayersEdit : DefaultGUI {
 		loadPlayer();
 	}
 	
-	public override void loadPlayer() {
+	public void loadPlayer() {
 		
 		playerobj=Player.loadPlayer(players.Rows[current_player]);
 		
@@ -63,7 +63,7 @@ public class PlayersEdit : DefaultGUI {
 		barba.setValue(playerobj.bear);
 	}
 	
-	public override void savePlayer() {
+	public void savePlayer() {
 		players.Rows[current_player]["hair_style"]=""+cabell.selectval;
 		players.Rows[current_player]["hair_color"]=""+colcabell.selectval;
 		players.Rows[current_player]["skin"]=""+(pell.selectval+1);

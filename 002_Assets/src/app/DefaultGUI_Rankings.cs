@@ -131,7 +131,7 @@ public class Rankings : DefaultGUI {
 		}
 	}
 	
-	public override void getLeagues() {
+	public void getLeagues() {
 		DataTable data = database.ExecuteQuery("select * from competitions;");
 		leagues = new Hashtable();
 		for (int i = 0; i < data.Rows.Count; i++) {
@@ -139,7 +139,7 @@ public class Rankings : DefaultGUI {
 		}	
 	}
 	
-	public override void getTeams() {
+	public void getTeams() {
 		DataTable data = database.ExecuteQuery("select * from teams;");
 		teams = new Hashtable();
 		for (int i = 0; i < data.Rows.Count; i++) {
@@ -147,7 +147,7 @@ public class Rankings : DefaultGUI {
 		}
 	}
 	
-	public override void fetchRecords(){
+	public void fetchRecords(){
 		string my_record_json = PlayerPrefs.GetString ("records_of_competition", "");
 		if(my_record_json==""){
 			my_position = null;

@@ -157,7 +157,7 @@ public class SelectCards : DefaultGUI
 			PlayerPrefs.SetInt("show_tutorial_menu_powercards", 1);
 		}
 	}
-	public override void createCard(int i, string img)
+	public void createCard(int i, string img)
 	{
 		if (img == string.Empty) img = "powercards/card_0";
 		int cardx = (((i % 2) * 2) - 1) * 65 + 15;
@@ -318,7 +318,7 @@ public class SelectCards : DefaultGUI
 			}
 		}
 	}
-	public override void showPowerMenu()
+	public void showPowerMenu()
 	{
 		if (this.show_power_menu)
 		{
@@ -331,7 +331,7 @@ public class SelectCards : DefaultGUI
 			this.showPayments();
 		}
 	}
-	public override void activatePowercard(Powercard card)
+	public void activatePowercard(Powercard card)
 	{
 		if (card.type == 63)
 		{
@@ -441,23 +441,23 @@ public class SelectCards : DefaultGUI
 			}
 			if (this.velocitat_activat > 0)
 			{
-				this.mobileIntegration.trackEvent("powercards", "use", "speed_" + (this.velocitat_activat * 25), 1L);
+				mobileIntegration.trackEvent("powercards", "use", "speed_" + (this.velocitat_activat * 25), 1L);
 			}
 			if (this.defensa_activat > 0)
 			{
-				this.mobileIntegration.trackEvent("powercards", "use", "defense_" + (this.defensa_activat * 25), 1L);
+				mobileIntegration.trackEvent("powercards", "use", "defense_" + (this.defensa_activat * 25), 1L);
 			}
 			if (this.resistencia_activat > 0)
 			{
-				this.mobileIntegration.trackEvent("powercards", "use", "stamina_" + (this.resistencia_activat * 25), 1L);
+				mobileIntegration.trackEvent("powercards", "use", "stamina_" + (this.resistencia_activat * 25), 1L);
 			}
 			if (this.tecnica_activat > 0)
 			{
-				this.mobileIntegration.trackEvent("powercards", "use", "ballcontrol_" + (this.tecnica_activat * 25), 1L);
+				mobileIntegration.trackEvent("powercards", "use", "ballcontrol_" + (this.tecnica_activat * 25), 1L);
 			}
 			if (this.xutar_activat > 0)
 			{
-				this.mobileIntegration.trackEvent("powercards", "use", "shoot_" + (this.xutar_activat * 25), 1L);
+				mobileIntegration.trackEvent("powercards", "use", "shoot_" + (this.xutar_activat * 25), 1L);
 			}
 			string scene = GlobalData.goToPlayMatch();
 			if (GlobalData.DurationMinutes == 1)
@@ -519,14 +519,14 @@ public class SelectCards : DefaultGUI
 			GuiStaticFunctions.showLabel(this.tutorial_text.rect.x, this.tutorial_text.rect.y, this.tutorial_text.rect.width, this.tutorial_text.rect.height, 30f, this.tutorial_text.text, false, GuiStaticFunctions.style_30);
 		}
 	}
-	public override void showCancel(string type)
+	public void showCancel(string type)
 	{
 	}
-	public override void closePowerMenu()
+	public void closePowerMenu()
 	{
 		this.show_power_menu = false;
 	}
-	public override void showPosibilities(string type)
+	public void showPosibilities(string type)
 	{
 		this.show_power_menu = true;
 
@@ -591,7 +591,7 @@ public class SelectCards : DefaultGUI
 
 		this.setUpPayments();
 	}
-	public override void setUpPayments()
+	public void setUpPayments()
 	{
 		this.buy_bg1 = new DefaultGUI.GUIObject("newGUI/menu_jugador_seleccio", TextAnchor.MiddleCenter, -220f, 0f, null);
 		this.buy_title1 = new DefaultGUI.GUILabel(TextAnchor.UpperLeft, LocaleManager.getLiteral(this.small_card.name), "leftlabelwhite", this.buy_bg1.rect.xMin / DefaultGUI.xp + 14f, this.buy_bg1.rect.yMin / DefaultGUI.xp + 12f, 333f, 34f);
@@ -606,7 +606,7 @@ public class SelectCards : DefaultGUI
 		this.buy_icon2 = new DefaultGUI.GUIObject("store/" + Powercards.getPurchaseIconType(this.big_card.type), TextAnchor.UpperLeft, this.buy_bg2.rect.xMin / DefaultGUI.xp + 15f, this.buy_bg2.rect.yMin / DefaultGUI.yp + 85f, null);
 		this.buy_button_ok2 = new DefaultGUI.GUIObject(LocaleManager.getLiteral("purchase"), TextAnchor.UpperLeft, this.buy_bg2.rect.xMin / DefaultGUI.xp + 100f, this.buy_bg2.rect.yMax / DefaultGUI.yp - 77f, DefaultGUI.default_skin.GetStyle("buttontactic"));
 	}
-	public override void showPayments()
+	public void showPayments()
 	{
 		this.buy_bg1.draw();
 		this.buy_title1.draw();

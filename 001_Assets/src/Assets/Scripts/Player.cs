@@ -370,7 +370,7 @@ public class Player{
 	
 	public class GoalComparer : IComparer
     {
-        int IComparer.Compare(Object x, Object y)
+        int IComparer.Compare(object x, object y)
         {
             Player p1 = (Player) x;
             Player p2 = (Player) y;
@@ -387,7 +387,7 @@ public class Player{
 	
 	public class AssistComparer : IComparer
     {
-        int IComparer.Compare(Object x, Object y)
+        int IComparer.Compare(object x, object y)
         {
             Player p1 = (Player) x;
             Player p2 = (Player) y;
@@ -404,7 +404,7 @@ public class Player{
 	
 	public class AverageComparer : IComparer
     {
-        int IComparer.Compare(Object x, Object y)
+        int IComparer.Compare(object x, object y)
         {
             Player p1 = (Player) x;
             Player p2 = (Player) y;

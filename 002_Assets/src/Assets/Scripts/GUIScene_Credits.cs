@@ -135,13 +135,13 @@ public class Credits : DefaultGUI
 		current = next;
 		anim_pos = size;
 	}
-	public override void start2AnimAlpha() {
+	public void start2AnimAlpha() {
 		anim_alpha = 0;
 	}
-	public override void startAnimAlpha(float size) {
+	public void startAnimAlpha(float size) {
 		anim_alpha = size;
 	}
-	public override void startAnimComplete() {
+	public void startAnimComplete() {
 		next = current +1;
 		if (next >= credits.Length) next = 0;
 
@@ -190,7 +190,7 @@ public class Credits : DefaultGUI
 		if (botPrev.button ()) 	goBack();
 	}
 
-	public override void drawText(float x,float y, float w,float h,int t,Color c,TextAnchor a) {
+	public void drawText(float x,float y, float w,float h,int t,Color c,TextAnchor a) {
 		r.xMin = x;
 		r.yMin = y;
 		r.xMax = x+w;

@@ -174,9 +174,9 @@ public class MainMenu : DefaultGUI
 		CareerOptions.next_jump = "main_menu";
 	}
 
-	public override IEnumerator downloadTexture()
+	public IEnumerator downloadTexture()
 	{
-		var www = new WWW("http://www.promo-banners.example/images/banners/banner"+mobileIntegration.id_banner+".png");
+		var www = new WWW(GlobalData.promo_url + "images/banners/banner"+mobileIntegration.id_banner+".png");
 		yield return www;
 		txtBanner = www.texture;
 		var h = banda.rect.height * 1.4f;
@@ -189,12 +189,12 @@ public class MainMenu : DefaultGUI
 
 	}
 
-	public override void startAnimUpdate2(float size)
+	public void startAnimUpdate2(float size)
 	{
 		alpharik = size;
 	}
 
-	public override bool hasOverlay()
+	public bool hasOverlay()
 	{
 		return popupBuyEditor.visible || DailyRewards.visible || popupGamesLeft.visible || goingBack || mobileIntegration.id_banner != String.Empty || votando;
 	}
@@ -267,7 +267,7 @@ public class MainMenu : DefaultGUI
 		GUI.enabled = true;
 	}
 
-	public override void paintMenuOption(GUIObject obj, int i)
+	public void paintMenuOption(GUIObject obj, int i)
 	{
 		obj.rect.x = menu_options_x[i];
 		obj.alpha = menu_options_alpha[i];
@@ -276,7 +276,7 @@ public class MainMenu : DefaultGUI
 				buttonClick(obj);
 	}
 
-	public override void calculateMenuOption(int i)
+	public void calculateMenuOption(int i)
 	{
 		var angle = (i - 2) * 2 * Mathf.PI / menu_options.Length;
 		var x = Mathf.Sin(angle + 1.0f / 8.0f * Mathf.PI * (scrollOffset + scrollCurrent) / (125 * xp));
@@ -295,7 +295,7 @@ public class MainMenu : DefaultGUI
 		menu_options_shrink[i] = (1.0f - Mathf.Abs(x)) * -50;
 	}
 
-	public override void buttonClick(GUIObject sender)
+	public void buttonClick(GUIObject sender)
 	{
 		int team1;
 		int team2;
@@ -488,7 +488,7 @@ public class MainMenu : DefaultGUI
 			GUI.Label(rectTextBanner,mobileIntegration.titulo+"\n\n"+mobileIntegration.descripcion,"upperleftlabelblack");
 			if (bot_banner_ok.button())
 			{
-				Application.OpenURL("http://www.promo-banners.example/banner_server.php?id_producto="+mobileIntegration.PRODUCT_ID+"&accion=click&id_banner="+mobileIntegration.id_banner+"&platform="+mobileIntegration.GetCrossPromotionPlatform());
+				Application.OpenURL(GlobalData.promo_url + "banner_server.php?id_producto="+mobileIntegration.PRODUCT_ID+"&accion=click&id_banner="+mobileIntegration.id_banner+"&platform="+mobileIntegration.GetCrossPromotionPlatform());
 				mobileIntegration.id_banner = String.Empty;
 			}
 			if (bot_banner_cancel.button())
@@ -548,7 +548,7 @@ public class MainMenu : DefaultGUI
 			bot_competitions.rect = r;
 	}
 
-	public override void OnDestroy()
+	public void OnDestroy()
 	{
 		Offers.deactivateOffersUI();
 	}

@@ -35,7 +35,7 @@ public class generateKits : DefaultGUI {
       generated = true;
   }
 
-  public override void saveTexture(string filename) {
+  public void saveTexture(string filename) {
     UnityEngine.Application.CaptureScreenshot("C:/tmp/player_" + filename + ".png");
   }
 

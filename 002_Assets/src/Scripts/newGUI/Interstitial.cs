@@ -52,7 +52,7 @@ public class Interstitial : DefaultGUI
 		bot_buy.animAlpha(size);
 	}
 	
-	public override void startSkipUpdate(float size)
+	public void startSkipUpdate(float size)
 	{ 
 		bot_skip.animAlpha(size);
 	}
@@ -83,7 +83,7 @@ public class Interstitial : DefaultGUI
 		drawText(bg.rect.xMin + 60*xp ,bg.rect.yMin + 40 * yp, 350*xp, 300*yp, GlobalData.interstitialMsg + LocaleManager.getLiteral ("intersitial_message"),Color.black,TextAnchor.MiddleLeft);
 	}
 	
-	public override void interstitialDismissed(string data){
+	public void interstitialDismissed(string data){
 		jumpScene(GlobalData.nextScene);
 	}
 

@@ -30,7 +30,7 @@ public class CareerOptions : DefaultGUI
     [System.NonSerialized]
     public static String next_jump = "main_menu";
 
-    public override void jumpNext()
+    public void jumpNext()
     {
         iTween.StopByName(this.gameObject, "careeroptions");
         tutorial_done = (int)PlayerPrefs.GetInt("TutorialDone", 0);

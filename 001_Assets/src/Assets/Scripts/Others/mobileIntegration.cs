@@ -223,7 +223,7 @@ public class mobileIntegration
 	// Cross-promotion
 	public static void GetCrossPromotion() {
 		try{
-		string result = HTTPRequest.getResponse ("http://www.melrotia.com/banner_server.php?id_producto=" + PRODUCT_ID + "&accion=impresion"+"&platform="+GetCrossPromotionPlatform());
+		string result = HTTPRequest.getResponse (GlobalData.promo_url + "banner_server.php?id_producto=" + PRODUCT_ID + "&accion=impresion"+"&platform="+GetCrossPromotionPlatform());
 		bool success = false;
 		Dictionary<string, object> decodedDict = (Dictionary<string, object>)fastJSON.JsonParser.JsonDecode (result, ref success);
 		if (success && decodedDict ["codigo"].ToString () == "1") {

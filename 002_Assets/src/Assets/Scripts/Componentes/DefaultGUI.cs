@@ -126,7 +126,7 @@ public static string previous_scene = "";
 protected Vector2 scrollposition = new Vector2(0, 0);
 
 public static SqliteDatabase database;
-protected static DefaultGUI.GUIMenuMission mission_menu;
+public static DefaultGUI.GUIMenuMission mission_menu;
 public static DefaultGUI.GUIPremioBalones gb_rewards_menu;
 protected static DefaultGUI.GUIPopUp popGoldenBalls;
 protected static int balonesSkipLevel;
@@ -209,6 +209,10 @@ public class GUIObject {
 		this.rect_shrink = new Rect ( 0, 0, 0, 0);
 	}
 
+	public GUIObject ( string tname, UnityEngine.TextAnchor anchor, float offsetx, float offsety ){
+		createObject ( tname, anchor, offsetx, offsety, null, 0 );
+	}
+
 	public GUIObject ( string tname, UnityEngine.TextAnchor anchor, float offsetx, float offsety, GUIStyle style ){
 		createObject ( tname, anchor, offsetx, offsety, style, 0 );
 	}
@@ -256,6 +260,10 @@ public class GUIObject {
 			st.active.background = (Texture2D)tx;
 			st.focused.background = (Texture2D)tx;
 		}		
+	}
+
+	public virtual void  setMargin ( float mx, float my ){
+		rect = new Rect ( rect.xMin - mx * DefaultGUI.xp, rect.yMin - my * DefaultGUI.yp, rect.width + 2 * mx * DefaultGUI.xp, rect.height + 2 * my * DefaultGUI.yp );
 	}
 
 	public virtual void  setTutorial ( bool tut, DefaultGUI.TutorialState tutstat ){
@@ -835,6 +843,11 @@ public static void  jumpScene ( string dest, bool ignore_referer ) {
 		DefaultGUI.mission_menu.show = false;
 }
 
+public virtual IEnumerator jumpSceneCoLast ( ){
+	yield return null;
+	DefaultGUI.jumpScene ( DefaultGUI.lastSceneStore, true );
+}
+
 public virtual void  jumpSceneUpdate ( float size ){
 	jumpSceneAlpha = size;
 }
@@ -1408,6 +1421,18 @@ public virtual void  CustomGUI (  ){
 public virtual void  CustomPostGUI (  ){
 }
 
+public virtual void  startAnimUpdate ( float size ){
+}
+
+public virtual void  startAnim ( ){
+}
+
+public virtual void  completeAnim ( ){
+}
+
+public virtual void  drawText ( float x, float y, float w, float h, string t, Color c, TextAnchor a ){
+}
+
 public static Rect getRectText ( Texture tex, TextAnchor anchor ){
 	return DefaultGUI.getRectText ( tex, anchor, 0 ,0 );
 }
@@ -1605,6 +1630,15 @@ public static bool  drawPijamaButton ( float x, float y, float w, float h ){
 	retbutt = GUI.Button ( DefaultGUI.pijama_rect, "" );
 	GUI.color = col2;
 	return retbutt;
+}
+
+public static string formatNumber ( string num ){
+	int i = num.Length;
+	while ( i > 3 && char.IsDigit ( num[i-4] ) ){
+		i = i - 3;
+		num = num.Insert ( i, "," );
+	}
+	return num;
 }
 
 public static string formatCurrency ( string num ){
@@ -2003,6 +2037,9 @@ public class GUIPopUp {
 	public string message = "";
 	public bool enabled = true;
 	
+	public GUIPopUp ( string tit, string text, string text_OK, string text_NO ) : this ( tit, text, text_OK, text_NO, false ){
+	}
+
 	public GUIPopUp ( string tit, string text, string text_OK, string text_NO, bool has_menu ){
 		backgr = new GUIObject ( "newGUI/pastilla_popup", TextAnchor.MiddleCenter, (!has_menu)? 0 : DefaultGUI.competition_menu_width/2, 0, null );
 		title_rect = new Rect ( backgr.rect.x + 20*DefaultGUI.xp, backgr.rect.y, backgr.rect.width, 45*DefaultGUI.yp);

@@ -171,7 +171,7 @@ public class SelectLineup : DefaultGUI {
 		botPrevCancel.animAlpha(size);
 	}
 	
-	public override void initPins() {
+	public void initPins() {
 		int state_season=(GlobalData.state==GameState.Competition)?GlobalData.currentcompetition.id:0;
 
 		
@@ -244,7 +244,7 @@ public class SelectLineup : DefaultGUI {
 	GUILabel[] player_name = new GUILabel[2];
 	GUILabel[] player_pos = new GUILabel[2];
 	Player[] players_selected = new Player[2];
-	public override void createPlayerSelected(int index, Rect reference,Player playerx){
+	public void createPlayerSelected(int index, Rect reference,Player playerx){
 		int state_season=(GlobalData.state==GameState.Competition)?GlobalData.currentcompetition.id:0;
 		player_gui[index] = new GUIPlayer(playerx, reference.xMin/xp+0, reference.yMin/yp+0, TextureFaceGen.getCached(playerx.id,state_season));
 		but_sanction[index] =new GUIObject("newGUI/boto_sancio", TextAnchor.UpperLeft, reference.xMin/xp+130, reference.yMin/yp+55, null);
@@ -346,7 +346,7 @@ public class SelectLineup : DefaultGUI {
 		jumpScene("match_preview");
 	}
 	
-	public override void initiatePlayerRow(Player player, int cont, int contpos) {	
+	public void initiatePlayerRow(Player player, int cont, int contpos) {	
 		int state_season=(GlobalData.state==GameState.Competition)?GlobalData.currentcompetition.id:0;
 		face_ref[cont]=new GUIPlayer(player, -15, yp2*contpos-23, TextureFaceGen.getCached(player.id,state_season));
 		face_ref[cont].setPastilla(getPastillaPosition(player, cont, false));
@@ -404,7 +404,7 @@ public class SelectLineup : DefaultGUI {
 	}
 	
 	/*pijamas*************************************/
-	public override void printPlayerRow(Player player, int cont) {
+	public void printPlayerRow(Player player, int cont) {
 		
 		if(pijama[cont].button()&&!isMovingScroll) {
 			if(player_selected2==cont) player_selected2=-1;

@@ -297,7 +297,7 @@ public class MatchPauseStats : DefaultGUI {
 	public override void goBack() {
 	}
 
-	public override void extraTime() {
+	public void extraTime() {
 		GlobalData.extraTimeState = true;
 	}
 

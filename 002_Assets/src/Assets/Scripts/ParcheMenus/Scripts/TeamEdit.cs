@@ -57,7 +57,7 @@ public class TeamEdit : DefaultGUI
 	}
 	
 
-	public override int findColorIndex(string col)
+	public int findColorIndex(string col)
 	{
 		int i = 0;
 		int max = 6 - col.Length;
@@ -163,7 +163,7 @@ public class TeamEdit : DefaultGUI
 		}
 	}
 	
-	public override void saveTeamChanges()
+	public void saveTeamChanges()
 	{
 		DefaultGUI.database.ExecuteNonQuery(GlobalData.team1.getUpdate());
 		PlayerCustomization.removeTexturePlayers(GlobalData.team1.players, 0);

@@ -128,7 +128,7 @@ public class SelectTeam :  DefaultGUI{
 		
 		
 	}
-	public override void loadNewTeam(Team team)
+	public void loadNewTeam(Team team)
 	{
 		string players_list = "select id from players where id_team="+team.id+" order by (technique+defense+strength+shoot+speed) desc  limit 11";
 		
@@ -228,7 +228,7 @@ public class SelectTeam :  DefaultGUI{
 					fireButtonAnim("next" ,botNext.rect);
 					if (teams.Rows[lastSelection]["open"].ToString()!="0")
 					{
-					var is_team_free=! 	 (guiteamscost[i].image!=null && guiteamscost[i].cost!=0);
+					var is_team_free=! 	 (guiteamscost[i].image!=null && guiteamscost[i].cost!="0");
 					MatchPreview.myAutoLineupDone=false;
 					if ( GlobalData.state ==GameState.SELECT_USER_TEAM ) {
 						jumpScene("match_preview");

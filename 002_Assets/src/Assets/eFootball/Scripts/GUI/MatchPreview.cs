@@ -448,7 +448,7 @@ public class MatchPreview : DefaultGUI {
 			jumpScene("competition_menu");
 	}
 	
-	public override IEnumerator playMatch ()
+	public IEnumerator playMatch ()
 	{
 		yield return null;
 

@@ -101,7 +101,7 @@ public class Lottery : DefaultGUI{
 	}
 
 	//i index of Card 0-9, img resource name
-	public override void createCard(int i, string img)
+	public void createCard(int i, string img)
 	{
 		if (img==string.Empty)
 			img="powercards/card_0";
@@ -111,13 +111,13 @@ public class Lottery : DefaultGUI{
 	}
 
 	//Animate buttons
-	public override void animUpdate(float size)
+	public void animUpdate(float size)
 	{
 		shrinkVal=(1.0f-size)*50;
 		playerback.animAppearRight(size);
 	}
 
-	public override void animUpdateTrilero(float size)
+	public void animUpdateTrilero(float size)
 	{
 		for (int i=0;i<trilero.Length;i++)
 			trilero[i].alpha=size;
@@ -126,7 +126,7 @@ public class Lottery : DefaultGUI{
 		gui_icon.rect.x=gui_icon.rect.x+dx*(1-size);
 	}
 
-	public override void startAnimUpdate2()
+	public void startAnimUpdate2()
 	{
 		bool animate=false;
 		if (lottery_type==1)
@@ -169,13 +169,13 @@ public class Lottery : DefaultGUI{
 		lottery_done=true;
 	}
 
-	public override void animUpdate2(float size)
+	public void animUpdate2(float size)
 	{
 		winText.rect.y=272*yp*size;
 	}
 
 	//Animate lose card
-	public override void startGoAway()
+	public void startGoAway()
 	{
 		gui_icon.alpha=0;
 		shrinkValTranslate=shrinkVal;
@@ -197,7 +197,7 @@ public class Lottery : DefaultGUI{
 		                                      ));
 	}
 
-	public override void animUpdateGoAway(float newval)
+	public void animUpdateGoAway(float newval)
 	{
 		if (lottery_type==4)
 		{
@@ -206,7 +206,7 @@ public class Lottery : DefaultGUI{
 		}
 	}
 
-	public override void finishGoAway()
+	public void finishGoAway()
 	{
 		if (lottery_type==4)
 			baraja[animation_index].alpha=1;
@@ -215,7 +215,7 @@ public class Lottery : DefaultGUI{
 		relottery_label.alpha=1;
 	}
 
-	public override void highlightRelottery()
+	public void highlightRelottery()
 	{
 		if (has_free_shot)
 			relottery_srink=-8*(Mathf.Cos(Time.time*15)+1);
@@ -302,7 +302,7 @@ public class Lottery : DefaultGUI{
 	}
 
 //Complex Lottery Function
-	public override void lottery()
+	public void lottery()
 	{
 		if (commingFromStore==true)
 		{
@@ -366,7 +366,7 @@ public class Lottery : DefaultGUI{
 	}
 
 //Pay Lottery
-	public override void PayLottery()
+	public void PayLottery()
 	{
 		if (lottery_type==1)
 		{
@@ -403,7 +403,7 @@ public class Lottery : DefaultGUI{
 		base.balonesCallback();
 	}
 	
-	public override void setLotteryValues(String s, int t, int v, String ic)
+	public void setLotteryValues(String s, int t, int v, String ic)
 	{
 		lottery_name=s;
 		lottery_type=t;

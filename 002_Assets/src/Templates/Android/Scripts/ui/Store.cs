@@ -21,7 +21,7 @@ public class Store : DefaultGUI{
 	public static int selected_type = 1;
 	public static string prev_scene = string.Empty;
 	
-	public override string parseName (string n) {
+	public string parseName (string n) {
 		
 		if (n == "strength"){
 			return LocaleManager.getLiteral("resistance");
@@ -73,7 +73,7 @@ public class Store : DefaultGUI{
 	bool game_follow_twitter;
 	private bool underage;
 	
-	public override int getExtraStoreSlotsCount(){
+	public int getExtraStoreSlotsCount(){
 
 		int extra_slots_count = 0;
 		
@@ -103,7 +103,7 @@ public class Store : DefaultGUI{
 		
 	}
 	
-	public override void loadFreeCoinsSlot(int i, float x, float y, int start){
+	public void loadFreeCoinsSlot(int i, float x, float y, int start){
 		
 		string icondirectory = string.Empty;
 		string button = string.Empty;
@@ -143,7 +143,7 @@ public class Store : DefaultGUI{
 
 	}
 	
-	public override void loadStore (){
+	public void loadStore (){
 
 		int i;
 		int j;
@@ -427,7 +427,7 @@ public class Store : DefaultGUI{
 	
 	}
 	
-	public override void purchaseItem(int i){
+	public void purchaseItem(int i){
 		
 	}
 		

@@ -192,7 +192,7 @@ public class Market : DefaultGUI {
 		
 	}
 	
-	public override void refreshList(){
+	public void refreshList(){
 		if(positions[actual_pos].Equals("GOALKEEPER"))viewPlayers("G");
 		if(positions[actual_pos].Equals("DEFFENDER"))viewPlayers("D");
 		if(positions[actual_pos].Equals("MIDDLE"))viewPlayers("M");
@@ -202,7 +202,7 @@ public class Market : DefaultGUI {
 		boton_view_all.label = LocaleManager.getLiteral(positions[actual_pos]);
 	}
 	
-	public override void viewPlayers(string position) {
+	public void viewPlayers(string position) {
 		
 		players = getStarOfRound(position);
 		  		
@@ -269,7 +269,7 @@ public class Market : DefaultGUI {
 		
 	}
 	
-	public override Player[] getStarOfRound(string position){
+	public Player[] getStarOfRound(string position){
 		
 		if(position!="ALL") position = " players.rol=\"" + position + "\" AND ";
 		else position = String.Empty;

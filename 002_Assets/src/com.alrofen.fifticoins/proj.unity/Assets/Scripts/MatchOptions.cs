@@ -122,7 +122,7 @@ public class MatchOptions : DefaultGUI {
 		}
 	}
 	
-	public override void saveState() {
+	public void saveState() {
 		PlayerPrefs.SetInt("DifficultyLevel", this.dificultat.selectval);
 		PlayerPrefs.SetInt("Duration", this.duracion.selectval);
 		PlayerPrefs.SetInt("Control", this.control.selectval);

@@ -1,0 +1,4 @@
+public class BurstlyReward
+{
+	public static bool shouldUpdateGoldenBalls = false;
+}

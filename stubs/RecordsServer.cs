@@ -1,0 +1,140 @@
+// The game's records server (GlobalData.records_url: new_record.php, rankings.php), listening on 127.0.0.1 and keeping the records it is sent in memory
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+
+public static class RecordsServer
+{
+	private class Record
+	{
+		public string id, name, level, team, temp, comp;
+		public int points;
+	}
+
+	private static HttpListener listener;
+	private static List<Record> records = new List<Record>();
+	private static int lastId;
+
+	public static string Start()
+	{
+		return Start(0);
+	}
+
+	public static string Start(int port)
+	{
+		Stop();
+		if (port == 0) {
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+		}
+		string url = "http://127.0.0.1:" + port + "/";
+		lock (records) {
+			records.Clear();
+			lastId = 0;
+		}
+		listener = new HttpListener();
+		listener.Prefixes.Add(url);
+		listener.Start();
+		HttpListener current = listener;
+		Thread thread = new Thread(() => Serve(current));
+		thread.IsBackground = true;
+		thread.Start();
+		return url;
+	}
+
+	public static void Stop()
+	{
+		if (listener != null) {
+			listener.Close();
+			listener = null;
+		}
+	}
+
+	private static void Serve(HttpListener current)
+	{
+		while (current.IsListening) {
+			HttpListenerContext context;
+			try {
+				context = current.GetContext();
+			} catch (Exception) {
+				return;
+			}
+			string path = context.Request.Url.AbsolutePath;
+			NameValueCollection query = context.Request.QueryString;
+			object answer = null;
+			lock (records) {
+				if (path.EndsWith("/new_record.php"))
+					answer = NewRecord(query);
+				else if (path.EndsWith("/rankings.php"))
+					answer = Rankings(query["id"]);
+			}
+			HttpListenerResponse response = context.Response;
+			if (answer == null) {
+				response.StatusCode = 404;
+			} else {
+				byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
+				response.ContentType = "application/json; charset=utf-8";
+				response.ContentLength64 = body.Length;
+				response.OutputStream.Write(body, 0, body.Length);
+			}
+			response.Close();
+		}
+	}
+
+	private static object NewRecord(NameValueCollection q)
+	{
+		int points;
+		if (string.IsNullOrEmpty(q["name"]) || string.IsNullOrEmpty(q["comp"]) || !int.TryParse(q["points"], out points))
+			return new Dictionary<string, string> { { "result", "-1" } };
+		Record r = Find(q["id"]);
+		if (r == null) {
+			lastId++;
+			r = new Record { id = lastId.ToString() };
+			records.Add(r);
+		}
+		r.name = q["name"];
+		r.level = q["level"] ?? "0";
+		r.team = q["team"] ?? "";
+		r.temp = q["temp"] ?? "";
+		r.comp = q["comp"];
+		r.points = points;
+		return new Dictionary<string, string> { { "result", r.id } };
+	}
+
+	private static object Rankings(string id)
+	{
+		Record me = Find(id);
+		List<Record> table = records.FindAll(r => me == null || r.comp == me.comp);
+		table.Sort((a, b) => b.points.CompareTo(a.points));
+		List<Dictionary<string, string>> lista = new List<Dictionary<string, string>>();
+		for (int i = 0; i < table.Count && i < 100; i++) {
+			Record r = table[i];
+			lista.Add(new Dictionary<string, string> { { "name", r.name }, { "level", r.level }, { "comp", r.comp }, { "team", r.team }, { "temp", r.temp }, { "points", r.points.ToString() } });
+		}
+		Dictionary<string, object> answer = new Dictionary<string, object>();
+		answer["id"] = me == null ? "" : me.id;
+		answer["posicion"] = me == null ? "" : (table.IndexOf(me) + 1).ToString();
+		answer["name"] = me == null ? "" : me.name;
+		answer["level"] = me == null ? "" : me.level;
+		answer["competition"] = me == null ? "" : me.comp;
+		answer["team"] = me == null ? "" : me.team;
+		answer["seasons"] = me == null ? "" : me.temp;
+		answer["points"] = me == null ? "" : me.points.ToString();
+		answer["lista"] = lista;
+		return answer;
+	}
+
+	private static Record Find(string id)
+	{
+		if (string.IsNullOrEmpty(id))
+			return null;
+		return records.Find(r => r.id == id);
+	}
+}

@@ -106,6 +106,15 @@ public static class Scenes
 		foreach (string name in stadiums)
 			Host.RegisterScene(name, Stadium);
 		Host.RegisterScene("penalties", () => {
+			if (GlobalData.team1 == null) {
+				if (GlobalData.database == null) {
+					SqliteDatabase.initializeDB("main");
+					GlobalData.database = new SqliteDatabase();
+					GlobalData.database.Open("main.bytes");
+				}
+				GlobalData.team1 = Team.loadTeam(GlobalData.database, PlayerPrefs.GetInt("friendly_team1", 2));
+				GlobalData.team2 = Team.loadTeam(GlobalData.database, PlayerPrefs.GetInt("friendly_team2", 11));
+			}
 			MatchEngine e = Obj("MatchEngine").AddComponent<MatchEngine>();
 			e.pause = Obj("PenaltiesPause");
 			e.pause.AddComponent<PenaltiesPause>();

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 
-public class GuiControl { public int index; public string kind; public Rect rect; public string text; public string texture; public string style; public bool enabled; }
+public class GuiControl { public int index; public string kind; public Rect rect; public string text; public string texture; public string style; public bool enabled; internal float alpha; }
 
 public static class Host {
 	public static string ResourcesPath = AppContext.BaseDirectory + "/Resources";
@@ -61,10 +61,10 @@ public static class Host {
 		int same = 0;
 		for (int i = 0; i < 20 / Engine.Step; i++) {
 			Engine.Frame();
-			string now = string.Join("\n", Controls.Select(c => c.kind + "|" + c.rect + "|" + c.text + "|" + c.texture + "|" + c.style + "|" + c.enabled));
+			string now = string.Join("\n", Controls.Select(c => c.kind + "|" + c.rect + "|" + c.text + "|" + c.texture + "|" + c.style + "|" + c.enabled + "|" + c.alpha));
 			same = now == last ? same + 1 : 0;
 			last = now;
-			if (i >= 3 && same >= 1 && Engine.pendingLevel == null && Engine.click == null && iTween.tweens.Count == 0 && !Engine.coroutines.Any(c => c.waiting is WaitForSeconds)) return;
+			if (i >= 3 && same >= 1 && Engine.pendingLevel == null && Engine.click == null && !iTween.Running && !Engine.coroutines.Any(c => c.waiting is WaitForSeconds)) return;
 		}
 	}
 
@@ -270,7 +270,7 @@ internal static class Engine {
 		Vector3 c = GUI.matrix.MultiplyPoint3x4(new Vector3(r.xMax, r.yMin, 0)), d = GUI.matrix.MultiplyPoint3x4(new Vector3(r.xMin, r.yMax, 0));
 		float x0 = Math.Min(Math.Min(a.x, b.x), Math.Min(c.x, d.x)), x1 = Math.Max(Math.Max(a.x, b.x), Math.Max(c.x, d.x));
 		float y0 = Math.Min(Math.Min(a.y, b.y), Math.Min(c.y, d.y)), y1 = Math.Max(Math.Max(a.y, b.y), Math.Max(c.y, d.y));
-		GuiControl gc = new GuiControl { index = controls.Count, kind = kind, rect = new Rect(x0, y0, x1 - x0, y1 - y0), text = text, texture = texture, style = style == null ? null : style.name, enabled = GUI.enabled };
+		GuiControl gc = new GuiControl { index = controls.Count, kind = kind, rect = new Rect(x0, y0, x1 - x0, y1 - y0), text = text, texture = texture, style = style == null ? null : style.name, enabled = GUI.enabled, alpha = GUI.color.a };
 		controls.Add(gc);
 		return gc;
 	}
@@ -306,8 +306,8 @@ internal static class Engine {
 			if (!mb.awoken && Alive(mb) && mb.gameObject.activeInHierarchy) { mb.awoken = true; Send(mb, "Awake"); }
 		foreach (MonoBehaviour mb in behaviours.ToArray())
 			if (mb.awoken && !mb.started && Running(mb)) { mb.started = true; Send(mb, "Start"); }
-		foreach (MonoBehaviour mb in behaviours.ToArray())
-			if (mb.started && Running(mb)) Send(mb, "Update");
+		foreach (MonoBehaviour mb in behaviours.Where(m => m.started && Running(m)).ToArray())
+			if (Running(mb)) Send(mb, "Update");
 		foreach (Coroutine co in coroutines.ToArray()) {
 			if (!Alive(co.owner) || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
 			if (coroutines.Contains(co) && Ready(co)) Resume(co);

@@ -42,6 +42,8 @@ public class iTween {
 		tweens.Add(t);
 	}
 
+	internal static bool Running { get { return tweens.Exists(t => t.target != null && t.target.activeInHierarchy); } }
+
 	static object Get (Dictionary<string, object> a, string key) { object v; return a.TryGetValue(key, out v) ? v : null; }
 
 	public static void Stop () { tweens.Clear(); }

@@ -11,7 +11,7 @@ public static class GameRun
 {
 	static Dictionary<FieldInfo, object> first_statics;
 
-	public static void Start(string scene = "main_menu")
+	public static void Start(string scene = "main_menu", string dir = null)
 	{
 		const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		if (first_statics == null) {
@@ -24,7 +24,8 @@ public static class GameRun
 			foreach (KeyValuePair<FieldInfo, object> kv in first_statics)
 				kv.Key.SetValue(null, kv.Value);
 		}
-		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		if (dir == null)
+			dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
 		Host.Reset(dir);
 		Scenes.Register();

@@ -168,6 +168,10 @@ INSERT INTO players (id,name,id_team,captain,rol,speed,shoot,technique,defense,s
 (1419,'Cristiano Romualdo',0,0,'F',94,97,92,60,88,6,0,3,2,2,0,0,7),
 (1015,'Neynar',0,0,'F',96,90,95,50,68,7,2,2,1,1,1,1,11);
 UPDATE players SET captain=0 WHERE id_team=294 AND id<>16065;
+INSERT INTO players (id,name,id_team,captain,rol,speed,shoot,technique,defense,strength,hair_style,hair_color,skin,eyes,eyebrows,mouth,bear,dorsal)
+WITH kit(k,pid) AS (VALUES (0,637),(1,4),(2,616),(3,647),(4,16),(5,626),(6,619),(7,34),(8,35),(9,43),(10,504),(11,594),(12,7),(13,482),(14,44),(15,644),(16,588),(17,607),(18,2419),(19,497),(20,1),(21,2),(22,46),(23,1163),(24,589),(25,5976),(26,590),(27,627),(28,14),(29,28),(30,1778),(31,103),(32,612),(33,973),(34,2337),(35,4182),(36,1004),(37,36),(38,18),(39,586),(40,959),(41,642),(42,1033),(43,604))
+SELECT pid, 'Kit Model '||pid, 246+k, 0, 'M', 70, 70, 70, 70, 70, (pid*3)%10, pid%5, 1+(pid*7)%5, (pid*5)%4, (pid*3)%4, (pid*7)%5, (pid*11)%5, 10
+FROM kit;
 INSERT INTO store_products (id,type,id_player,price_gb,price_dolars,icon) VALUES
 (1,5,1423,'0','2.99','icon_bale'),
 (2,5,1013,'6000','0','icon_messi'),

@@ -128,6 +128,9 @@ public class Team
 		players = rest.GetRange(0, n).ToArray();
 		substitutes = rest.GetRange(n, rest.Count-n).ToArray();
 		average = teamAverage();
+		if (savegame==0 && players.Length>0 && players[0].lineup==0){
+			orderPlayersTactic(db, 0, tactic);
+		}
 	}
 
 	private static int rolOrder(string rol)

@@ -203,7 +203,7 @@ public class GlobalData
 			stats_goals_teams[i] = UnityEngine.Random.Range(0, n1 + n2 - i) < left1 ? 0 : 1;
 			left1 -= 1 - stats_goals_teams[i];
 			Player[] players = (stats_goals_teams[i] == 0 ? team1 : team2).players;
-			stats_goals_player[i] = UnityEngine.Random.Range(players.Length / 2, players.Length);
+			stats_goals_player[i] = UnityEngine.Random.Range(0, players.Length);
 		}
 		goals_1 = team1.goals = goals_before_1 + n1;
 		goals_2 = team2.goals = goals_before_2 + n2;

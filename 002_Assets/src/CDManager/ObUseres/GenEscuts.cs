@@ -24,6 +24,8 @@ public class GenEscuts : MonoBehaviour {
 			}
 		}
 		tex.Apply();
+		png = Path.Combine(Application.persistentDataPath, png.Substring(png.IndexOf(':') + 1).Replace('\\', '/').TrimStart('/'));
+		Directory.CreateDirectory(Path.GetDirectoryName(png));
 		File.WriteAllBytes(png, tex.EncodeToPNG());
 	}
 }

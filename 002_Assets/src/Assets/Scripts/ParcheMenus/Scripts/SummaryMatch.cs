@@ -157,6 +157,7 @@ public class SummaryMatch : DefaultGUI {
 			this.ticket2.setSubiendo(GlobalData.matchCash.entrance);
 			this.fase = 1;
 			this.total2.setSubiendo(GlobalData.matchCash.total());
+			StartCoroutine(this.addPointsMatch());
 		}
 		else
 		{

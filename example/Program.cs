@@ -36,6 +36,13 @@ public static class Program
 			case "tap":
 				Host.Tap();
 				break;
+			case "drag":
+				float dx;
+				if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx))
+					Host.Drag(dx);
+				else
+					Console.WriteLine("drag <pixels>");
+				break;
 			case "back":
 				Host.Back();
 				break;
@@ -51,7 +58,7 @@ public static class Program
 			case "quit":
 				return;
 			default:
-				Console.WriteLine("commands: click <number or text>, type <text>, tap, back, wait <seconds>, scene, quit");
+				Console.WriteLine("commands: click <number or text>, type <text>, tap, drag <pixels>, back, wait <seconds>, scene, quit");
 				continue;
 			}
 			Show();

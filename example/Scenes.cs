@@ -56,7 +56,10 @@ public static class Scenes
 			m.groupboard = Obj("CompetitionMenuManager/groupboard").AddComponent<GroupBoard>().gameObject;
 			m.finals = Obj("CompetitionMenuManager/finals").AddComponent<FinalsGames>().gameObject;
 			m.calendar = Obj("CompetitionMenuManager/calendar").AddComponent<Calendar>().gameObject;
-			m.market = Obj("CompetitionMenuManager/market").AddComponent<Market>().gameObject;
+			Market market = Obj("CompetitionMenuManager/market").AddComponent<Market>();
+			market.bg = new DefaultGUI.GUIObject("", "", 0, 0, 0, 0);
+			market.box = new DefaultGUI.GUIObject("", "", 0, 0, 0, 0);
+			m.market = market.gameObject;
 			m.rankings = Obj("CompetitionMenuManager/rankings").AddComponent<Rankings>().gameObject;
 		});
 		Menu<SeasonEnd>("season_end", false);

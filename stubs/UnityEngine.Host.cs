@@ -113,6 +113,16 @@ public static class Host {
 		Settle();
 	}
 
+	public static void Drag (float dx) {
+		for (int i = 0; i <= 10; i++) {
+			Input.mouse = new Vector3(Screen.width / 2 + dx * i / 10, Screen.height / 2, 0);
+			Input.mouseDown = i == 0;
+			Input.mouseHeld = true;
+			Engine.Frame();
+		}
+		Settle();
+	}
+
 	public static void Back () {
 		Input.keysUp.Add(KeyCode.Escape);
 		Settle();

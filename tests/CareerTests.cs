@@ -41,24 +41,21 @@ public class CareerTests
 	public void Explore()
 	{
 		string log = "";
-		foreach (int level in new int[]{3, 7, 9, 10}) {
-			PlayToFullTime(level);
-			for (int k = 0; k < 6; k++) {
-				log += level + "/" + k + " " + Result();
-				Host.Click("nextbutton");
-				log += " -> " + Host.Scene + " type " + GlobalData.type_carrer;
-				if (Host.Scene == "summary") Host.Click("nextbutton");
-				log += " -> " + Host.Scene;
-				if (Host.Scene != "career_level_" + level) break;
-				Host.Tap();
-				log += " -> " + Host.Scene + " errors " + Host.Errors.Count + "\n";
-				Host.Click("nextbutton");
-				Host.Click("Skip");
-				Host.Tap();
-				Host.Click("nextbutton");
-				Host.Wait(5 * 60);
-			}
-			log += "\n";
+		var sw = System.Diagnostics.Stopwatch.StartNew();
+		PlayToFullTime(9);
+		log += sw.ElapsedMilliseconds + " first\n";
+		for (int k = 0; k < 8; k++) {
+			log += k + " " + Result();
+			Host.Click("nextbutton");
+			if (Host.Scene == "summary") Host.Click("nextbutton");
+			log += " -> " + Host.Scene + " type " + GlobalData.type_carrer + " ms " + sw.ElapsedMilliseconds + "\n";
+			if (GlobalData.type_carrer == 1) break;
+			Host.Tap();
+			Host.Click("nextbutton");
+			Host.Click("Skip");
+			Host.Tap();
+			Host.Click("nextbutton");
+			Host.Wait(20);
 		}
 		File.WriteAllText("/tmp/career-explore.txt", log);
 	}

@@ -1,30 +1,174 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class StoreTests
 {
-	static void Dump(string tag)
+	static bool Shown(string text)
 	{
-		Console.WriteLine("== " + tag + " " + Host.Scene + " state=" + GlobalData.state);
-		foreach (GuiControl c in Host.Controls)
-			Console.WriteLine(c.index + " " + c.kind + " \"" + c.text + "\" <" + c.texture + "> [" + c.style + "]" + (c.enabled ? "" : " (disabled)") + " " + c.rect);
-		foreach (string e in Host.Errors)
-			Console.WriteLine("error: " + e);
+		return Host.Controls.Any(c => c.text == text);
+	}
+
+	static void Next(string label)
+	{
+		int at = Host.Controls.First(c => c.text == label).index;
+		Host.Click(Host.Controls.First(c => c.index > at && c.texture == "newGUI/boton_next_petit").index.ToString());
 	}
 
 	[Fact]
-	public void Explore()
+	public void StoreOffersCoinPacksBuyingEndsUnpaidAndBackReturns()
+	{
+		GameRun.Start();
+		Host.Click("COMPETITIONS");
+		Assert.Equal("select_competition", Host.Scene);
+		int coins = GlobalData.golden_balls;
+		Host.Click("newGUI/fondo_balones");
+		Assert.Equal("store", Host.Scene);
+		Assert.True(Shown("1,000 coins") && Shown("3,000 coins") && Shown("10,000 coins") && Shown("25,000 coins"));
+		Assert.Contains(Host.Controls, c => c.text == "$0.99");
+		Host.Back();
+		Assert.Equal("select_competition", Host.Scene);
+		Host.Click("newGUI/fondo_balones");
+		Host.Click("BUY");
+		Host.Wait(3);
+		Assert.Equal("select_competition", Host.Scene);
+		Assert.Equal(coins, GlobalData.golden_balls);
+		AndroidBilling.CompleteNextPurchase(InAppPayments.buy_2000_coins);
+		Host.Click("newGUI/fondo_balones");
+		Host.Click("BUY");
+		Host.Wait(3);
+		Assert.Equal(coins + 1000, GlobalData.golden_balls);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TeamEditorStaysLockedWhenItsPurchaseEndsUnpaid()
+	{
+		GameRun.Start();
+		Host.Click("TEAM EDIT");
+		Assert.True(Shown("Team editor") && Shown("$0.99"));
+		Host.Click("Purchase");
+		Host.Wait(3);
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.Equal(0, PlayerPrefs.GetInt("editor_unlocked", 0));
+		Host.Click("TEAM EDIT");
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.True(Shown("Team editor"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void BoughtTeamEditorSavesTeamKitsAndPlayerLooks()
 	{
 		GameRun.Start();
 		AndroidBilling.CompleteNextPurchase(InAppPayments.compra_editor);
 		Host.Click("TEAM EDIT");
 		Host.Click("Purchase");
 		Host.Wait(3);
-		Dump("after buy");
+		Assert.Equal("select_competition", Host.Scene);
 		Host.Click("North League");
 		Host.Click("teams/team_14");
-		Dump("team_edit");
+		Assert.Equal("team_edit", Host.Scene);
+		Host.Click(Host.Controls.First(c => c.style == "textfield").index.ToString());
+		Host.Type("Ace Rovers");
+		Next("Shirt style");
+		Next("Base color");
+		Host.Click("newGUI/boton_cargar");
+		Assert.Equal("select_team", Host.Scene);
+		Assert.True(Shown("Ace Rovers"));
+		DataTable t = GlobalData.database.ExecuteQuery("select * from teams where id=14;");
+		Assert.Equal("Ace Rovers", t.Rows[0]["name"].ToString());
+		Assert.Equal("4", t.Rows[0]["shirt_type"].ToString());
+		Assert.Equal("002973", t.Rows[0]["col_base"].ToString());
+		Host.Click("teams/team_14");
+		Assert.True(Shown("Diag.Line") && Shown("Dark Blue"));
+		Host.Click("Players");
+		Assert.Equal("players_edit", Host.Scene);
+		Next("Skin");
+		Host.Back();
+		Assert.Equal("team_edit", Host.Scene);
+		DataTable p = GlobalData.database.ExecuteQuery("select skin from players where id_team=14 and name='Tomas Eckert';");
+		Assert.Equal("2", p.Rows[0]["skin"].ToString());
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void GamesLimitPurchaseEndsUnpaidAndACompletedOneRaisesTheLimit()
+	{
+		GameRun.Start();
+		Host.Click("newGUI/games_left");
+		Host.Click("Purchase");
+		Host.Wait(3);
+		Assert.Equal(GlobalData.default_games_left_limit, PlayerPrefs.GetInt("GamesLeftLimit", GlobalData.default_games_left_limit));
+		AndroidBilling.CompleteNextPurchase(InAppPayments.increase_limit);
+		Host.Click("Purchase");
+		Host.Wait(3);
+		Assert.Equal(10, PlayerPrefs.GetInt("GamesLeftLimit", 0));
+		Assert.Equal(1, PlayerPrefs.GetInt(InAppPayments.increase_limit, 0));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void StarPlayerPurchaseEndsUnpaidAndACompletedOneJoinsTheTeam()
+	{
+		GameRun.Start();
+		Host.Click("COMPETITIONS");
+		Host.Click("North League");
+		Host.Click("teams/team_14");
+		Host.Click("newGUI/boton_cargar");
+		Host.Click(Host.Controls.Where(c => c.kind == "Button" && c.texture == "newGUI/boton_menu_bn").Skip(3).First().index.ToString());
+		Assert.True(Shown("Cristiano Romualdo"));
+		string team = "select id_team from players_stats where id=1419 and id_saved_game=" + GlobalData.currentcompetition.id + ";";
+		string before = GlobalData.database.ExecuteQuery(team).Rows[0]["id_team"].ToString();
+		Assert.NotEqual("" + GlobalData.currentcompetition.user_team, before);
+		Host.Click("newGUI/pijama_row");
+		Host.Click("Purchase");
+		Host.Wait(3);
+		Assert.Equal(before, GlobalData.database.ExecuteQuery(team).Rows[0]["id_team"].ToString());
+		AndroidBilling.CompleteNextPurchase(InAppPayments.star_player_32);
+		Host.Click("newGUI/pijama_row");
+		Host.Click("Purchase");
+		Host.Wait(3);
+		Assert.Equal("" + GlobalData.currentcompetition.user_team, GlobalData.database.ExecuteQuery(team).Rows[0]["id_team"].ToString());
+		Assert.Equal(1, PlayerPrefs.GetInt(InAppPayments.star_player_32, 0));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void InterstitialShowsNoAdAndSkipGoesOn()
+	{
+		GameRun.Start("penalties");
+		Host.Back();
+		Host.Click("newGUI/boton_borrar");
+		Assert.Equal("interstitial", Host.Scene);
+		Host.Click("SKIP");
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.Empty(Host.OpenedUrls);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void InterstitialRemoveAdsEndsUnpaidAndACompletedOneEndsTheAds()
+	{
+		GameRun.Start("penalties");
+		Host.Back();
+		Host.Click("newGUI/boton_borrar");
+		Host.Click("REMOVE ADS");
+		Host.Wait(3);
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.True(AdBurst.adsEnabled());
+		Assert.Equal(0, PlayerPrefs.GetInt("VersionUpdateNumber", 0));
+		GameRun.Start("penalties");
+		Host.Back();
+		Host.Click("newGUI/boton_borrar");
+		AndroidBilling.CompleteNextPurchase(InAppPayments.remove_ads);
+		Host.Click("REMOVE ADS");
+		Host.Wait(3);
+		Assert.False(AdBurst.adsEnabled());
+		Assert.Equal(1, PlayerPrefs.GetInt("VersionUpdateNumber", 0));
+		GlobalData.goToInterstital("main_menu", string.Empty);
+		Host.Settle();
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.Empty(Host.Errors);
 	}
 }

@@ -54,6 +54,7 @@ public class ToolsTests
 		Assert.False(GlobalData.pauseState);
 		Assert.DoesNotContain(Host.Controls, c => c.text == "Paused");
 		Host.Back();
+		Assert.Contains(Host.Controls, c => c.text == "Paused");
 		Host.Click("newGUI/boton_borrar");
 		Host.Click("SKIP");
 		Assert.Equal("main_menu", Host.Scene);

@@ -108,6 +108,7 @@ public class Team
 
 	public void loadPlayers(SqliteDatabase db, int savegame)
 	{
+		if (savegame==0 && players.Length>0) return;
 		loadAllPlayers(db, savegame);
 		List<Player> rest = new List<Player>(all_players);
 		goalkeeper = null;

@@ -143,6 +143,8 @@ public class CareerLevels : DefaultGUI
                     v1 += 1;
                 }
 
+                GlobalData.type_carrer = 0;
+                GlobalData.current_carrer_level = 1;
                 DefaultGUI.jumpScene("career_level_1");
             }
         }

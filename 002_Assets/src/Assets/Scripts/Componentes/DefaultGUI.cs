@@ -2678,6 +2678,7 @@ public class GUIMenuMission {
 				Missions.cleanMissions ( );
 				Missions.initMisiones ( );
 				init();
+				updateRank ( );
 				setShow ( false );
 			}
 			if ( completionPopup.buttonNO() ){

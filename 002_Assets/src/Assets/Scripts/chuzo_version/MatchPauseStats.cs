@@ -241,6 +241,7 @@ public class MatchPauseStats : DefaultGUI {
 					popupExtraTime = popupBalonesRich( Coins.compra_minutos_partido, "compra_minutos_partido", 0, "coins", "inapp/extratime", string.Empty);
 
 			goldenBallIcon.draw();
+			goldenBall.text = formatNumber(string.Empty + GlobalData.golden_balls);
 			goldenBall.draw();
 
 			GUI.enabled = true;

@@ -8,6 +8,7 @@ public class ViewMissions : DefaultGUI
 	{
         title = LocaleManager.getLiteral("Missions");
 		has_bg = true;
+		hasFooter = true;
 		title_anim = true;
 		mission_menu.setShow(true);
 		has_competition_button = false;

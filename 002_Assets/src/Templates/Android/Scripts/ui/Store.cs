@@ -269,8 +269,8 @@ public class Store : DefaultGUI{
 		float padding = competition_menu_margin * 2;
 		float total_height = Screen.height - (headerBar1.rect.height+footerBar.rect.height) - (380*yp);
 
-		scrollRect = new Rect (padding*xp, headerBar1.rect.height+(total_height/2),
-            Screen.width - (2*padding*xp),380*yp);
+		scrollRect = new Rect (padding*xp, 0,
+            Screen.width - (2*padding*xp),Screen.height);
 
 		loadStore();
 

@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+public class MissionsTests
+{
+	static bool Shown(string text)
+	{
+		return Host.Controls.Any(c => c.text == text);
+	}
+
+	static void Restart()
+	{
+		PlayerPrefs.Save();
+		GameRun.Start("main_menu", Application.persistentDataPath);
+	}
+
+	static Dictionary<string, string> English()
+	{
+		return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(Path.Combine(Host.ResourcesPath, "locales/en.txt")));
+	}
+
+	static void NoRawKeys(Dictionary<string, string> en)
+	{
+		foreach (GuiControl c in Host.Controls.Where(c => !string.IsNullOrEmpty(c.text))) {
+			Assert.False(en.ContainsKey(c.text) && en[c.text] != c.text, c.text);
+			Assert.DoesNotMatch("^[a-z0-9]+(_[a-z0-9]+)+$", c.text);
+		}
+	}
+
+	[Fact]
+	public void RankOpensDrawerWithTheThreeCurrentMissions()
+	{
+		GameRun.Start();
+		Host.Click("centeredlabelwhite");
+		Assert.True(DefaultGUI.mission_menu.show);
+		Assert.Equal(new[] { "create_competition", "empezar_carrera", "friendly_match" }, Missions.misiones_actuales.Select(m => m.id));
+		Assert.True(Shown("Start competition") && Shown("Start career") && Shown("Friendly match"));
+		Assert.True(Shown("Level 0: Under-10") && Shown("0/3"));
+		Assert.Equal(3, Host.Controls.Count(c => c.kind == "Button" && c.text == "Skip"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void SkipCostsCoinsAndCompletesTheMission()
+	{
+		GameRun.Start();
+		PlayerPrefs.SetInt("golden_balls", 1000);
+		Restart();
+		Host.Click("centeredlabelwhite");
+		Host.Click("Skip");
+		Assert.True(Shown("Spend 500 coins?"));
+		Host.Click("Yes");
+		Host.Wait(5);
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.Equal(500, GlobalData.golden_balls);
+		Assert.Equal(500, PlayerPrefs.GetInt("golden_balls"));
+		Assert.Equal(2, Missions.actual_stars);
+		Assert.Equal("recibir_gol_1", Missions.misiones_actuales[0].id);
+		Assert.Contains("\"complete\":\"True\"", PlayerPrefs.GetString("mission_create_competition", string.Empty));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void SkipWithoutEnoughCoinsOpensTheStore()
+	{
+		GameRun.Start();
+		Host.Click("centeredlabelwhite");
+		Host.Click("Skip");
+		Host.Click("Yes");
+		Assert.Equal("store", Host.Scene);
+		Assert.Equal(250, GlobalData.golden_balls);
+		Assert.Equal("create_competition", Missions.misiones_actuales[0].id);
+		Assert.Equal(0, Missions.actual_stars);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void FriendlyMatchCompletesMissionAddsStarsAndRankReward()
+	{
+		GameRun.Start();
+		PlayerPrefs.SetInt("Duration", 0);
+		PlayerPrefs.SetString("rank_actual", "{\"actual_rank\":\"0\",\"actual_stars\":\"2\"}");
+		PlayerPrefs.SetString("mission_list_actual", "{\"m1\":\"jugar_partido_2\",\"m2\":\"empezar_carrera\",\"m3\":\"friendly_match\"}");
+		Restart();
+		Host.Click("FRIENDLY MATCH");
+		Host.Click("ball_button");
+		Host.Click("powercards/card_velocitat");
+		Host.Click("nextbutton");
+		Host.Wait(200);
+		Host.Click("nextbutton");
+		Assert.Equal("summary", Host.Scene);
+		Host.Click("centeredlabelwhite");
+		Host.Wait(5);
+		Assert.Equal(1, Missions.actual_rank.id);
+		Assert.Equal(0, Missions.actual_stars);
+		Assert.Equal(350, GlobalData.golden_balls);
+		Assert.Contains("\"complete\":\"True\"", PlayerPrefs.GetString("mission_friendly_match", string.Empty));
+		Host.Click("centeredlabelwhite");
+		Assert.True(Shown("Under-12") && Shown("Level 1: Under-12") && Shown("left: 1"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ViewMissionsBackButtonReturnsToMainMenu()
+	{
+		GameRun.Start("ViewMissions");
+		Assert.True(Shown("Start competition"));
+		Host.Click("newGUI/fondo_misiones");
+		Assert.False(DefaultGUI.mission_menu.show);
+		Host.Click("backbutton");
+		Assert.Equal("main_menu", Host.Scene);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ScreensShowEnglishFromTheLocaleFile()
+	{
+		Dictionary<string, string> en = English();
+		GameRun.Start();
+		PlayerPrefs.SetInt("golden_balls", 1000);
+		Restart();
+		Host.Click("centeredlabelwhite");
+		NoRawKeys(en);
+		Host.Click("Skip");
+		Assert.True(Shown(en["sure_to_spend_gold"].Replace("[balones]", "500")) && Shown(en["store"]));
+		NoRawKeys(en);
+		Host.Click("Yes");
+		Host.Wait(5);
+		NoRawKeys(en);
+		GameRun.Start("ViewMissions");
+		Assert.True(Shown(en["Missions"]) && Shown(en["start_carreer"]));
+		NoRawKeys(en);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void EveryMissionAndRankHasEnglishText()
+	{
+		Dictionary<string, string> en = English();
+		GameRun.Start();
+		foreach (Missions.Mission m in Missions.lista_misiones.Values)
+			Assert.True(en.ContainsKey(m.description), m.description);
+		foreach (Missions.MissionRank r in Missions.lista_ranks.Values)
+			Assert.True(en.ContainsKey(r.name), r.name);
+	}
+
+	[Fact]
+	public void MissionCompletedInLastSessionIsCountedOnStart()
+	{
+		GameRun.Start();
+		PlayerPrefs.SetString("mission_friendly_match", "{\"id\":\"friendly_match\",\"val\":\"1\",\"complete\":\"True\"}");
+		Restart();
+		Assert.Equal(1, Missions.actual_stars);
+		Assert.Equal("recibir_gol_1", Missions.misiones_actuales[2].id);
+		Assert.Empty(Missions.misiones_cumplidas);
+		Assert.False(DefaultGUI.mission_menu.show);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AllMissionsCompleteOffersRestart()
+	{
+		GameRun.Start();
+		PlayerPrefs.SetString("rank_actual", "{\"actual_rank\":\"15\",\"actual_stars\":\"0\"}");
+		PlayerPrefs.SetString("mission_create_competition", "{\"id\":\"create_competition\",\"val\":\"1\",\"complete\":\"True\"}");
+		PlayerPrefs.SetString("mission_list_actual", "{\"m1\":\"recibir_gol_1\",\"m2\":\"empezar_carrera\",\"m3\":\"friendly_match\"}");
+		Restart();
+		Host.Click("centeredlabelwhite");
+		Assert.True(Shown("You have completed all the missions! Start them again?"));
+		Host.Click("Restart");
+		Assert.Equal(0, Missions.actual_rank.id);
+		Assert.Equal("create_competition", Missions.misiones_actuales[0].id);
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("rank_actual", string.Empty));
+		Assert.True(Shown("Under-10"));
+		Assert.Empty(Host.Errors);
+	}
+}

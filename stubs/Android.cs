@@ -101,7 +101,6 @@ namespace UnityEngine
 		private static string paidSku;
 		private static string sku = string.Empty;
 		private static bool requested;
-		private static int pendingPolls;
 		private static int outcome;
 
 		public static void CompleteNextPurchase(string sku)
@@ -120,7 +119,7 @@ namespace UnityEngine
 			case "purchaseIAB":
 				sku = (string)args[0];
 				requested = true;
-				pendingPolls = 1;
+				Time.unscaled += 1;
 				outcome = STATE_COMPLETE_CANCEL;
 				if (sku == paidSku) {
 					outcome = STATE_COMPLETE_OK;
@@ -130,10 +129,6 @@ namespace UnityEngine
 			case "getResponseStateIAB":
 				if (!requested)
 					return STATE_PENDING;
-				if (pendingPolls > 0) {
-					pendingPolls--;
-					return STATE_PENDING;
-				}
 				return outcome;
 			case "getSKU":
 				return sku;

@@ -80,7 +80,6 @@ public class CompetitionTests
 		Assert.Equal("0", Value("select count(*) as v from saved_games;"));
 		Assert.Equal("0", Value("select count(*) as v from matches;"));
 		Assert.Equal("select_competition", Host.Scene);
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -107,7 +106,6 @@ public class CompetitionTests
 		Host.Click("newGUI/boto_upgrade_player");
 		Host.Click("Purchase");
 		Assert.Equal("store", Host.Scene);
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -134,7 +132,6 @@ public class CompetitionTests
 		Host.Click("Yes");
 		Assert.True(Shown("You cant sell player"));
 		Assert.Equal("14", Value("select id_team as v from players_stats where id=" + team.all_players[0].id + ";"));
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -153,7 +150,6 @@ public class CompetitionTests
 		Assert.True(Shown(own.goals_1 + " - " + own.goals_2) && Shown("Round 2"));
 		Menu(1);
 		Assert.True(Shown(Value("select t.name as v from league_groups l, teams t where t.id=l.id_team and l.id_competition=2 order by points desc, (goals_favour-goals_against) desc, goals_favour desc;")));
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -165,7 +161,6 @@ public class CompetitionTests
 		Assert.Equal("1", Value("select record_id as v from saved_games;"));
 		Host.Click("Ranking");
 		Assert.True(Shown("1. Player name") && Shown(Value("select points as v from saved_games;")));
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -181,15 +176,14 @@ public class CompetitionTests
 		Assert.Equal("32", Value("select sum(played_games) as v from league_groups where id_competition=1;"));
 		Menu(1);
 		Host.Click("International");
-		Assert.True(Shown("Group A") && Host.Controls.Any(c => c.text == "3"));
+		Assert.True(Shown("Group A") && Host.Controls.Count(c => c.text == "1") >= 4);
 		for (int day = 2; day <= 6; day++)
 			Host.Click("nextbutton");
 		Assert.Equal("2", Value("select fase as v from saved_games_competitions where id_competition=1;"));
 		Assert.Equal("16", Value("select count(*) as v from matches where id_competition=1 and round in (7,8);"));
 		Menu(1);
 		Host.Click("International");
-		Assert.True(Shown("1/8 finals"));
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
+		Assert.True(Shown("Round of 16") && Shown("newGUI/pastilla_qualifying01"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -217,7 +211,6 @@ public class CompetitionTests
 		Assert.Equal("0", Value("select ps.id_team as v from players_stats ps, players p where p.id=ps.id and p.name='Cristiano Romualdo';"));
 		Assert.Equal(4000, GlobalData.golden_balls);
 		Assert.Equal(CompetitionState.MARKET, GlobalData.competition_state);
-		System.Console.WriteLine("ERRS " + Host.Scene + " " + string.Join("\n", Host.Errors));
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -223,4 +223,33 @@ public class FriendlyMatchTests
 		Assert.Equal("summary", Host.Scene);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void ExtraTimeWithCoinsBoughtInTheStoreGoesBackToTheMatch()
+	{
+		GameRun.Start();
+		Host.Click("FRIENDLY MATCH");
+		Host.Click("Change");
+		Host.Click("South League");
+		Host.Click("teams/team_214");
+		Host.Click("ball_button");
+		Host.Click("powercards/card_velocitat");
+		Host.Click("powercards/powerup_defensaOFF");
+		Host.Click("Purchase");
+		Host.Click("nextbutton");
+		string match = Host.Scene;
+		Host.Wait(GlobalData.DurationMinutes * 60 + 1);
+		Host.Click("Extra time");
+		Host.Click("Purchase");
+		Assert.Equal("store", Host.Scene);
+		AndroidBilling.CompleteNextPurchase(InAppPayments.buy_2000_coins);
+		Host.Click("BUY");
+		Host.Wait(3);
+		Assert.Equal(match, Host.Scene);
+		Assert.Equal(50 + 1000 - 200, GlobalData.golden_balls);
+		Assert.False(GlobalData.endGameState);
+		Host.Wait(GlobalData.DurationMinutes * 60 / 3 + 1);
+		Assert.True(GlobalData.endGameState);
+		Assert.Empty(Host.Errors);
+	}
 }

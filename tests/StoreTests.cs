@@ -26,6 +26,8 @@ public class StoreTests
 		Assert.Equal("store", Host.Scene);
 		Assert.True(Shown("1,000 coins") && Shown("3,000 coins") && Shown("10,000 coins") && Shown("25,000 coins"));
 		Assert.Contains(Host.Controls, c => c.text == "$0.99");
+		Host.Drag(-600);
+		Assert.True(Shown("60,000 coins") && Shown("REMOVE ADS") && Shown("REMOVE"));
 		Host.Back();
 		Assert.Equal("select_competition", Host.Scene);
 		Host.Click("newGUI/fondo_balones");

@@ -213,4 +213,93 @@ public class CompetitionTests
 		Assert.Equal(CompetitionState.MARKET, GlobalData.competition_state);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void NextOpensPreviewWithSavedLineupAndEasyWinOffersHarderDifficulty()
+	{
+		NewSeason();
+		int coins = GlobalData.golden_balls;
+		Host.Click("ball_button");
+		Assert.Equal("match_preview", Host.Scene);
+		Assert.Equal("11", Value("select count(*) as v from players_stats where id_team=14 and lineup between 1 and 11;"));
+		Assert.Equal(Value("select id as v from players_stats where id_team=14 and lineup=1;"), GlobalData.team1.goalkeeper.id.ToString());
+		Assert.True(Shown(GlobalData.team1.getEscudoURL()) && Shown(GlobalData.team2.getEscudoURL()));
+		Host.Click("ball_button");
+		if (Host.Scene == "select_cards") {
+			Host.Click("powercards/card_velocitat");
+			Host.Click("nextbutton");
+		}
+		Host.Wait(320);
+		GlobalData.goals_1 = 3;
+		GlobalData.goals_2 = 0;
+		Host.Click("nextbutton");
+		Host.Wait(90);
+		Host.Click("nextbutton");
+		if (Host.Scene == "lottery") {
+			Host.Click("powercards/card_0");
+			Host.Wait(3);
+			Host.Click("nextbutton");
+		}
+		Assert.Equal("competition_menu", Host.Scene);
+		Assert.Equal("3", Value("select case when id_team_1=14 then goals_1 else goals_2 end as v from matches where data=1 and (id_team_1=14 or id_team_2=14);"));
+		Assert.True(GlobalData.golden_balls > coins);
+		Assert.True(Shown("You are winning easily. Change the difficulty from Easy to Medium?"));
+		Host.Click("OK");
+		Assert.Equal("1", Value("select dificulty as v from saved_games;"));
+		Assert.Equal(1, PlayerPrefs.GetInt("DifficultyLevel", 0));
+		Assert.Equal("MEDIUM", GlobalData.Difficult);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void SeasonGoesThroughKnockoutsToChampionThenSeasonEndStartsNext()
+	{
+		NewSeason();
+		PlayerPrefs.SetInt("GamesLeftNum", 40);
+		GlobalData.addGoldenBalls(50000);
+		for (int day = 0; day < 60 && Host.Scene == "competition_menu" && !GlobalData.currentcompetition.hasFinished(); day++) {
+			if (!Host.Click("ball_button"))
+				Host.Click("nextbutton");
+			if (Host.Scene != "match_preview")
+				continue;
+			Host.Click("ball_button");
+			if (Host.Scene == "match_preview") {
+				Host.Back();
+				CloseMissions();
+				Host.Click(Shown("newGUI/boto_lesionat") ? "newGUI/boto_lesionat" : "newGUI/boto_sancio");
+				Host.Click("Purchase");
+				continue;
+			}
+			if (Host.Scene == "select_cards") {
+				Host.Click("powercards/card_velocitat");
+				Host.Click("nextbutton");
+			}
+			Host.Back();
+			Host.Click("newGUI/boton_borrar");
+			Host.Click("Yes");
+			for (int t = 0; t < 30 && Host.Scene == "summary"; t++) {
+				Host.Wait(3);
+				Host.Click("nextbutton");
+			}
+			if (Host.Scene == "lottery") {
+				Host.Click("powercards/card_0");
+				Host.Click("nextbutton");
+			}
+		}
+		Assert.Equal("competition_menu", Host.Scene);
+		Assert.Equal("1|100|100", Value("select count(*)||'|'||(select min(fase) from saved_games_competitions)||'|'||(select max(fase) from saved_games_competitions) as v from matches where id_competition=1 and round=13 and played=1;"));
+		string champion = Team.loadTeam(DefaultGUI.database, Match.loadMatch(DefaultGUI.database.ExecuteQuery("select * from matches where id_competition=1 and round=13;").Rows[0]).getGanador()).name;
+		CloseMissions();
+		Host.Click("nextbutton");
+		Assert.Equal("season_end", Host.Scene);
+		Assert.True(Shown("End of season") && Shown("Winner") && Shown(champion));
+		Assert.True(Shown(GlobalData.currentcompetition.getEndPosition(Competition.getByPK(DefaultGUI.database, 2, GlobalData.currentcompetition.id))));
+		Host.Click("nextbutton");
+		Host.Click("Yes");
+		Assert.Equal("competition_menu", Host.Scene);
+		Assert.Equal("2|1", Value("select season||'|'||data as v from saved_games;"));
+		Assert.Equal("152", Value("select count(*) as v from matches where played=0;"));
+		Assert.True(Shown("Next match") && Shown("Round1"));
+		Assert.Empty(Host.Errors);
+	}
 }

@@ -302,6 +302,7 @@ public class GlobalData
 		{
 			sc.nextRound(own);
 			advanceMissions();
+			bTooGood = goals_1 - goals_2 >= 3;
 		}
 		foreach (SavedGameCompetitions sgc in sc.competitions)
 			advanceCompetition(sc, Competition.getByPK(database, sgc.id_competition, sc.id));

@@ -37,11 +37,12 @@ public static class Program
 				Host.Tap();
 				break;
 			case "drag":
-				float dx;
-				if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx))
-					Host.Drag(dx);
+				string[] d = arg.Split(' ');
+				float dx, dy = 0;
+				if (float.TryParse(d[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dx) && (d.Length < 2 || float.TryParse(d[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dy)))
+					Host.Drag(dx, dy);
 				else
-					Console.WriteLine("drag <pixels>");
+					Console.WriteLine("drag <dx> [dy]");
 				break;
 			case "back":
 				Host.Back();
@@ -58,7 +59,7 @@ public static class Program
 			case "quit":
 				return;
 			default:
-				Console.WriteLine("commands: click <number or text>, type <text>, tap, drag <pixels>, back, wait <seconds>, scene, quit");
+				Console.WriteLine("commands: click <number or text>, type <text>, tap, drag <dx> [dy], back, wait <seconds>, scene, quit");
 				continue;
 			}
 			Show();

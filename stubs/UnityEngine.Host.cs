@@ -113,9 +113,9 @@ public static class Host {
 		Settle();
 	}
 
-	public static void Drag (float dx) {
+	public static void Drag (float dx, float dy = 0) {
 		for (int i = 0; i <= 10; i++) {
-			Input.mouse = new Vector3(Screen.width / 2 + dx * i / 10, Screen.height / 2, 0);
+			Input.mouse = new Vector3(Screen.width / 2 + dx * i / 10, Screen.height / 2 + dy * i / 10, 0);
 			Input.mouseDown = i == 0;
 			Input.mouseHeld = true;
 			Engine.Frame();

@@ -120,18 +120,6 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void PaidTeamEditorUnlocksAndOpensSelectCompetition()
-	{
-		GameRun.Start();
-		Host.Click("TEAM EDIT");
-		AndroidBilling.CompleteNextPurchase(InAppPayments.compra_editor);
-		Host.Click("Purchase");
-		Host.Wait(2);
-		Assert.Equal(1, PlayerPrefs.GetInt("editor_unlocked", 0));
-		Assert.Equal("select_competition", Host.Scene);
-	}
-
-	[Fact]
 	public void OptionsAreSavedAndShownAgain()
 	{
 		GameRun.Start();

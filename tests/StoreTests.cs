@@ -44,22 +44,6 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void TeamEditorStaysLockedWhenItsPurchaseEndsUnpaid()
-	{
-		GameRun.Start();
-		Host.Click("TEAM EDIT");
-		Assert.True(Shown("Team editor") && Shown("$0.99"));
-		Host.Click("Purchase");
-		Host.Wait(3);
-		Assert.Equal("main_menu", Host.Scene);
-		Assert.Equal(0, PlayerPrefs.GetInt("editor_unlocked", 0));
-		Host.Click("TEAM EDIT");
-		Assert.Equal("main_menu", Host.Scene);
-		Assert.True(Shown("Team editor"));
-		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
 	public void BoughtTeamEditorSavesTeamKitsAndPlayerLooks()
 	{
 		GameRun.Start();

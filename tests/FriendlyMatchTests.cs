@@ -196,8 +196,7 @@ public class FriendlyMatchTests
 		Assert.Empty(Host.Errors);
 	}
 
-	[Fact]
-	public void ExtraTimeCostsCoinsAndWithoutThemTheStoreEndsTheMatch()
+	static void PlayToFullTimeWithTeam214(params string[] cards)
 	{
 		GameRun.Start();
 		Host.Click("FRIENDLY MATCH");
@@ -205,9 +204,16 @@ public class FriendlyMatchTests
 		Host.Click("South League");
 		Host.Click("teams/team_214");
 		Host.Click("ball_button");
-		Host.Click("powercards/card_velocitat");
+		foreach (string card in cards)
+			Host.Click(card);
 		Host.Click("nextbutton");
 		Host.Wait(GlobalData.DurationMinutes * 60 + 1);
+	}
+
+	[Fact]
+	public void ExtraTimeCostsCoinsAndWithoutThemTheStoreEndsTheMatch()
+	{
+		PlayToFullTimeWithTeam214("powercards/card_velocitat");
 		Assert.True(GlobalData.goals_1 <= GlobalData.goals_2);
 		Host.Click("Extra time");
 		Host.Click("Purchase");
@@ -227,18 +233,8 @@ public class FriendlyMatchTests
 	[Fact]
 	public void ExtraTimeWithCoinsBoughtInTheStoreGoesBackToTheMatch()
 	{
-		GameRun.Start();
-		Host.Click("FRIENDLY MATCH");
-		Host.Click("Change");
-		Host.Click("South League");
-		Host.Click("teams/team_214");
-		Host.Click("ball_button");
-		Host.Click("powercards/card_velocitat");
-		Host.Click("powercards/powerup_defensaOFF");
-		Host.Click("Purchase");
-		Host.Click("nextbutton");
+		PlayToFullTimeWithTeam214("powercards/card_velocitat", "powercards/powerup_defensaOFF", "Purchase");
 		string match = Host.Scene;
-		Host.Wait(GlobalData.DurationMinutes * 60 + 1);
 		Host.Click("Extra time");
 		Host.Click("Purchase");
 		Assert.Equal("store", Host.Scene);

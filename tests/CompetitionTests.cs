@@ -37,15 +37,18 @@ public class CompetitionTests
 		Host.Click(Host.Controls.Where(c => c.texture == "newGUI/boton_menu_bn" && c.kind == "Button").ElementAt(n).index.ToString());
 	}
 
-	static void PlayOwnMatch()
+	static void PlayOwnMatch(System.Action atFullTime = null)
 	{
-		Host.Click("ball_button");
+		if (Host.Scene == "competition_menu")
+			Host.Click("ball_button");
 		Host.Click("ball_button");
 		if (Host.Scene == "select_cards") {
 			Host.Click("powercards/card_velocitat");
 			Host.Click("nextbutton");
 		}
 		Host.Wait(320);
+		if (atFullTime != null)
+			atFullTime();
 		Host.Click("nextbutton");
 		Host.Wait(90);
 		Host.Click("nextbutton");
@@ -224,22 +227,7 @@ public class CompetitionTests
 		Assert.Equal("11", Value("select count(*) as v from players_stats where id_team=14 and lineup between 1 and 11;"));
 		Assert.Equal(Value("select id as v from players_stats where id_team=14 and lineup=1;"), GlobalData.team1.goalkeeper.id.ToString());
 		Assert.True(Shown(GlobalData.team1.getEscudoURL()) && Shown(GlobalData.team2.getEscudoURL()));
-		Host.Click("ball_button");
-		if (Host.Scene == "select_cards") {
-			Host.Click("powercards/card_velocitat");
-			Host.Click("nextbutton");
-		}
-		Host.Wait(320);
-		GlobalData.goals_1 = 3;
-		GlobalData.goals_2 = 0;
-		Host.Click("nextbutton");
-		Host.Wait(90);
-		Host.Click("nextbutton");
-		if (Host.Scene == "lottery") {
-			Host.Click("powercards/card_0");
-			Host.Wait(3);
-			Host.Click("nextbutton");
-		}
+		PlayOwnMatch(() => { GlobalData.goals_1 = 3; GlobalData.goals_2 = 0; });
 		Assert.Equal("competition_menu", Host.Scene);
 		Assert.Equal("3", Value("select case when id_team_1=14 then goals_1 else goals_2 end as v from matches where data=1 and (id_team_1=14 or id_team_2=14);"));
 		Assert.True(GlobalData.golden_balls > coins);

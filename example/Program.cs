@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Program
 {
-	static int errors_shown;
+	static int errors_shown, urls_shown;
 
 	public static void Main(string[] args)
 	{
@@ -13,7 +13,7 @@ public static class Program
 			save = Path.Combine(Directory.GetCurrentDirectory(), "save");
 		Directory.CreateDirectory(save);
 		Host.Reset(save);
-		GlobalData.records_url = RecordsServer.Start();
+		GlobalData.records_url = GlobalData.promo_url = RecordsServer.Start();
 		Scenes.Register();
 		Host.LoadScene(args.Length > 0 ? args[0] : "main_menu");
 		Show();
@@ -83,5 +83,7 @@ public static class Program
 		}
 		for (; errors_shown < Host.Errors.Count; errors_shown++)
 			Console.WriteLine("error: " + Host.Errors[errors_shown]);
+		for (; urls_shown < Host.OpenedUrls.Count; urls_shown++)
+			Console.WriteLine("opened: " + Host.OpenedUrls[urls_shown]);
 	}
 }

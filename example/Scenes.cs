@@ -65,7 +65,9 @@ public static class Scenes
 		Menu<SeasonEnd>("season_end", false);
 		Menu<Store>("store", true);
 		Host.RegisterScene("lottery", () => {
-			Obj("Lottery").AddComponent<Lottery>();
+			Lottery lottery = Obj("Lottery").AddComponent<Lottery>();
+			lottery.gui_icon = new DefaultGUI.GUIObject("", "", 0, 0, 0, 0);
+			lottery.translate_icon = new DefaultGUI.GUIObject("", "", 0, 0, 0, 0);
 			Confetti("Confeti");
 			Confetti("explosion");
 		});

@@ -1,7 +1,11 @@
-// The game's records server (GlobalData.records_url: new_record.php, rankings.php), listening on 127.0.0.1 and keeping the records it is sent in memory
+// The game's records server (GlobalData.records_url: new_record.php, rankings.php), listening on 127.0.0.1 and keeping the records it is sent in memory;
+// it also stands in for the cross-promotion server (GlobalData.promo_url: banner_server.php, one banner with a blank image)
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
+using System.IO.Compression;
+using System.IO.Hashing;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -69,18 +73,23 @@ public static class RecordsServer
 			string path = context.Request.Url.AbsolutePath;
 			NameValueCollection query = context.Request.QueryString;
 			object answer = null;
+			byte[] image = null;
 			lock (records) {
 				if (path.EndsWith("/new_record.php"))
 					answer = NewRecord(query);
 				else if (path.EndsWith("/rankings.php"))
 					answer = Rankings(query["id"]);
+				else if (path.EndsWith("/banner_server.php"))
+					answer = Banner(query["accion"]);
+				else if (path == "/images/banners/banner1.png")
+					image = BlankPng(480, 120);
 			}
 			HttpListenerResponse response = context.Response;
-			if (answer == null) {
+			if (answer == null && image == null) {
 				response.StatusCode = 404;
 			} else {
-				byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
-				response.ContentType = "application/json; charset=utf-8";
+				byte[] body = image ?? Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
+				response.ContentType = image != null ? "image/png" : "application/json; charset=utf-8";
 				response.ContentLength64 = body.Length;
 				response.OutputStream.Write(body, 0, body.Length);
 			}
@@ -129,6 +138,41 @@ public static class RecordsServer
 		answer["points"] = me == null ? "" : me.points.ToString();
 		answer["lista"] = lista;
 		return answer;
+	}
+
+	private static object Banner(string accion)
+	{
+		if (accion == "impresion")
+			return new Dictionary<string, string> { { "codigo", "1" }, { "id_banner", "1" }, { "titulo", "More football" }, { "descripcion", "Try our other football games." } };
+		return new Dictionary<string, string> { { "codigo", accion == "click" ? "1" : "0" } };
+	}
+
+	private static byte[] BlankPng(int width, int height)
+	{
+		MemoryStream pixels = new MemoryStream();
+		using (ZLibStream zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true))
+			zlib.Write(new byte[(width * 4 + 1) * height]);
+		MemoryStream png = new MemoryStream();
+		png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+		Chunk(png, "IHDR", new byte[] { 0, 0, (byte)(width >> 8), (byte)width, 0, 0, (byte)(height >> 8), (byte)height, 8, 6, 0, 0, 0 });
+		Chunk(png, "IDAT", pixels.ToArray());
+		Chunk(png, "IEND", new byte[0]);
+		return png.ToArray();
+	}
+
+	private static void Chunk(MemoryStream png, string type, byte[] data)
+	{
+		byte[] typed = new byte[data.Length + 4];
+		Encoding.ASCII.GetBytes(type).CopyTo(typed, 0);
+		data.CopyTo(typed, 4);
+		png.Write(BigEndian((uint)data.Length));
+		png.Write(typed);
+		png.Write(BigEndian(Crc32.HashToUInt32(typed)));
+	}
+
+	private static byte[] BigEndian(uint value)
+	{
+		return new byte[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
 	}
 
 	private static Record Find(string id)

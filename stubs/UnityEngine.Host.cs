@@ -43,9 +43,10 @@ public static class Host {
 		QuitRequested = false;
 		OpenedUrls.Clear();
 		Errors.Clear();
-		Random.rnd = new System.Random(0);
 		PlayerPrefs.Load();
 	}
+
+	public static void Seed (int seed) { Random.rnd = new System.Random(seed); }
 
 	public static void RegisterScene (string name, Action build) { Engine.scenes[name] = build; }
 
@@ -332,6 +333,9 @@ internal static class Engine {
 				Send(mb, "OnGUI");
 				guiOwner = null;
 			}
+		foreach (GameObject go in objects.Where(o => !o.destroyed && o.activeInHierarchy).ToArray())
+			foreach (GUIText t in go.components.OfType<GUIText>())
+				if (t.enabled) controls.Add(new GuiControl { index = controls.Count, kind = "GUIText", text = t.text, enabled = true, alpha = 1 });
 		lastControls = controls;
 		Input.keysUp.Clear();
 		Input.mouseDown = Input.mouseHeld = false;

@@ -14,7 +14,8 @@ public class iTween {
 	object from, to;
 	float time = 1, delay, elapsed;
 	EaseType ease = EaseType.easeOutCubic;
-	bool begun;
+	bool begun, chained;
+	static bool completing;
 
 	public static Hashtable Hash (params object[] args) {
 		Hashtable h = new Hashtable();
@@ -25,7 +26,7 @@ public class iTween {
 	public static void ValueTo (GameObject target, Hashtable args) {
 		Dictionary<string, object> a = new Dictionary<string, object>();
 		foreach (DictionaryEntry e in args) a[e.Key.ToString().ToLowerInvariant()] = e.Value;
-		iTween t = new iTween { target = target, from = Get(a, "from"), to = Get(a, "to") };
+		iTween t = new iTween { target = target, from = Get(a, "from"), to = Get(a, "to"), chained = completing };
 		t.name = Get(a, "name") as string;
 		t.onupdate = Get(a, "onupdate") as string;
 		t.oncomplete = Get(a, "oncomplete") as string;
@@ -42,7 +43,7 @@ public class iTween {
 		tweens.Add(t);
 	}
 
-	internal static bool Running { get { return tweens.Exists(t => t.target != null && t.target.activeInHierarchy); } }
+	internal static bool Running { get { return tweens.Exists(t => t.target != null && t.target.activeInHierarchy && !(t.chained && t.elapsed < t.delay)); } }
 
 	static object Get (Dictionary<string, object> a, string key) { object v; return a.TryGetValue(key, out v) ? v : null; }
 
@@ -65,7 +66,9 @@ public class iTween {
 			if (t.onupdate != null) Send(t.updateTarget, t.onupdate, t.Value(Ease(t.ease, p)));
 			if (p >= 1) {
 				tweens.Remove(t);
+				completing = true;
 				if (t.oncomplete != null) Send(t.completeTarget, t.oncomplete, t.oncompleteparams);
+				completing = false;
 			}
 		}
 	}

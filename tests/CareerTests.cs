@@ -83,6 +83,9 @@ public class CareerTests
 		Host.Click("ball_button");
 		Assert.EndsWith("StadiumLevel", Host.Scene);
 		Assert.NotNull(GameObject.Find("TutorialInGame"));
+		Assert.True(Shown(TutorialInGame.tutorial_texts[0]));
+		Host.Wait(8);
+		Assert.True(Shown(TutorialInGame.tutorial_texts[1]));
 		Host.Click("skip");
 		Assert.Equal("main_menu", Host.Scene);
 		Assert.Contains(Host.Controls, c => c.text == "Leo" && c.style == "leftlabelwhite");

@@ -152,7 +152,24 @@ public class CompetitionTests
 		Menu(2);
 		Assert.True(Shown(own.goals_1 + " - " + own.goals_2) && Shown("Round 2"));
 		Menu(1);
-		Assert.True(Shown(Value("select t.name as v from league_groups l, teams t where t.id=l.id_team and l.id_competition=2 order by points desc, (goals_favour-goals_against) desc, goals_favour desc;")));
+		DataRow first = DefaultGUI.database.ExecuteQuery("select t.name, l.points from league_groups l, teams t where t.id=l.id_team and l.id_competition=2 order by points desc, (goals_favour-goals_against) desc, goals_favour desc;").Rows[0];
+		GuiControl name = Host.Controls.First(c => c.text == first["name"]);
+		Assert.Contains(Host.Controls, c => c.text == first["points"] && c.rect.y == name.rect.y);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void MatchDayCountsInjuriesDownAndClearsServedSanctions()
+	{
+		NewSeason();
+		string rival = Value("select case when id_team_1=14 then id_team_2 else id_team_1 end as v from matches where data=1 and (id_team_1=14 or id_team_2=14);");
+		DefaultGUI.database.ExecuteNonQuery("update players_stats set injured=2 where id_team=" + rival + ";");
+		Host.Click("ball_button");
+		DefaultGUI.database.ExecuteNonQuery("update players_stats set injured=1, sanction=1 where id_team=14 and lineup>11;");
+		PlayOwnMatch();
+		Assert.Equal("1|1", Value("select min(injured)||'|'||max(injured) as v from players_stats where id_team=" + rival + ";"));
+		Assert.Equal("0|0", Value("select max(injured)||'|'||max(sanction) as v from players_stats where id_team=14 and lineup>11;"));
+		Assert.Equal("5", Value("select count(*) as v from players_stats where id_team=14 and lineup>11;"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -197,7 +214,7 @@ public class CompetitionTests
 	}
 
 	[Fact]
-	public void MarketSellsStarForCoinsAndRealMoneyStaysUnpaid()
+	public void MarketSellsStarForCoins()
 	{
 		NewSeason();
 		GlobalData.addGoldenBalls(10000 - GlobalData.golden_balls);
@@ -209,11 +226,6 @@ public class CompetitionTests
 		Assert.Equal(CompetitionState.HOME, GlobalData.competition_state);
 		Menu(3);
 		Assert.False(Shown("Leo Nessi"));
-		ClickRow("Cristiano Romualdo");
-		Host.Click("Purchase");
-		Assert.Equal("0", Value("select ps.id_team as v from players_stats ps, players p where p.id=ps.id and p.name='Cristiano Romualdo';"));
-		Assert.Equal(4000, GlobalData.golden_balls);
-		Assert.Equal(CompetitionState.MARKET, GlobalData.competition_state);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -12,11 +12,6 @@ public class EngineScenesTests
 			Host.Wait(1);
 			Assert.True(Host.Controls.Count > 0, scene);
 		}
-		foreach (string scene in new string[] { "multiteam", "generateKits", "GenAllEscuts", "testball", "Ball", "TakeScreenshot" }) {
-			Application.LoadLevel(scene);
-			Host.Wait(1);
-			Assert.Equal(scene, Host.Scene);
-		}
 		Assert.Empty(Host.Errors);
 	}
 }

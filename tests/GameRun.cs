@@ -28,6 +28,7 @@ public static class GameRun
 			dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
 		Host.Reset(dir);
+		Host.Seed(0);
 		Scenes.Register();
 		Host.LoadScene(scene);
 	}

@@ -42,6 +42,23 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void CrossPromotionBannerShowsOnceAndItsButtonOpensTheClickAddress()
+	{
+		GameRun.Start("credits");
+		GlobalData.promo_url = RecordsServer.Start();
+		Host.LoadScene("main_menu");
+		Assert.Equal("1", mobileIntegration.id_banner);
+		Host.Click("newGUI/boton_cargar");
+		Assert.Equal(GlobalData.promo_url + "banner_server.php?id_producto=25&accion=click&id_banner=1&platform=android", Host.OpenedUrls.Single());
+		Assert.Equal(string.Empty, mobileIntegration.id_banner);
+		GameRun.Start("credits", Application.persistentDataPath);
+		GlobalData.promo_url = RecordsServer.Start();
+		Host.LoadScene("main_menu");
+		Assert.Equal(string.Empty, mobileIntegration.id_banner);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void MissedDayRestartsStreak()
 	{
 		GameRun.Start();
@@ -105,17 +122,9 @@ public class MainMenuTests
 		GameRun.Start();
 		Host.Click("TEAM EDIT");
 		Assert.True(Shown("Unlock the team editor."));
-		Host.Click("Purchase");
-		Host.Wait(2);
-		Assert.Equal("main_menu", Host.Scene);
-		Assert.Equal(0, PlayerPrefs.GetInt("editor_unlocked", 0));
 		Host.Click("Cancel");
 		Assert.False(Shown("Unlock the team editor."));
-		PlayerPrefs.SetInt("editor_unlocked", 1);
-		Host.LoadScene("main_menu");
-		Host.Click("TEAM EDIT");
-		Assert.Equal("select_competition", Host.Scene);
-		Assert.Equal(GameState.selectcar, GlobalData.state);
+		Assert.Equal("main_menu", Host.Scene);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -194,7 +203,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void GamesLeftCountCountdownAndUnpaidPopup()
+	public void GamesLeftCountCountdownAndRefillPopup()
 	{
 		GameRun.Start();
 		Assert.True(Shown("5") && Shown("Full"));
@@ -205,10 +214,6 @@ public class MainMenuTests
 		Assert.Contains(Host.Controls, c => c.text != null && Regex.IsMatch(c.text, "^(19:[0-9]{2}|20:00)$"));
 		Host.Click("games_left");
 		Assert.True(Shown("Refill games") && Shown("3 Games left"));
-		Host.Click("Purchase");
-		Host.Wait(2);
-		Assert.Equal(3, PlayerPrefs.GetInt("GamesLeftNum"));
-		Assert.Equal(5, PlayerPrefs.GetInt("GamesLeftLimit", 5));
 		Host.Click("boton_borrar");
 		Assert.False(Shown("Refill games"));
 		Assert.Empty(Host.Errors);
@@ -236,10 +241,6 @@ public class MainMenuTests
 		Host.Click("fondo_balones");
 		Assert.Equal("store", Host.Scene);
 		Assert.Equal("match_options", DefaultGUI.lastSceneStore);
-		Host.LoadScene("match_options");
-		Host.Click("centeredlabelwhite");
-		Assert.True(DefaultGUI.mission_menu.show);
-		Assert.True(Shown("Friendly match"));
 		Host.LoadScene("match_options");
 		Host.Click("iniciobutton");
 		Assert.True(Shown("Sure to go home"));

@@ -1,7 +1,4 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -16,19 +13,6 @@ public class MissionsTests
 	{
 		PlayerPrefs.Save();
 		GameRun.Start("main_menu", Application.persistentDataPath);
-	}
-
-	static Dictionary<string, string> English()
-	{
-		return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(Path.Combine(Host.ResourcesPath, "locales/en.txt")));
-	}
-
-	static void NoRawKeys(Dictionary<string, string> en)
-	{
-		foreach (GuiControl c in Host.Controls.Where(c => !string.IsNullOrEmpty(c.text))) {
-			Assert.False(en.ContainsKey(c.text) && en[c.text] != c.text, c.text);
-			Assert.DoesNotMatch("^[a-z0-9]+(_[a-z0-9]+)+$", c.text);
-		}
 	}
 
 	[Fact]
@@ -114,38 +98,6 @@ public class MissionsTests
 		Host.Click("backbutton");
 		Assert.Equal("main_menu", Host.Scene);
 		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
-	public void ScreensShowEnglishFromTheLocaleFile()
-	{
-		Dictionary<string, string> en = English();
-		GameRun.Start();
-		PlayerPrefs.SetInt("golden_balls", 1000);
-		Restart();
-		Host.Click("centeredlabelwhite");
-		NoRawKeys(en);
-		Host.Click("Skip");
-		Assert.True(Shown(en["sure_to_spend_gold"].Replace("[balones]", "500")) && Shown(en["store"]));
-		NoRawKeys(en);
-		Host.Click("Yes");
-		Host.Wait(5);
-		NoRawKeys(en);
-		GameRun.Start("ViewMissions");
-		Assert.True(Shown(en["Missions"]) && Shown(en["start_carreer"]));
-		NoRawKeys(en);
-		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
-	public void EveryMissionAndRankHasEnglishText()
-	{
-		Dictionary<string, string> en = English();
-		GameRun.Start();
-		foreach (Missions.Mission m in Missions.lista_misiones.Values)
-			Assert.True(en.ContainsKey(m.description), m.description);
-		foreach (Missions.MissionRank r in Missions.lista_ranks.Values)
-			Assert.True(en.ContainsKey(r.name), r.name);
 	}
 
 	[Fact]

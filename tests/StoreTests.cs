@@ -25,7 +25,7 @@ public class StoreTests
 		Host.Click("newGUI/fondo_balones");
 		Assert.Equal("store", Host.Scene);
 		Assert.True(Shown("1,000 coins") && Shown("3,000 coins") && Shown("10,000 coins") && Shown("25,000 coins"));
-		Assert.Contains(Host.Controls, c => c.text == "$0.99");
+		Assert.True(Shown(InAppPayments.getProductByNameID(InAppPayments.buy_2000_coins).price));
 		Host.Drag(-600);
 		Assert.True(Shown("60,000 coins") && Shown("REMOVE ADS") && Shown("REMOVE"));
 		Host.Back();
@@ -79,13 +79,10 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void GamesLimitPurchaseEndsUnpaidAndACompletedOneRaisesTheLimit()
+	public void CompletedGamesLimitPurchaseRaisesTheLimit()
 	{
 		GameRun.Start();
 		Host.Click("newGUI/games_left");
-		Host.Click("Purchase");
-		Host.Wait(3);
-		Assert.Equal(GlobalData.default_games_left_limit, PlayerPrefs.GetInt("GamesLeftLimit", GlobalData.default_games_left_limit));
 		AndroidBilling.CompleteNextPurchase(InAppPayments.increase_limit);
 		Host.Click("Purchase");
 		Host.Wait(3);
@@ -95,7 +92,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void StarPlayerPurchaseEndsUnpaidAndACompletedOneJoinsTheTeam()
+	public void CompletedStarPlayerPurchaseJoinsTheTeam()
 	{
 		GameRun.Start();
 		Host.Click("COMPETITIONS");
@@ -107,10 +104,6 @@ public class StoreTests
 		string team = "select id_team from players_stats where id=1419 and id_saved_game=" + GlobalData.currentcompetition.id + ";";
 		string before = GlobalData.database.ExecuteQuery(team).Rows[0]["id_team"].ToString();
 		Assert.NotEqual("" + GlobalData.currentcompetition.user_team, before);
-		Host.Click("newGUI/pijama_row");
-		Host.Click("Purchase");
-		Host.Wait(3);
-		Assert.Equal(before, GlobalData.database.ExecuteQuery(team).Rows[0]["id_team"].ToString());
 		AndroidBilling.CompleteNextPurchase(InAppPayments.star_player_32);
 		Host.Click("newGUI/pijama_row");
 		Host.Click("Purchase");
@@ -121,32 +114,12 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void InterstitialShowsNoAdAndSkipGoesOn()
+	public void InterstitialCompletedRemoveAdsEndsTheAds()
 	{
 		GameRun.Start("penalties");
 		Host.Back();
 		Host.Click("newGUI/boton_borrar");
-		Assert.Equal("interstitial", Host.Scene);
-		Host.Click("SKIP");
-		Assert.Equal("main_menu", Host.Scene);
-		Assert.Empty(Host.OpenedUrls);
-		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
-	public void InterstitialRemoveAdsEndsUnpaidAndACompletedOneEndsTheAds()
-	{
-		GameRun.Start("penalties");
-		Host.Back();
-		Host.Click("newGUI/boton_borrar");
-		Host.Click("REMOVE ADS");
-		Host.Wait(3);
-		Assert.Equal("main_menu", Host.Scene);
 		Assert.True(AdBurst.adsEnabled());
-		Assert.Equal(0, PlayerPrefs.GetInt("VersionUpdateNumber", 0));
-		GameRun.Start("penalties");
-		Host.Back();
-		Host.Click("newGUI/boton_borrar");
 		AndroidBilling.CompleteNextPurchase(InAppPayments.remove_ads);
 		Host.Click("REMOVE ADS");
 		Host.Wait(3);

@@ -141,7 +141,7 @@ public class Player{
 	
 	public int saveStatsAfterMatch(SqliteDatabase db, int savegame,bool saveStats){
 		//every 3 yellow cards, we'll assume he's sanctioned
-		if (yellow_cards>0 && yellow_cards%3==0){
+		if (yellow_cards>yellow_cards_init && yellow_cards%3==0){
 			sanction = 1;
 		}
 		//or if we've got a red card

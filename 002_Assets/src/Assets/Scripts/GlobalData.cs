@@ -269,7 +269,9 @@ public class GlobalData
 			return;
 		}
 		sc.data = int.Parse(dt.Rows[0]["data"]);
-		dt = database.ExecuteQuery("select * from matches where id_saved_game=" + sc.id + " and data=" + sc.data + " and played=0 and (id_team_1=" + sc.user_team + " or id_team_2=" + sc.user_team + ");");
+		string day = " from matches where id_saved_game=" + sc.id + " and data=" + sc.data;
+		database.ExecuteNonQuery("update players_stats set injured=max(injured-1,0), sanction=0 where id_saved_game=" + sc.id + " and id_team in (select id_team_1" + day + " union select id_team_2" + day + ");");
+		dt = database.ExecuteQuery("select *" + day + " and played=0 and (id_team_1=" + sc.user_team + " or id_team_2=" + sc.user_team + ");");
 		Match own = dt.Rows.Count > 0 ? Match.loadMatch(dt.Rows[0]) : null;
 		if (own != null)
 		{
@@ -288,7 +290,7 @@ public class GlobalData
 			saveStats(team1, 0, sc.id);
 			saveStats(team2, 1, sc.id);
 		}
-		dt = database.ExecuteQuery("select * from matches where id_saved_game=" + sc.id + " and data=" + sc.data + ";");
+		dt = database.ExecuteQuery("select *" + day + ";");
 		foreach (DataRow row in dt.Rows)
 		{
 			Match m = Match.loadMatch(row);
@@ -324,7 +326,11 @@ public class GlobalData
 		if (team.goalkeeper != null)
 			lineup.Add(team.goalkeeper);
 		foreach (Player p in lineup)
+		{
 			p.goals = 0;
+			p.injured = Math.Max(p.injured - 1, 0);
+			p.sanction = 0;
+		}
 		for (int i = 0; i < stats_goals_teams.Length; i++)
 			if (stats_goals_teams[i] == side && stats_goals_player[i] >= 0)
 				team.players[stats_goals_player[i]].goals++;

@@ -10,8 +10,8 @@ public class Lottery : DefaultGUI{
 	public int lottery_val;
 	public string lottery_icon=string.Empty;
 
-	public GUIObject gui_icon=new GUIObject(string.Empty,string.Empty,0,0,0,0);
-	public GUIObject translate_icon=new GUIObject(string.Empty,string.Empty,0,0,0,0);
+	public GUIObject gui_icon;
+	public GUIObject translate_icon;
 	public GUILabel gui_name;
 	public GUIObject relottery;
 	public GUIObject relottery_label;

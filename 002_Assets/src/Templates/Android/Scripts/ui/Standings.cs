@@ -212,16 +212,16 @@ public class Standings : DefaultGUI {
 			escudo[i] = new DefaultGUI.GUIObject(temp.getEscudoURL(),TextAnchor.MiddleLeft, -5, -40 + height * i, null);
 
 			//TITOLS
-			tit_pos[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter,(i+1)+string.Empty, "centeredlabel",((scrollRectY.width * .01f )) / xp, 5+height * i, 35, 35);
+			tit_pos[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft,(i+1)+string.Empty, "centeredlabel",((scrollRectY.width * .01f )) / xp, 5+height * i, 35, 35);
 			tit_team[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft,temp.name, "leftlabelblack", (scrollRectY.width*0.12f) /xp, 5+height * i, 250, 35);
 
-			tit_gp[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["played_games"], "centeredlabel", ((scrollRectY.width * .525f)) / xp, 5+height*i, 50, 35);
-			tit_gw[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["won_games"], "centeredlabel", ((scrollRectY.width * .585f))/ xp, 5+height*i,50 ,35 );
-			tit_gd[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["draw_games"], "centeredlabel", ((scrollRectY.width *.645f)) /xp, 5+height*i, 50 ,35 );
-			tit_gl[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["losed_games"], "centeredlabel", ((scrollRectY.width * .705f)) / xp, 5+height*i ,50 , 35);
-			tit_gs[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["goals_favour"], "centeredlabel", ((scrollRectY.width * .765f)) / xp, 5+height*i , 50 , 35);
-			tit_ga[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["goals_against"], "centeredlabel", ((scrollRectY.width * .825f)) / xp ,5 + height*i , 50 , 35);
-			tit_points[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleCenter, standings.Rows[i]["points"], "centeredlabelred", ((scrollRectY.width * .885f)) /xp, 5+height*i , 50 , 35);
+			tit_gp[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["played_games"], "centeredlabel", ((scrollRectY.width * .525f)) / xp, 5+height*i, 50, 35);
+			tit_gw[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["won_games"], "centeredlabel", ((scrollRectY.width * .585f))/ xp, 5+height*i,50 ,35 );
+			tit_gd[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["draw_games"], "centeredlabel", ((scrollRectY.width *.645f)) /xp, 5+height*i, 50 ,35 );
+			tit_gl[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["losed_games"], "centeredlabel", ((scrollRectY.width * .705f)) / xp, 5+height*i ,50 , 35);
+			tit_gs[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["goals_favour"], "centeredlabel", ((scrollRectY.width * .765f)) / xp, 5+height*i , 50 , 35);
+			tit_ga[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["goals_against"], "centeredlabel", ((scrollRectY.width * .825f)) / xp ,5 + height*i , 50 , 35);
+			tit_points[i] = new DefaultGUI.GUILabel (TextAnchor.MiddleLeft, standings.Rows[i]["points"], "centeredlabelred", ((scrollRectY.width * .885f)) /xp, 5+height*i , 50 , 35);
 						
 		}
 		

@@ -132,6 +132,9 @@ public class TutorialInGame : DefaultGUI
 	public override void CustomGUI()
 	{
 		has_home_button = false;
+		tutorial.draw();
+		tutorial_rik.draw();
+		tutorial_text.draw();
 		if(bot_skip.button())
 		{
 			goBack();

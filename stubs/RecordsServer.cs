@@ -3,9 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
-using System.IO.Compression;
-using System.IO.Hashing;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -23,6 +20,8 @@ public static class RecordsServer
 	private static HttpListener listener;
 	private static List<Record> records = new List<Record>();
 	private static int lastId;
+	// a blank 4x1 PNG, drawn at the banner's size
+	private static readonly byte[] BlankPng = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 4, 0, 0, 0, 1, 8, 6, 0, 0, 0, 249, 60, 15, 205, 0, 0, 0, 11, 73, 68, 65, 84, 120, 218, 99, 96, 64, 3, 0, 0, 17, 0, 1, 125, 130, 113, 168, 0, 0, 0, 0, 73, 69, 78, 68, 174, 66, 96, 130 };
 
 	public static string Start()
 	{
@@ -82,7 +81,7 @@ public static class RecordsServer
 				else if (path.EndsWith("/banner_server.php"))
 					answer = Banner(query["accion"]);
 				else if (path == "/images/banners/banner1.png")
-					image = BlankPng(480, 120);
+					image = BlankPng;
 			}
 			HttpListenerResponse response = context.Response;
 			if (answer == null && image == null) {
@@ -145,34 +144,6 @@ public static class RecordsServer
 		if (accion == "impresion")
 			return new Dictionary<string, string> { { "codigo", "1" }, { "id_banner", "1" }, { "titulo", "More football" }, { "descripcion", "Try our other football games." } };
 		return new Dictionary<string, string> { { "codigo", accion == "click" ? "1" : "0" } };
-	}
-
-	private static byte[] BlankPng(int width, int height)
-	{
-		MemoryStream pixels = new MemoryStream();
-		using (ZLibStream zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true))
-			zlib.Write(new byte[(width * 4 + 1) * height]);
-		MemoryStream png = new MemoryStream();
-		png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-		Chunk(png, "IHDR", new byte[] { 0, 0, (byte)(width >> 8), (byte)width, 0, 0, (byte)(height >> 8), (byte)height, 8, 6, 0, 0, 0 });
-		Chunk(png, "IDAT", pixels.ToArray());
-		Chunk(png, "IEND", new byte[0]);
-		return png.ToArray();
-	}
-
-	private static void Chunk(MemoryStream png, string type, byte[] data)
-	{
-		byte[] typed = new byte[data.Length + 4];
-		Encoding.ASCII.GetBytes(type).CopyTo(typed, 0);
-		data.CopyTo(typed, 4);
-		png.Write(BigEndian((uint)data.Length));
-		png.Write(typed);
-		png.Write(BigEndian(Crc32.HashToUInt32(typed)));
-	}
-
-	private static byte[] BigEndian(uint value)
-	{
-		return new byte[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
 	}
 
 	private static Record Find(string id)

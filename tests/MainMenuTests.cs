@@ -48,6 +48,9 @@ public class MainMenuTests
 		GlobalData.promo_url = RecordsServer.Start();
 		Host.LoadScene("main_menu");
 		Assert.Equal("1", mobileIntegration.id_banner);
+		Host.Click("fondo_balones");
+		Host.Back();
+		Assert.Equal("main_menu", Host.Scene);
 		Host.Click("newGUI/boton_cargar");
 		Assert.Equal(GlobalData.promo_url + "banner_server.php?id_producto=25&accion=click&id_banner=1&platform=android", Host.OpenedUrls.Single());
 		Assert.Equal(string.Empty, mobileIntegration.id_banner);

@@ -149,13 +149,13 @@ public class MainMenu : DefaultGUI
 
 			GlobalData.loadGoldenBalls();
 			mobileIntegration.GetCrossPromotion();
-			if (mobileIntegration.id_banner != String.Empty)
-				StartCoroutine(downloadTexture());
-			bot_banner_ok = new GUIObject("newGUI/boton_cargar", TextAnchor.MiddleRight, 120, 90, null);
-			bot_banner_cancel = new GUIObject("newGUI/boton_borrar", TextAnchor.MiddleRight, 220, 90, null);
-			rectTextBanner = new Rect(Screen.width / 2, banda.rect.yMin + 20 * yp, Screen.width * 0.45f, 60 * yp);
 			fistTime = false;
 		}
+		if (mobileIntegration.id_banner != String.Empty)
+			StartCoroutine(downloadTexture());
+		bot_banner_ok = new GUIObject("newGUI/boton_cargar", TextAnchor.MiddleRight, 120, 90, null);
+		bot_banner_cancel = new GUIObject("newGUI/boton_borrar", TextAnchor.MiddleRight, 220, 90, null);
+		rectTextBanner = new Rect(Screen.width / 2, banda.rect.yMin + 20 * yp, Screen.width * 0.45f, 60 * yp);
 
 		scrollWidth = 200;
 		scrollCount = 3;

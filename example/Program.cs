@@ -14,6 +14,7 @@ public static class Program
 		Directory.CreateDirectory(save);
 		Host.Reset(save);
 		GlobalData.records_url = GlobalData.promo_url = RecordsServer.Start();
+		RecordsServer.secret_key = GlobalData.secret_key;
 		Scenes.Register();
 		Host.LoadScene(args.Length > 0 ? args[0] : "main_menu");
 		Show();

@@ -1,10 +1,12 @@
-// The game's records server (GlobalData.records_url: new_record.php, rankings.php), listening on 127.0.0.1 and keeping the records it is sent in memory;
+// The game's records server (GlobalData.records_url: new_record.php, rankings.php), listening on 127.0.0.1 and keeping the records it is sent in memory
+// (a record whose check is not the MD5 of name, id, points and the shared secret_key is refused);
 // it also stands in for the cross-promotion server (GlobalData.promo_url: banner_server.php, one banner with a blank image)
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -20,6 +22,7 @@ public static class RecordsServer
 	private static HttpListener listener;
 	private static List<Record> records = new List<Record>();
 	private static int lastId;
+	public static string secret_key;
 	// a blank 4x1 PNG, drawn at the banner's size
 	private static readonly byte[] BlankPng = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 4, 0, 0, 0, 1, 8, 6, 0, 0, 0, 249, 60, 15, 205, 0, 0, 0, 11, 73, 68, 65, 84, 120, 218, 99, 96, 64, 3, 0, 0, 17, 0, 1, 125, 130, 113, 168, 0, 0, 0, 0, 73, 69, 78, 68, 174, 66, 96, 130 };
 
@@ -99,7 +102,8 @@ public static class RecordsServer
 	private static object NewRecord(NameValueCollection q)
 	{
 		int points;
-		if (string.IsNullOrEmpty(q["name"]) || string.IsNullOrEmpty(q["comp"]) || !int.TryParse(q["points"], out points))
+		if (string.IsNullOrEmpty(q["name"]) || string.IsNullOrEmpty(q["comp"]) || !int.TryParse(q["points"], out points)
+		    || q["check"] != Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(q["name"] + q["id"] + q["points"] + secret_key))))
 			return new Dictionary<string, string> { { "result", "-1" } };
 		Record r = Find(q["id"]);
 		if (r == null) {

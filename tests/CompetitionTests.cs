@@ -29,6 +29,7 @@ public class CompetitionTests
 		Host.Click("teams/team_14");
 		Host.Click("newGUI/boton_cargar");
 		GlobalData.records_url = RecordsServer.Start();
+		RecordsServer.secret_key = GlobalData.secret_key;
 		CloseMissions();
 	}
 
@@ -83,6 +84,38 @@ public class CompetitionTests
 		Assert.Equal("0", Value("select count(*) as v from saved_games;"));
 		Assert.Equal("0", Value("select count(*) as v from matches;"));
 		Assert.Equal("select_competition", Host.Scene);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void SavedCompetitionsListDeletesAfterConfirm()
+	{
+		NewSeason();
+		Host.LoadScene("testclick");
+		Host.Click("newGUI/boton_borrar");
+		Host.Click("Yes");
+		Assert.Equal("0", Value("select count(*) as v from saved_games;"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LineupLiftsKeepersSanctionAndSavesOnlyItsSlot()
+	{
+		NewSeason();
+		Host.Click("ball_button");
+		DefaultGUI.database.ExecuteNonQuery("update players_stats set sanction=1 where id_team=14 and lineup=1;");
+		DefaultGUI.database.ExecuteNonQuery("insert into players_stats (id,id_saved_game,id_team) select id,2,14 from players_stats where id_team=14;");
+		GlobalData.addGoldenBalls(1000);
+		Host.LoadScene("match_preview");
+		Host.Click("Lineup");
+		Host.Click((Host.Controls.First(c => c.texture == "newGUI/pastilla_alineacion_sancionat").index - 1).ToString());
+		Host.Click("newGUI/boto_sancio");
+		Host.Click("Purchase");
+		Assert.Equal("0", Value("select sanction as v from players_stats where id_team=14 and id_saved_game=1 and lineup=1;"));
+		Host.Click("newGUI/boton_cargar");
+		Host.Wait(1);
+		Assert.Equal("match_preview", Host.Scene);
+		Assert.Equal("0", Value("select max(lineup) as v from players_stats where id_saved_game=2;"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -204,6 +237,20 @@ public class CompetitionTests
 		Menu(1);
 		Host.Click("International");
 		Assert.True(Shown("Round of 16") && Shown("newGUI/pastilla_qualifying01"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void GroupBoardShowsTwoGroupsOfFour()
+	{
+		NewSeason();
+		DefaultGUI.database.ExecuteNonQuery("update competitions set league_groups=2 where id=1;");
+		DefaultGUI.database.ExecuteNonQuery("delete from league_groups where id_competition=1 and group_number>1;");
+		Host.LoadScene("competition_menu");
+		CloseMissions();
+		Menu(1);
+		Host.Click("International");
+		Assert.True(Shown("Group A") && Host.Controls.Count(c => c.text == "0") >= 4);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -126,6 +126,25 @@ public class FriendlyMatchTests
 	}
 
 	[Fact]
+	public void UnselectedCardIsKeptAndBuyingItAgainAddsOne()
+	{
+		GameRun.Start();
+		Host.Click("FRIENDLY MATCH");
+		Host.Click("ball_button");
+		Host.Click("powercards/card_velocitat");
+		Host.Click("powercards/powerup_velocitatOFF");
+		Host.Click("No");
+		Assert.False(Shown("Sure to unselect powercard"));
+		Host.Click("powercards/powerup_velocitatOFF");
+		Host.Click("OK");
+		Host.Click("powercards/powerup_velocitatOFF");
+		Host.Click("Purchase");
+		Assert.Equal(2, PowerCards(63));
+		Assert.Equal(50, GlobalData.golden_balls);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void NextUsesTheCardsAndKickOffSpendsAGame()
 	{
 		GameRun.Start();

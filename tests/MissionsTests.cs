@@ -117,9 +117,11 @@ public class MissionsTests
 	public void AllMissionsCompleteOffersRestart()
 	{
 		GameRun.Start();
-		PlayerPrefs.SetString("rank_actual", "{\"actual_rank\":\"15\",\"actual_stars\":\"0\"}");
+		PlayerPrefs.SetString("rank_actual", "{\"actual_rank\":\"15\",\"actual_stars\":\"19\"}");
+		Restart();
+		Assert.False(Missions.missions_complete);
 		PlayerPrefs.SetString("mission_create_competition", "{\"id\":\"create_competition\",\"val\":\"1\",\"complete\":\"True\"}");
-		PlayerPrefs.SetString("mission_list_actual", "{\"m1\":\"recibir_gol_1\",\"m2\":\"empezar_carrera\",\"m3\":\"friendly_match\"}");
+		Restart();
 		Restart();
 		Host.Click("centeredlabelwhite");
 		Assert.True(Shown("You have completed all the missions! Start them again?"));

@@ -40,6 +40,8 @@ public class StoreTests
 		Host.Click("BUY");
 		Host.Wait(3);
 		Assert.Equal(coins + 1000, GlobalData.golden_balls);
+		Store.selected_type = 4;
+		Host.LoadScene("store");
 		Assert.Empty(Host.Errors);
 	}
 

@@ -383,7 +383,7 @@ public class Missions : MonoBehaviour {
 	}
 
 	public static void saveActualRank() {
-		string str = "{\"actual_rank\":\""+ actual_rank.id +"\",\"actual_stars\":\""+ actual_stars +"\"}";
+		string str = "{\"actual_rank\":\""+ actual_rank.id +"\",\"actual_stars\":\""+ actual_stars +"\",\"complete\":\""+ missions_complete +"\"}";
 		PlayerPrefs.SetString("rank_actual", str);
 	}
 	
@@ -395,7 +395,7 @@ public class Missions : MonoBehaviour {
 			int rank = 0;
 			if (dic["actual_rank"] != null) rank = int.Parse(dic["actual_rank"].ToString());
 			actual_rank = lista_ranks[rank];
-			if (actual_rank.id + 1 >= lista_ranks.Count) {
+			if (actual_rank.id + 1 >= lista_ranks.Count && dic.ContainsKey("complete") && dic["complete"].ToString() == "True") {
 				missions_complete = true;
 			}
 		}

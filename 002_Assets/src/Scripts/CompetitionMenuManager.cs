@@ -408,6 +408,7 @@ public class CompetitionMenuManager : DefaultGUI {
     public IEnumerator fetchRecords() {
         WWW www = new WWW(GlobalData.records_url + "rankings.php?id=" + GlobalData.currentcompetition.record_id);
 		while (!www.isDone) yield return www;
+		if (www.error != null) yield break;
 		string payload = System.Text.Encoding.UTF8.GetString(www.bytes);
 		PlayerPrefs.SetString("records_of_competition", payload);
     }

@@ -314,6 +314,7 @@ public class SelectCards : DefaultGUI
 			}
 			if (this.cancel_popup.buttonNO())
 			{
+				this.show_cancel_menu = false;
 				this.closePowerMenu();
 			}
 		}
@@ -521,6 +522,8 @@ public class SelectCards : DefaultGUI
 	}
 	public void showCancel(string type)
 	{
+		this.popup_close_type = type;
+		this.show_cancel_menu = true;
 	}
 	public void closePowerMenu()
 	{
@@ -623,6 +626,7 @@ public class SelectCards : DefaultGUI
 			if (GlobalData.golden_balls >= Coins.compra_powercard_small)
 			{
 				DefaultGUI.substractGoldenBalls(Coins.compra_powercard_small, this.buy_title1.text);
+				this.small_card.inc();
 				this.activatePowercard(this.small_card);
 			}
 			else
@@ -638,6 +642,7 @@ public class SelectCards : DefaultGUI
 			if (GlobalData.golden_balls >= Coins.compra_powercard_big)
 			{
 				DefaultGUI.substractGoldenBalls(Coins.compra_powercard_big, this.buy_title2.text);
+				this.big_card.inc();
 				this.activatePowercard(this.big_card);
 			}
 			else

@@ -151,7 +151,7 @@ public class Player{
         db.ExecuteNonQuery("update players_stats set sanction="+sanction+",yellow_cards="+yellow_cards+",red_cards="+red_cards+",injured="+injured+"  where id="+id+" and id_saved_game="+savegame+";");
 		
 		if (saveStats){
-			db.ExecuteNonQuery("update players_stats set goals=goals+"+goals+", assists="+assists+", games_played=games_played+1 where id="+id+" and id_saved_game="+savegame+";");
+			db.ExecuteNonQuery("update players_stats set goals="+goals+", assists="+assists+", games_played=games_played+1 where id="+id+" and id_saved_game="+savegame+";");
 		}
 		return sanction;
 	}

@@ -198,12 +198,14 @@ public class Credits : DefaultGUI
 		gs.alignment = a;
 		float alpha = anim_alpha;
 		Color col = GUI.color;
+		Color prev = col;
 		col.a = alpha;
 		GUI.color = col;
 		gs.normal.textColor = Color.red;
 		GUI.Label(r,titles[t],gs);
 		gs.normal.textColor = c;
 		GUI.Label(r,credits[t],gs);
+		GUI.color = prev;
 	}
 	
 	public override void goBack() {

@@ -327,7 +327,6 @@ public class GlobalData
 			lineup.Add(team.goalkeeper);
 		foreach (Player p in lineup)
 		{
-			p.goals = 0;
 			p.injured = Math.Max(p.injured - 1, 0);
 			p.sanction = 0;
 		}

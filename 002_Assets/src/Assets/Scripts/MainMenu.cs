@@ -178,6 +178,7 @@ public class MainMenu : DefaultGUI
 	{
 		var www = new WWW(GlobalData.promo_url + "images/banners/banner"+mobileIntegration.id_banner+".png");
 		yield return www;
+		if (www.error != null) yield break;
 		txtBanner = www.texture;
 		var h = banda.rect.height * 1.4f;
 		var w = txtBanner.width * h / txtBanner.height;
@@ -386,8 +387,7 @@ public class MainMenu : DefaultGUI
 		{
 			mobileIntegration.trackUIEvent("main_menu","sound",0);
 			fireButtonAnim("sound", sound.rect);
-			if (AdBurst.adsEnabled())
-				sound.setTexture(3 - sound.state);
+			sound.setTexture(3 - sound.state);
 			if (audio_active == 0)
 				audio_active = 1;
 			else

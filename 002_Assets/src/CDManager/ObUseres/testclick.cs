@@ -122,6 +122,18 @@ public class testclick : DefaultGUI {
     }
   }
 
+  public override void CustomPostGUI(){
+    UnityEngine.GUI.enabled = true;
+    if(popupDeleteOn){
+      popDelete.draw();
+      if(popDelete.buttonOK()){
+        competitions[idCompetitionDelete].delete(database);
+        jumpScene("testclick");
+      }
+      if(popDelete.buttonNO()) popupDeleteOn = false;
+    }
+  }
+
   public override void goBack(){
     fireButtonAnim("prev", botPrev.rect);
     jumpScene("main_menu");

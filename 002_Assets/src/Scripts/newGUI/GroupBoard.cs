@@ -73,14 +73,12 @@ public class GroupBoard : DefaultGUI
 		tit1 = new Rect (box1.rect.xMin + colspos[0]*xp, box1.rect.yMin + 0*yp, 310*xp, 40*yp);
 		tit2 = new Rect (box2.rect.xMin + 20*xp, box2.rect.yMin + 4*yp, 310*xp, 40*yp);
 		
-		rows = new Rect[competition.league_groups];
 		bolas = new GUIObject[competition.league_groups];
 		
 		int i;
 		for (i= 0; i < competition.league_groups; i++){
 			standings[i] = database.ExecuteQuery("select * from league_groups where group_number="+i+" and id_saved_game="+GlobalData.currentcompetition.id+" and id_competition="+competition.id+" order by points desc, (goals_favour-goals_against) desc, goals_favour desc;");
 			
-			rows[i] = new Rect (box1.rect.xMin + colspos[0]*xp, box1.rect.yMin + 40*yp+i*45*yp, 310*xp, 40*yp);
 			bolas[i] = new GUIObject("newGUI/bola_blanca",TextAnchor.UpperLeft, (box1.rect.xMin+box1.rect.width/2)/xp+(competition.league_groups*-10+20*i), (box1.rect.yMax)/yp + 0, null);
 			bolas[i].loadTexture2("newGUI/bola_roja");
 		}
@@ -88,6 +86,9 @@ public class GroupBoard : DefaultGUI
 		bprev = new GUIObject("newGUI/boton_previous_petit",TextAnchor.UpperLeft,(box1.rect.xMin+box1.rect.width/2)/xp+(competition.league_groups*-10-40)-18, (box1.rect.yMax)/yp-20, null);
 		bnext = new GUIObject("newGUI/boton_next_petit",TextAnchor.UpperLeft,(box1.rect.xMin+box1.rect.width/2)/xp+(competition.league_groups*10+20)-18, (box1.rect.yMax)/yp-20, null);
 		
+		rows = new Rect[standings[0].Rows.Count];
+		for (i= 0; i < rows.Length; i++)
+			rows[i] = new Rect (box1.rect.xMin + colspos[0]*xp, box1.rect.yMin + 40*yp+i*45*yp, 310*xp, 40*yp);
 		
 		teams = new Team[competition.league_groups,standings[0].Rows.Count];
 		teamsgames = new Team[competition.league_groups,standings[0].Rows.Count];

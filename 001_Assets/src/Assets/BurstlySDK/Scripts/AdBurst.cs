@@ -84,6 +84,6 @@ public class AdBurst : MonoBehaviour {
 		if(!ads_enabled)
 			return 0;
 
-		return BurstlyCurrency.getBalance("golden_footballs");
+		return BurstlyCurrency.getBalance(type);
 	}
 }

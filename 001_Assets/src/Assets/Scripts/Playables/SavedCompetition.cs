@@ -479,7 +479,7 @@ public class SavedCompetition
 	{
 		DataTable dt=GlobalData.database.ExecuteQuery("select id_team from league_groups" +
 		                                                " where id_saved_game="+this.id+
-		                                                " and id_competition="+this.id_competition+
+		                                                " and id_competition="+comp.id+
 		                                                " order by points desc,(goals_favour-goals_against) desc, goals_favour desc, id_team desc limit "+num_winners+";");
 		int[] winners=new int[num_winners];
 		int n_winner=0;

@@ -170,6 +170,8 @@ public class SqliteDatabase {
 			throw new SqliteException("SQLite database is not open.");
 		}
 		
+		if (null != this.reader) this.reader.Close();
+		if (null != this.dbcmd) this.dbcmd.Dispose();
 		this.dbcmd = this.dbcon.CreateCommand();
 		this.dbcmd.CommandText = query;
 		this.reader = this.dbcmd.ExecuteReader();
@@ -187,6 +189,8 @@ public class SqliteDatabase {
 		{
 			throw new SqliteException("SQLite database is not open.");
 		}
+		if (null != this.reader) this.reader.Close();
+		if (null != this.dbcmd) this.dbcmd.Dispose();
 		this.dbcmd = this.dbcon.CreateCommand();
 		this.dbcmd.CommandText = query;
 		this.reader = this.dbcmd.ExecuteReader();

@@ -636,7 +636,7 @@ public class GUIObject {
 
 	public virtual void  moveTo ( float x, float y ){
 		rect.x = x - tx.width/2 * DefaultGUI.xp;
-		rect.y = y - tx.width/2 * DefaultGUI.yp;
+		rect.y = y - tx.height/2 * DefaultGUI.yp;
 	}
 
 	public virtual void  moveToTop ( float x, float y ){
@@ -2328,7 +2328,7 @@ public class GUIGoldCost {
 	}
 
 	public virtual void  draw ( ){
-		if ( RuntimeServices.EqualityOperator(this.cost, 0) )
+		if ( RuntimeServices.EqualityOperator(this.cost, "0") )
 			return;
 		if ( ! is_money )
 			image.draw ( );
@@ -3213,10 +3213,10 @@ public class GUIPlayer {
 		dorsal = RuntimeServices.op_Addition(player.dorsal, "");
 		setPastilla ( pastilla );
 		average = new GUIObject ( "newGUI/fondo_energia", TextAnchor.UpperLeft, back.rect.xMin/DefaultGUI.xp+23, back.rect.yMin/DefaultGUI.yp+1, null );
+		animation_base_width = average.rect.width;
 		average.rect.width = average.rect.width * player.average / 99;
 		average.rect.height = average.rect.height * 2;
 		average_color = getColorBarra ( player.average );
-		animation_base_width = average.rect.width;
 
 		string t = "icon_tarjetas01";
 		if ( player.sanction > 0 )

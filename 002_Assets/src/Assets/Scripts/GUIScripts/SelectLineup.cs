@@ -160,7 +160,7 @@ public class SelectLineup : DefaultGUI {
 		
 		
 		
-		tit_substitutes=new GUILabel(TextAnchor.UpperLeft, LocaleManager.getLiteral("Substitutes"),"leftlabelblack",scrollRectY.xMin/xp, scrollRectYPlayer.yMax/xp,200,35);
+		tit_substitutes=new GUILabel(TextAnchor.UpperLeft, LocaleManager.getLiteral("Substitutes"),"leftlabelblack",scrollRectY.xMin/xp, scrollRectYPlayer.yMax/yp,200,35);
 	}
 	
 	public override void startAnimUpdate(float size) {
@@ -384,7 +384,7 @@ public class SelectLineup : DefaultGUI {
 			}
 		}
 		for(int i=0;i<face_ref.Length;i++){
-		if(face_ref[i]!=null)
+		if(face_ref[i]!=null && i!=player_flotante)
 			if(face_ref[i].player.id==DefaultGUI.object_popGoldenBalls){
 					if(DefaultGUI.referer_popGoldenBalls=="compra_sancion"){
 						but_sanction[1].alpha=0.3f;
@@ -419,7 +419,7 @@ public class SelectLineup : DefaultGUI {
 		if(!player.canPlay()){
 			c = Color.red;c.a=0.5f;
 			drawPijama(0, (yp2*cont-2)*yp, scrollRectY.width, yp2*yp, c);
-		}else if(player_selected>=0 && player_selected!=cont && player_selected<=10 && lineup_colors[player_selected]==player.rol){
+		}else if(player_selected>=0 && player_selected2!=cont && player_selected<=10 && lineup_colors[player_selected]==player.rol){
 			c=color_orange;
 			drawPijama(0, (yp2*cont-2)*yp, scrollRectY.width, yp2*yp, c);
 		}
@@ -472,19 +472,19 @@ public class SelectLineup : DefaultGUI {
 	public static void saveLineup(SqliteDatabase db, Team t){//callback de guardado de alineacion al completar cuenta regresiva
 		if(GlobalData.currentcompetition==null||GlobalData.currentcompetition.id_competition==0) return;
 		if(t.goalkeeper!=null){
-			t.goalkeeper.lineup=0;
-			db.ExecuteQuery("update players_stats set lineup=1 where id="+t.goalkeeper.id+";");
+			t.goalkeeper.lineup=1;
+			db.ExecuteQuery("update players_stats set lineup=1 where id="+t.goalkeeper.id+" and id_saved_game="+GlobalData.currentcompetition.id+";");
 		}
 		int cont=2;
 		foreach(Player p in t.players){		
 			if(p == null) Debug.Log("SelectLineup.saveLineup 7 is null");
 			p.lineup=cont;
-			db.ExecuteQuery("update players_stats set lineup="+cont+" where id="+p.id+";");
+			db.ExecuteQuery("update players_stats set lineup="+cont+" where id="+p.id+" and id_saved_game="+GlobalData.currentcompetition.id+";");
 			cont++;
 		}	
 		foreach(Player p in t.substitutes){
 			p.lineup=cont;
-			db.ExecuteQuery("update players_stats set lineup="+cont+" where id="+p.id+";");
+			db.ExecuteQuery("update players_stats set lineup="+cont+" where id="+p.id+" and id_saved_game="+GlobalData.currentcompetition.id+";");
 		    cont++;
 		  }
 	}

@@ -361,7 +361,7 @@ public class SummaryMatch : DefaultGUI {
 		string name = PlayerPrefs.GetString("CareerPlayerName", LocaleManager.getLiteral("Player name"));
 
 		byte[] bytesToEncode = System.Text.Encoding.UTF8.GetBytes(name + GlobalData.currentcompetition.record_id + GlobalData.currentcompetition.points + GlobalData.secret_key);
-		string md5 = System.Convert.ToBase64String(bytesToEncode);
+		string md5 = System.Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(bytesToEncode));
 		string url = GlobalData.records_url + "new_record.php" + "?id=" + GlobalData.currentcompetition.record_id
 		                                + "&name=" + WWW.EscapeURL(name)
 		                                + "&level=" + Missions.actual_rank.id 

@@ -346,7 +346,7 @@ public class Store : DefaultGUI{
 
 			bool show_button = true;
 
-			if (selected_type == 4 && players[offset].id_team_new == GlobalData.currentcompetition.user_team)
+			if (selected_type == 4 && players[offset] != null && players[offset].id_team_new == GlobalData.currentcompetition.user_team)
 				show_button = false;
 
 			if(show_button && buybuttons[offset].button()){

@@ -132,7 +132,7 @@ public class CareerOptions : DefaultGUI
         if (player_name.Length > 18)
             player_name = player_name.Substring(0, 18);
 
-        team_name = DefaultGUI.InputText(team_name, false,input_rect_team, 2, LocaleManager.getLiteral("Player_team"));
+        team_name = DefaultGUI.InputText(team_name, false,input_rect_team, 2, LocaleManager.getLiteral("Team name"));
         if (team_name.Length > 18)
             team_name = team_name.Substring(0, 18);
 

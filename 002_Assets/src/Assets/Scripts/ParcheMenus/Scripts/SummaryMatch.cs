@@ -376,6 +376,7 @@ public class SummaryMatch : DefaultGUI {
 		{
 			yield return www;
 		}
+		if (www.error != null) yield break;
 
 		var new_id = (System.Collections.Hashtable)JSONParse.JSONParse(www.text);
 		if (new_id["result"] != null 

@@ -24,12 +24,12 @@ public class LocaleManager{
 
 	public static void loadLocale(String locale_name){
 		Boolean success=false;
-		TextAsset java_asset = (TextAsset)Resources.Load("locales/"+locale_name);
-		if(java_asset==null && locale_name!="en"){
+		TextAsset locale_asset = (TextAsset)Resources.Load("locales/"+locale_name);
+		if(locale_asset==null && locale_name!="en"){
 			loadLocale("en");
 			return;
 		}
-		Dictionary<String, System.Object> data=(Dictionary<String,System.Object>)JsonParser.JsonDecode(java_asset.text, ref success);
+		Dictionary<String, System.Object> data=(Dictionary<String,System.Object>)JsonParser.JsonDecode(locale_asset.text, ref success);
 		if(success){
 			locale=data;
 			current_locale_name=locale_name;
@@ -40,29 +40,26 @@ public class LocaleManager{
 	}
 
 	public static String getLiteral(String key, String lab1, String val1){
-		String key_=key;
 		Dictionary<String, String> labels=new Dictionary<string, string>();
 		labels.Add(lab1, val1);
-		return getLiteral(key_, labels);
+		return getLiteral(key, labels);
 
 	}
 
 	public static String getLiteral(String key, String lab1, String val1, String lab2, String val2){
-		String key_=key;
 		Dictionary<String, String> labels=new Dictionary<string, string>();
 		labels.Add(lab1, val1);
 		labels.Add(lab2, val2);
-		return getLiteral(key_, labels);
+		return getLiteral(key, labels);
 		
 	}
 
 	public static String getLiteral(String key, String lab1, String val1, String lab2, String val2, String lab3, String val3){
-		String key_=key;
 		Dictionary<String, String> labels=new Dictionary<string, string>();
 		labels.Add(lab1, val1);
 		labels.Add(lab2, val2);
 		labels.Add(lab3, val3);
-		return getLiteral(key_, labels);
+		return getLiteral(key, labels);
 		
 	}
 	

@@ -29,7 +29,7 @@ public class GuiStaticFunctions : MonoBehaviour{
 		if(color){
 			textstyle.normal.textColor=default_color;
 		}else{
-			float escalado=(float)Mathf.Round((float)Screen.width/800);
+			float escalado=Mathf.Round((float)Screen.width/800);
 			textstyle.normal.textColor=shadowColor;
 			r.y-=1*escalado;r.x-=1*escalado;GUI.Label(r,text,textstyle);r.y+=2*escalado;GUI.Label(r,text,textstyle);r.x+=2*escalado;GUI.Label(r,text,textstyle);r.y-=2*escalado;GUI.Label(r,text,textstyle);	r.x-=1*escalado;
 			r.y+=1*escalado; r.y-=1*escalado;GUI.Label(r,text,textstyle);r.y+=2*escalado;GUI.Label(r,text,textstyle);r.y-=1*escalado;

@@ -25,8 +25,8 @@ public class Tactic
 		byte[] bb = ta.bytes;
 		int i=9;//byte donde empiezan las posiciones;
 		for (int cnt = i; cnt < bb.Length-11; cnt++) {
-			int one = (((int)bb[cnt]) & 240) >> 4;
-			int two = ((int)bb[cnt]) & 15;
+			int one = (bb[cnt] & 240) >> 4;
+			int two = bb[cnt] & 15;
 			int tipo=cnt-i;
 			int n_jugador = (int)Mathf.Floor(tipo/35);
 			int valor=tipo%5 + 1;

@@ -314,7 +314,7 @@ public class SavedCompetition
 		{
 			equiposLocales[n_team]=teams_tabla[n_team];
 		}
-		n_team=(int)n_teams/2-1;
+		n_team=n_teams/2-1;
 		equiposVisitantes[n_team]=teams_tabla[n_teams/2];
 		for(;n_team>0;n_team--)
 		{
@@ -334,7 +334,7 @@ public class SavedCompetition
 			n_jornada++;
 			int equipoD=equiposLocales[n_teams/2 - 1];
 			int equipoH=equiposVisitantes[0];
-			n_team=(int)n_teams/2-1;
+			n_team=n_teams/2-1;
 			for(;n_team>0;n_team--)
 			{
 				//D
@@ -342,15 +342,15 @@ public class SavedCompetition
 			}
 			equiposLocales[1]=equipoH;
 			n_team=0;
-			for(;n_team>=0&&n_team<(int)n_teams/2-1;n_team++)
+			for(;n_team>=0&&n_team<n_teams/2-1;n_team++)
 			{
 				//H
 				equiposVisitantes[n_team]=equiposVisitantes[n_team+1];
 			}
-			equiposVisitantes[(int)n_teams/2 -1]=equipoD;
+			equiposVisitantes[n_teams/2 -1]=equipoD;
 			
 			n_team=0;
-			for(;n_team<(int)n_teams/2;n_team++)
+			for(;n_team<n_teams/2;n_team++)
 			{
 				if((n_jornada%2)==0)
 				{

@@ -188,8 +188,8 @@ public class mobileIntegration
 	public static float ScaledDensity { get; protected set; }	// A scaling factor for fonts displayed on the display. 
 	public static float XDPI { get; protected set; }			// The exact physical pixels per inch of the screen in the X dimension. 
 	public static float YDPI { get; protected set; }			// The exact physical pixels per inch of the screen in the Y dimension. 
-	public static float RealSizeX { get { return (float)WidthPixels/(float)XDPI; } protected set {} }	// The real size of the display X = WidthPixels/XDPI
-	public static float RealSizeY { get { return (float)HeightPixels/(float)YDPI; } protected set {} }	// The real size of the display Y = HeightPixels/YDPI
+	public static float RealSizeX { get { return (float)WidthPixels/XDPI; } protected set {} }	// The real size of the display X = WidthPixels/XDPI
+	public static float RealSizeY { get { return (float)HeightPixels/YDPI; } protected set {} }	// The real size of the display Y = HeightPixels/YDPI
 	
 	/// <summary>
 	/// Android Only - Queries the display to determine the display dimensions via DisplayMetrics.
@@ -294,11 +294,7 @@ public class mobileIntegration
 	
 	//Google Games
 	public static bool isLoggedGames() {
-		bool result = false;
-		
-		result = currentActivity.Call<bool>("isSignedIn");
-		
-		return result;
+		return currentActivity.Call<bool>("isSignedIn");
 	}
 	
 	public static void signInGames() {
@@ -330,43 +326,23 @@ public class mobileIntegration
 	}
 
 	public static string getShowNameGame() {
-		string result = "";
-		
-		result = currentActivity.Call<string>("getShowNameGame");
-		
-		return result;
+		return currentActivity.Call<string>("getShowNameGame");
 	}
 	
 	public static string getAvatarUrlGame(bool highres) {
-		string result = "";
-		
-		result = currentActivity.Call<string>("getAvatarUrlGame",highres);
-		
-		return result;
+		return currentActivity.Call<string>("getAvatarUrlGame",highres);
 	}
 	
 	public static string getLeaderboardsDataTopGame() {
-		string result = "";
-		
-		result = currentActivity.Call<string>("getLeaderboardsDataTopGame");
-		
-		return result;
+		return currentActivity.Call<string>("getLeaderboardsDataTopGame");
 	}
 	
 	public static string getLeaderboardsDataCenteredGame() {
-		string result = "";
-		
-		result = currentActivity.Call<string>("getLeaderboardsDataCenteredGame");
-		
-		return result;
+		return currentActivity.Call<string>("getLeaderboardsDataCenteredGame");
 	}
 	
 	public static string getLeaderboardMetaDataFriendsGame() {
-		string result = "";
-		
-		result = currentActivity.Call<string>("getLeaderboardMetaDataFriendsGame");
-		
-		return result;
+		return currentActivity.Call<string>("getLeaderboardMetaDataFriendsGame");
 	}
 	
 	//fetch new image
@@ -375,11 +351,7 @@ public class mobileIntegration
 	}
 	
 	public static bool isLoadedImageGame(string location) {
-		bool result = false;
-		
-		result = currentActivity.Call<bool>("isLoadedImageGame",location);
-		
-		return result;
+		return currentActivity.Call<bool>("isLoadedImageGame",location);
 	}
 	
 	public static Texture2D getLoadedImageGame(string location) {

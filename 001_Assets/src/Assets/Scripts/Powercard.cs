@@ -14,61 +14,61 @@ public class Powercard {
 		//use a switch to find the name & image of this card (we could also use arrays, but switch is better to work with 
 		//multilanguage text
 		switch (this.type){
-		case 61: 
+		case Powercards.type_shoot_small: 
 			this.name="powercard_shoot_small";
 			this.val = 25;
 			this.icon = "powercards/card_xutar";
 			this.coins = 150;
 			break;
-		case 62:
+		case Powercards.type_shoot_big:
 			this.name="powercard_shoot_big";	
 			this.val = 50;
 			this.icon = "powercards/card_xutar50";
 			this.coins = 300;
 			break;
-		case 63:
+		case Powercards.type_speed_small:
 			this.name="powercard_speed_small";
 			this.val = 25;
 			this.icon = "powercards/card_velocitat";
 			this.coins = 150;
 			break;
-		case 64:
+		case Powercards.type_speed_big:
 			this.name="powercard_speed_big";
 			this.val = 50;
 			this.icon = "powercards/card_velocitat50";
 			this.coins = 300;
 			break;
-		case 65:
+		case Powercards.type_defense_small:
 			this.name="powercard_defense_small";	
 			this.val = 25;
 			this.icon = "powercards/card_defensa";
 			this.coins = 150;
 			break;
-		case 66:
+		case Powercards.type_defense_big:
 			this.name="powercard_defense_big";	
 			this.val = 50;
 			this.icon = "powercards/card_defensa50";
 			this.coins = 300;
 			break;
-		case 67:
+		case Powercards.type_resistance_small:
 			this.name="powercard_resistance_small";
 			this.val = 25;
 			this.icon = "powercards/card_resistencia";
 			this.coins = 150;
 			break;
-		case 68:
+		case Powercards.type_resistance_big:
 			this.name="powercard_resistance_big";
 			this.val = 50;
 			this.icon = "powercards/card_resistencia50";
 			this.coins = 300;
 			break;
-		case 69:
+		case Powercards.type_technique_small:
 			this.name="powercard_technique_small";
 			this.val = 25;
 			this.icon = "powercards/card_tecnica";
 			this.coins = 150;
 			break;
-		case 70:
+		case Powercards.type_technique_big:
 			this.name="powercard_technique_big";
 			this.val = 50;
 			this.icon = "powercards/card_tecnica50";

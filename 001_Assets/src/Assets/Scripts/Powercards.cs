@@ -16,7 +16,7 @@ public class Powercards {
 	public const int type_technique_small = 69; 
 	public const int type_technique_big = 70;
 	
-	public static int[] types_list ={61,62,63,64,65,66,67,68,69,70};
+	public static int[] types_list ={type_shoot_small,type_shoot_big,type_speed_small,type_speed_big,type_defense_small,type_defense_big,type_resistance_small,type_resistance_big,type_technique_small,type_technique_big};
 		
 	public static int getIndexType(int t){
 		switch (t){

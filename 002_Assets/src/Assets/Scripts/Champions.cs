@@ -53,8 +53,8 @@ public class Champions : DefaultGUI
     {
         if (!this.init_shirts)
         {
-            System.Int32 i = 0;
-            System.Int32 players_index = 0;
+            int i = 0;
+            int players_index = 0;
             UnityEngine.GameObject[] players_GO = UnityEngine.GameObject.FindGameObjectsWithTag("Player");
 
             i = 0;
@@ -99,7 +99,7 @@ public class Champions : DefaultGUI
 
     public override void goBack()
     {
-        ((UnityEngine.AudioSource)this.audio).Stop();
+        this.audio.Stop();
         MyUnitySingleton.playMusic();
         base.fireButtonAnim("prev", DefaultGUI.botPrev.rect);
         

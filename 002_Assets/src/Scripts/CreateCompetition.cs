@@ -94,7 +94,7 @@ public class CreateCompetition : DefaultGUI {
 					GlobalData.state = GameState.COMPETITION;
 					GlobalData.currentcompetition = competitions[i];
 					GlobalData.currentcompetition.loadCompetitions(database);
-					TutorialBeginner.successTutorialState(0);
+					TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_WELCOME);
 					jumpScene("competition_menu");	
 				}
 			}

@@ -85,7 +85,7 @@ public class MatchOptions : DefaultGUI {
 				GlobalData.currentcompetition.save(database);
 				GlobalData.currentcompetition.loadCompetitions(database);
 				GlobalData.state = GameState.competition;
-				TutorialBeginner.successTutorialState(0);
+				TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_WELCOME);
 				jumpScene("competition_menu");	
 			} else if (GlobalData.state == GameState.competition) {
 				if(bFromComp){

@@ -2,7 +2,7 @@ public class GenAllEscuts : DefaultGUI {
 	public UnityEngine.GameObject generador;
 	DataTable teams;
 	int current;
-	bool init_shirts = false;
+	bool generated = false;
 	GenEscuts gen;
 
 	public override void CustomStart(){
@@ -13,12 +13,12 @@ public class GenAllEscuts : DefaultGUI {
 	}
 
 	public override void CustomUpdate(){
-		if(!init_shirts) {
+		if(!generated) {
 			Team t = Team.loadTeam(teams.Rows[current]);
 			gen.setColors(t.col_base, t.col_overlay, t.col_dorsal, t.shirt_type, "c:\\escuts\\" + t.flag + ".png");
 			current++;
 			if(current >= teams.Rows.Count)
-				init_shirts = true;
+				generated = true;
 		}
 	}
 }

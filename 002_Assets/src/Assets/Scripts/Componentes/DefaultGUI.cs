@@ -267,8 +267,7 @@ public class GUIObject {
 	}
 
 	public virtual void  setTutorial ( bool tut, DefaultGUI.TutorialState tutstat ){
-		DefaultGUI.GUIObject d = this;
-		d.setTutorial ( tut, tutstat, 0, 0 );
+		this.setTutorial ( tut, tutstat, 0, 0 );
 	}
 	
 	public virtual void  setTutorial ( bool tut, DefaultGUI.TutorialState tutstat, float offx, float offy ){
@@ -979,7 +978,7 @@ public virtual void  Start (  ){
 		r = 0;
 	DefaultGUI.hintLabel.text = LocaleManager.getLiteral(DefaultGUI.loadingHints[r]);
 	if ( Missions.misiones_cumplidas.Count > 0 ){
-		if ( TutorialBeginner.current_tutorial == 19){
+		if ( TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_END){
 			DefaultGUI.mission_menu.setShow( true );
 		}
 	}
@@ -1159,10 +1158,9 @@ public virtual void  OnGUI (  ){
 
 	GUI.skin = DefaultGUI.default_skin;
 	GUI.depth = (int)(this.gui_depth);
-	float c = this.alpha;
 	Color col = GUI.color;
 	float al;
-	col.a = al = c;
+	col.a = al = this.alpha;
 	GUI.color = col;
 
 	if ( mission_menu.show || show_popGoldenBalls || DefaultGUI.botHomePopup_visible ){
@@ -1179,10 +1177,9 @@ public virtual void  OnGUI (  ){
 
 	this.CustomGUI ( );
 
-	float c2 = this.alpha;
 	Color col2 = GUI.color;
 	float al2;
-	col2.a = al2 = c2;
+	col2.a = al2 = this.alpha;
 	GUI.color = col2;
 
 	if ( this.hasTitle ){
@@ -1353,19 +1350,17 @@ public virtual void  OnGUI (  ){
 					DefaultGUI.entrenador_tutorial.draw();
 
 					float act_alpha = GUI.color.a;
-					float af = d;
 					Color col4 = GUI.color;
 					float al5;
-					col4.a = al5 = af;
+					col4.a = al5 = d;
 					GUI.color = col4;
 
 					GuiStaticFunctions.default_color = Color.white;
 					GuiStaticFunctions.showLabel ( 0, Screen.height - 90*DefaultGUI.yp, Screen.width, 90*DefaultGUI.yp, 28, DefaultGUI.tutorial_text_tut, false, GuiStaticFunctions.style_30 );
 
-					float afa = act_alpha;
 					Color col5 = GUI.color;
 					float al6;
-					col5.a = al6 = afa;
+					col5.a = al6 = act_alpha;
 					GUI.color = col5;
 					GUI.depth = (int)this.gui_depth;
 				}
@@ -2294,9 +2289,9 @@ public class GUILabel : GUIObject {
             return false;
 		}
 		else{
-			bool finished = GUI.Button( rect, "", this.style);
+			bool pressed = GUI.Button( rect, "", this.style);
 			draw();
-			return finished;
+			return pressed;
 		}
 	}
 }
@@ -2367,10 +2362,9 @@ public class GUIGold {
 	
 	public virtual void  draw ( ){
 		float c = GUI.color.a;
-		float al = alpha;
 		Color col = GUI.color;
 		float al2;
-		col.a = al2 = al;
+		col.a = al2 = alpha;
 		GUI.color = col;
 
 		if ( has_shadow ){
@@ -2407,10 +2401,9 @@ public class GUIGold {
 		}
 		this.image.drawShrink(3);
 
-		float al3 = c;
 		col = GUI.color;
 		float al4;
-		col.a = al4 = al3;
+		col.a = al4 = c;
 		GUI.color = col;
 	}
 
@@ -2597,12 +2590,12 @@ public class GUIMenuMission {
 					
 					if ( show ){
 						MyUnitySingleton.playShowMission ( );
-						TutorialBeginner.successTutorialState ( 6 );
+						TutorialBeginner.successTutorialState ( TutorialBeginner.TUTORIAL_MISIONES );
 						mission_bg.is_tutorial = false;
 					}
 					else{
 						MyUnitySingleton.playHideMission ( );
-						TutorialBeginner.successTutorialState ( 7 );
+						TutorialBeginner.successTutorialState ( TutorialBeginner.TUTORIAL_MISIONES_COMPLETAS );
 					}
 				}
 			}
@@ -3102,8 +3095,7 @@ public class GUIPlayer {
 	}
 
 	public virtual void  setPastilla (  ){
-		DefaultGUI.GUIPlayer gp = this;
-		back.setTexture1 ( gp.getPastillaPosition() );
+		back.setTexture1 ( this.getPastillaPosition() );
 	}
 
 	public virtual Texture getPastilla (  ){

@@ -25,8 +25,8 @@ protected static DefaultGUI.GUIObject footerBar;
 
 protected static DefaultGUI.GUILabel userBarName;
 protected static DefaultGUI.GUIObject userBarSeparator1;
-protected static DefaultGUI.GUIObject userBarMoneyIcon;
-protected static DefaultGUI.GUILabel userBarMoney;
+protected static DefaultGUI.GUIObject userBarRankIcon;
+protected static DefaultGUI.GUILabel userBarRank;
 protected static DefaultGUI.GUIObject userBarSeparator2;
 protected static DefaultGUI.GUIObject userBarGoldenBallIcon;
 protected static DefaultGUI.GUILabel userBarGoldenBall;
@@ -129,9 +129,9 @@ public static SqliteDatabase database;
 public static DefaultGUI.GUIMenuMission mission_menu;
 public static DefaultGUI.GUIPremioBalones gb_rewards_menu;
 protected static DefaultGUI.GUIPopUp popGoldenBalls;
-protected static int balonesSkipLevel;
-protected static int indexSkipLevel;
-protected static bool solveSkipLevel;
+protected static int balonesSkipMission;
+protected static int indexSkipMission;
+protected static bool solveSkipMission;
 public static iPhoneKeyboard keyboard;
 
 public static DefaultGUI.TutorialState tutorial_state;
@@ -313,13 +313,11 @@ public class GUIObject {
 			return;
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		GUI.DrawTexture ( rect, tx, ScaleMode.StretchToFill);
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -339,13 +337,11 @@ public class GUIObject {
 
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		GUI.DrawTexture ( rect_shrink, tx, ScaleMode.StretchToFill);
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -354,13 +350,11 @@ public class GUIObject {
 			return;
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		GUI.DrawTexture ( rect, tx, ScaleMode.ScaleToFit);
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -371,51 +365,37 @@ public class GUIObject {
         float b = GUI.color.b;
 
         Color col = GUI.color;
-        float al1;
-        col.a = al1 = alpha;
+        col.a = alpha;
         GUI.color = col;
 
-        float r2;
         col = GUI.color;
-        r2 = 0;
-        col.r = r2;
+        col.r = 0;
         GUI.color = col;
 
-        float g2;
         col = GUI.color;
-        g2 = 0;
-        col.g = g2;
+        col.g = 0;
         GUI.color = col;
 
-        float b2;
         col = GUI.color;
-        b2 = 0;
-        col.b = b2;
+        col.b = 0;
         GUI.color = col;
 
         GUI.DrawTexture ( rect, tx, ScaleMode.ScaleToFit);
 
-        float al2;
         col = GUI.color;
-        col.a = al2 = c;
+        col.a = c;
         GUI.color = col;
 
-        float r3;
         col = GUI.color;
-        r3 = r;
-        col.r = r3;
+        col.r = r;
         GUI.color = col;
 
-        float g3;
         col = GUI.color;
-        g3 = g;
-        col.g = g3;
+        col.g = g;
         GUI.color = col;
 
-        float b3;
         col = GUI.color;
-        b3 = b;
-        col.b = b3;
+        col.b = b;
         GUI.color = col;
     }
 
@@ -424,13 +404,11 @@ public class GUIObject {
 			return;
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		GUI.DrawTexture ( rect, (state == 1)? tx : tx2 , ScaleMode.ScaleToFit);
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -445,13 +423,11 @@ public class GUIObject {
 
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		GUI.DrawTexture ( rect_shrink, tx);
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -469,13 +445,11 @@ public class GUIObject {
 			return;
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		GUI.Label(rect, label, st );
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -484,14 +458,12 @@ public class GUIObject {
 			return;
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		st.normal.background = (Texture2D)tx;
 		GUI.Label(rect, tit, st );
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -537,13 +509,11 @@ public class GUIObject {
 
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al;
-		col.a = al = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		response = GUI.Button( rect, label, st);
 		col = GUI.color;
-		float al2;
-		col.a = al2 = c;
+		col.a = c;
 		GUI.color = col;
 
 		if ( response == true){
@@ -566,13 +536,11 @@ public class GUIObject {
 		float c = GUI.color.a;
 		bool retvalue;
 		Color col = GUI.color;
-		float al2;
-		col.a = al2 = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		retvalue = GUI.Button ( rect_shrink, label, st);
 		col = GUI.color;
-		float al3;
-		col.a = al3 = c;
+		col.a = c;
 		GUI.color = col;
 		return retvalue;
 	}
@@ -733,9 +701,9 @@ public static void loadSkin (  ){
 		DefaultGUI.userBarGoldenBallIcon = new DefaultGUI.GUIObject ( "newGUI/fondo_balones", TextAnchor.UpperRight, 8, 15, null );
 		DefaultGUI.userBarSeparator2 = new DefaultGUI.GUIObject ( "newGUI/title_separator", TextAnchor.UpperRight, (Screen.width - DefaultGUI.userBarGoldenBallIcon.rect.xMin )/DefaultGUI.xp+6, DefaultGUI.userBarGoldenBallIcon.rect.yMin/DefaultGUI.yp, null );
 		DefaultGUI.userBarSeparator2.rect.y = DefaultGUI.userBarGoldenBallIcon.rect.yMin + DefaultGUI.userBarGoldenBallIcon.rect.height/2 - DefaultGUI.userBarSeparator2.rect.height/2;
-		DefaultGUI.userBarMoneyIcon = new DefaultGUI.GUIObject ( "newGUI/fondo_dinero", TextAnchor.UpperRight, (Screen.width - DefaultGUI.userBarSeparator2.rect.xMin )/DefaultGUI.xp+6, DefaultGUI.userBarGoldenBallIcon.rect.yMin/DefaultGUI.yp, null );
-		DefaultGUI.userBarSeparator1 = new DefaultGUI.GUIObject ( "newGUI/title_separator", TextAnchor.UpperRight, (Screen.width - DefaultGUI.userBarMoneyIcon.rect.xMin )/DefaultGUI.xp+6, DefaultGUI.userBarSeparator2.rect.yMin/DefaultGUI.yp, null );
-		DefaultGUI.userBarMoney = new DefaultGUI.GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral(Missions.actual_rank.name), "centeredlabelwhite", DefaultGUI.userBarMoneyIcon.rect.xMin/DefaultGUI.xp, (DefaultGUI.userBarMoneyIcon.rect.yMin)/DefaultGUI.yp+2, (DefaultGUI.userBarMoneyIcon.rect.width)/DefaultGUI.xp, DefaultGUI.userBarMoneyIcon.rect.height/DefaultGUI.yp  );
+		DefaultGUI.userBarRankIcon = new DefaultGUI.GUIObject ( "newGUI/fondo_dinero", TextAnchor.UpperRight, (Screen.width - DefaultGUI.userBarSeparator2.rect.xMin )/DefaultGUI.xp+6, DefaultGUI.userBarGoldenBallIcon.rect.yMin/DefaultGUI.yp, null );
+		DefaultGUI.userBarSeparator1 = new DefaultGUI.GUIObject ( "newGUI/title_separator", TextAnchor.UpperRight, (Screen.width - DefaultGUI.userBarRankIcon.rect.xMin )/DefaultGUI.xp+6, DefaultGUI.userBarSeparator2.rect.yMin/DefaultGUI.yp, null );
+		DefaultGUI.userBarRank = new DefaultGUI.GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral(Missions.actual_rank.name), "centeredlabelwhite", DefaultGUI.userBarRankIcon.rect.xMin/DefaultGUI.xp, (DefaultGUI.userBarRankIcon.rect.yMin)/DefaultGUI.yp+2, (DefaultGUI.userBarRankIcon.rect.width)/DefaultGUI.xp, DefaultGUI.userBarRankIcon.rect.height/DefaultGUI.yp  );
 		DefaultGUI.userBarGoldenBall = new DefaultGUI.GUILabel ( TextAnchor.UpperLeft, "10000", "rightlabelblack", (DefaultGUI.userBarGoldenBallIcon.rect.xMin)/DefaultGUI.xp, (DefaultGUI.userBarGoldenBallIcon.rect.yMin)/DefaultGUI.yp+2, (DefaultGUI.userBarGoldenBallIcon.rect.width)/DefaultGUI.xp-45, DefaultGUI.userBarGoldenBallIcon.rect.height/DefaultGUI.yp  );
 
 		DefaultGUI.userBarName.rect.x = DefaultGUI.userBarName.rect.x + 65*DefaultGUI.xp;
@@ -1059,9 +1027,9 @@ public virtual void  Update (  ){
 
 	//barra de herramientas misiones
 	if ( hasFooter ){
-		if ( solveSkipLevel ){
-			popupBalones ( balonesSkipLevel, "skip_mission", indexSkipLevel );
-			solveSkipLevel = false;
+		if ( solveSkipMission ){
+			popupBalones ( balonesSkipMission, "skip_mission", indexSkipMission );
+			solveSkipMission = false;
 		}
 		DefaultGUI.mission_menu.update ( );
 	}
@@ -1143,7 +1111,6 @@ public static string InputText ( string text, bool is_password, Rect rect, int n
 
 public virtual void  OnGUI (  ){
 
-	DefaultGUI dq = this;
 
 	if ( this.has_home_button == true ){
 		
@@ -1159,8 +1126,7 @@ public virtual void  OnGUI (  ){
 	GUI.skin = DefaultGUI.default_skin;
 	GUI.depth = (int)(this.gui_depth);
 	Color col = GUI.color;
-	float al;
-	col.a = al = this.alpha;
+	col.a = this.alpha;
 	GUI.color = col;
 
 	if ( mission_menu.show || show_popGoldenBalls || DefaultGUI.botHomePopup_visible ){
@@ -1168,7 +1134,7 @@ public virtual void  OnGUI (  ){
 	}
 	if ( this.has_bg ){
 		this.showBG ( );
-		dq.fillFondoBlanco ( );
+		this.fillFondoBlanco ( );
 	}
 	if ( this.has_corners ){
 		cornerTop.draw();
@@ -1178,24 +1144,21 @@ public virtual void  OnGUI (  ){
 	this.CustomGUI ( );
 
 	Color col2 = GUI.color;
-	float al2;
-	col2.a = al2 = this.alpha;
+	col2.a = this.alpha;
 	GUI.color = col2;
 
 	if ( this.hasTitle ){
 
 		float c3 = 1;
 		Color col3 = GUI.color;
-		float al3;
-		col3.a = al3 = c3;
+		col3.a = c3;
 		GUI.color = col3;
 		
 		DefaultGUI.gb_rewards_menu.draw ( );
 
 		float c4 = 1;
 		Color col4 = GUI.color;
-		float al4;
-		col4.a = al4 = c4;
+		col4.a = c4;
 		GUI.color = col4;
 		
 		DefaultGUI.headerBar1.draw ( );
@@ -1209,7 +1172,7 @@ public virtual void  OnGUI (  ){
 			}
 			DefaultGUI.userBarSeparator1.draw ( );
 			
-			if ( DefaultGUI.userBarMoney.button() ){
+			if ( DefaultGUI.userBarRank.button() ){
 				DefaultGUI.mission_menu.setShow ( true );
 			}
 			DefaultGUI.userBarSeparator2.draw ( );
@@ -1351,16 +1314,14 @@ public virtual void  OnGUI (  ){
 
 					float act_alpha = GUI.color.a;
 					Color col4 = GUI.color;
-					float al5;
-					col4.a = al5 = d;
+					col4.a = d;
 					GUI.color = col4;
 
 					GuiStaticFunctions.default_color = Color.white;
 					GuiStaticFunctions.showLabel ( 0, Screen.height - 90*DefaultGUI.yp, Screen.width, 90*DefaultGUI.yp, 28, DefaultGUI.tutorial_text_tut, false, GuiStaticFunctions.style_30 );
 
 					Color col5 = GUI.color;
-					float al6;
-					col5.a = al6 = act_alpha;
+					col5.a = act_alpha;
 					GUI.color = col5;
 					GUI.depth = (int)this.gui_depth;
 				}
@@ -1619,8 +1580,7 @@ public static bool  drawPijamaButton ( float x, float y, float w, float h ){
 	bool retbutt;
 	float c3 = 0;
 	Color col3 = GUI.color;
-	float al3;
-	col3.a = al3 = c3;
+	col3.a = c3;
 	GUI.color = col3;
 	retbutt = GUI.Button ( DefaultGUI.pijama_rect, "" );
 	GUI.color = col2;
@@ -2167,10 +2127,8 @@ public class GUILabel : GUIObject {
 	
 	public override void  draw ( ){
 		float c = GUI.color.a;
-		float al;
 		Color col = GUI.color;
-		float al2;
-		col.a = al2 = alpha;
+		col.a = alpha;
 		GUI.color = col;
 		
 		if ( has_shadow ){
@@ -2178,20 +2136,14 @@ public class GUILabel : GUIObject {
 			float recty = rect.y;
 			float rx = DefaultGUI.xp;
 			float ry = DefaultGUI.yp;
-			float r2;
 			col = GUI.color;
-			r2 = 0;
-			col.r = r2;
+			col.r = 0;
 			GUI.color = col;
-			float g2;
 			col = GUI.color;
-			g2 = 0;
-			col.g = g2;
+			col.g = 0;
 			GUI.color = col;
-			float b2;
 			col = GUI.color;
-			b2 = 0;
-			col.b = b2;
+			col.b = 0;
 			GUI.color = col;
 			this.rect.x = this.rect.x - rx;
 			GUI.Label( rect, text, style );
@@ -2205,20 +2157,14 @@ public class GUILabel : GUIObject {
 			this.rect.y = this.rect.y + 1.5f*ry;
 			GUI.Label ( rect, text, style );
 			
-			float r3;
 			col = GUI.color;
-			r3 = 1;
-			col.r = r3;
+			col.r = 1;
 			GUI.color = col;
-			float g3;
 			col = GUI.color;
-			g3 = 1;
-			col.g = g3;
+			col.g = 1;
 			GUI.color = col;
-			float b3;
 			col = GUI.color;
-			b3 = 1;
-			col.b = b3;
+			col.b = 1;
 			GUI.color = col;
 			this.rect.x = rectx;
 			this.rect.y = recty;
@@ -2226,50 +2172,36 @@ public class GUILabel : GUIObject {
 		
 		GUI.Label( rect, text, style );
 		
-		al = c;
 		col = GUI.color;
-		float al3;
-		col.a = al3 = al;
+		col.a = c;
 		GUI.color = col;
 	}
 
 	public virtual void  draw ( Color color ){
 		Color oldcolor;
 		if ( has_shadow ){
-			float r2;
 			oldcolor = GUI.color;
-			r2 = 0;
-			oldcolor.r = r2;
+			oldcolor.r = 0;
 			GUI.color = oldcolor;
-			float g2;
 			oldcolor = GUI.color;
-			g2 = 0;
-			oldcolor.g = g2;
+			oldcolor.g = 0;
 			GUI.color = oldcolor;
-			float b2;
 			oldcolor = GUI.color;
-			b2 = 0;
-			oldcolor.b = b2;
+			oldcolor.b = 0;
 			GUI.color = oldcolor;
 			this.rect.x = this.rect.x + 1 * DefaultGUI.xp;
 			this.rect.y = this.rect.y + 1 * DefaultGUI.yp;
 			
 			GUI.Label ( rect, text, style );
 			
-			float r3;
 			oldcolor = GUI.color;
-			r3 = 1;
-			oldcolor.r = r3;
+			oldcolor.r = 1;
 			GUI.color = oldcolor;
-			float g3;
 			oldcolor = GUI.color;
-			g3 = 1;
-			oldcolor.g = g3;
+			oldcolor.g = 1;
 			GUI.color = oldcolor;
-			float b3;
 			oldcolor = GUI.color;
-			b3 = 1;
-			oldcolor.b = b3;
+			oldcolor.b = 1;
 			GUI.color = oldcolor;
 			
 			this.rect.x = this.rect.x - 1 * DefaultGUI.xp;
@@ -2363,47 +2295,33 @@ public class GUIGold {
 	public virtual void  draw ( ){
 		float c = GUI.color.a;
 		Color col = GUI.color;
-		float al2;
-		col.a = al2 = alpha;
+		col.a = alpha;
 		GUI.color = col;
 
 		if ( has_shadow ){
-			float r2;
 			col = GUI.color;
-			r2 = 0;
-			col.r = r2;
+			col.r = 0;
 			GUI.color = col;
-			float g2;
 			col = GUI.color;
-			g2 = 0;
-			col.g = g2;
+			col.g = 0;
 			GUI.color = col;
-			float b2;
 			col = GUI.color;
-			b2 = 0;
-			col.b = b2;
+			col.b = 0;
 			GUI.color = col;
-			float r3;
 			col = GUI.color;
-			r3 = 1;
-			col.r = r3;
+			col.r = 1;
 			GUI.color = col;
-			float g3;
 			col = GUI.color;
-			g3 = 1;
-			col.g = g3;
+			col.g = 1;
 			GUI.color = col;
-			float b3;
 			col = GUI.color;
-			b3 = 1;
-			col.b = b3;
+			col.b = 1;
 			GUI.color = col;
 		}
 		this.image.drawShrink(3);
 
 		col = GUI.color;
-		float al4;
-		col.a = al4 = c;
+		col.a = c;
 		GUI.color = col;
 	}
 
@@ -2570,9 +2488,9 @@ public class GUIMenuMission {
 			if ( Missions.misiones_actuales[q] == null )
 				continue;
 			if ( skip[q].button() ){
-				DefaultGUI.balonesSkipLevel = (Missions.misiones_actuales[q].stars*Coins.skip_mission_base) + (Missions.actual_rank.stars*Coins.skip_mission_base);
-				DefaultGUI.indexSkipLevel = q;
-				DefaultGUI.solveSkipLevel = true;
+				DefaultGUI.balonesSkipMission = (Missions.misiones_actuales[q].stars*Coins.skip_mission_base) + (Missions.actual_rank.stars*Coins.skip_mission_base);
+				DefaultGUI.indexSkipMission = q;
+				DefaultGUI.solveSkipMission = true;
 			}
 		}
 
@@ -2748,7 +2666,7 @@ public class GUIMenuMission {
 	}
 	
 	public virtual void  updateRank ( ){
-		DefaultGUI.userBarMoney.text = LocaleManager.getLiteral(Missions.actual_rank.name);
+		DefaultGUI.userBarRank.text = LocaleManager.getLiteral(Missions.actual_rank.name);
 		this.level_title.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(LocaleManager.getLiteral("Level")," "), Missions.actual_rank.id), ": "), LocaleManager.getLiteral(Missions.actual_rank.name));
 		this.level_progress.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Missions.actual_stars, "/"), Missions.actual_rank.stars);
 		int rank_level_stars_counter = (100*Missions.actual_stars) / (Missions.actual_rank.stars);
@@ -2816,11 +2734,10 @@ public class RowFeeder {
 	}
 
 	public virtual void  update (  ){
-		DefaultGUI.RowFeeder srs = this;
 		if ( this.growing == true ){
-			srs.grow (  );
+			this.grow (  );
 		} else if ( this.decreasing == true ){
-			srs.decrease (  );
+			this.decrease (  );
 		}
 	}
 
@@ -3013,7 +2930,6 @@ public class GUIPlayer {
 
 	
 	public GUIPlayer ( Player pl, float x, float y, Texture2D tex ){
-		DefaultGUI.GUIPlayer skr = this;
         player = pl;
 		player.Average();
 		photo = new GUIObject ( "newGUI/boto_powerup_equipo_on", TextAnchor.UpperLeft, x, y, null );
@@ -3040,7 +2956,7 @@ public class GUIPlayer {
 		if ( player.sanction < 1 && player.yellow_cards < 3 )
 			sanction.alpha = 0;
 		light = new GUIObject ( "newGUI/luz_alineacion01", TextAnchor.UpperLeft, x-50, y-68, null );
-		setPastilla ( skr.getPastillaPosition ( ) );
+		setPastilla ( this.getPastillaPosition ( ) );
 	}
 
 	public virtual void  startAnimation ( float limit ){
@@ -3199,7 +3115,6 @@ public class GUIPlayer {
 	}
 	
 	public virtual void  changePlayer ( Player pl, Texture2D tex, Texture2D pastilla ){
-		DefaultGUI.GUIPlayer yj = this;
 		player = pl;
 		photo.setTexture1 ( tex );
 		dorsal = RuntimeServices.op_Addition(player.dorsal, "");
@@ -3219,7 +3134,7 @@ public class GUIPlayer {
 			lesion.alpha = 0;
 		if ( player.sanction < 1 && player.yellow_cards < 3 )
 			sanction.alpha = 0;
-		setPastilla ( yj.getPastillaPosition ( ) );
+		setPastilla ( this.getPastillaPosition ( ) );
 	}
 
 	private Texture2D getPastillaPosition (  ){

@@ -31,7 +31,7 @@ public class CareerLevels : DefaultGUI
     {
         has_bg = true;
         this.hasFooter = true;
-        this.fons_levels = ((UnityEngine.Texture2D)(Resources.Load("history/vinyeta_fons") as UnityEngine.Texture2D));
+        this.fons_levels = Resources.Load("history/vinyeta_fons") as UnityEngine.Texture2D;
         this.fons_levels_rect = new Rect(0, 0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
         this.bar1 = new DefaultGUI.GUIObject("newGUI/barra_botons_home", TextAnchor.MiddleCenter, 0, -110, null);
         this.bar2 = new DefaultGUI.GUIObject("newGUI/barra_botons_home", TextAnchor.MiddleCenter, 0, 100, null);
@@ -44,10 +44,10 @@ public class CareerLevels : DefaultGUI
         
         this.last_level_completed = 0; //Num es que es pot accedir
         
-        System.Int32 i = 0;
+        int i = 0;
         while (i < GlobalData.carrer_levels_count)
         {
-            int valor = (int)PlayerPrefs.GetInt(RuntimeServices.op_Addition("career_level_", (i + 1)), 0);
+            int valor = PlayerPrefs.GetInt(RuntimeServices.op_Addition("career_level_", (i + 1)), 0);
 
             if (valor == 1)
             {
@@ -66,11 +66,11 @@ public class CareerLevels : DefaultGUI
         this.title_anim = true;
         this.has_home_button = true;
 
-        if (this.last_level_completed < 10)
+        if (this.last_level_completed < GlobalData.carrer_levels_count)
         {
-            float v1 = (float)(((Rect)this.botons[this.last_level_completed].rect).xMin / DefaultGUI.xp) - 18;
-            float v2 = 5 + (float)(((Rect)this.botons[this.last_level_completed].rect).yMax / DefaultGUI.yp);
-            this.skip = new DefaultGUI.GUIObject(LocaleManager.getLiteral("skip"), 0, v1, v2, DefaultGUI.default_skin.GetStyle("buttontactic"));
+            float skip_x = (this.botons[this.last_level_completed].rect.xMin / DefaultGUI.xp) - 18;
+            float skip_y = 5 + (this.botons[this.last_level_completed].rect.yMax / DefaultGUI.yp);
+            this.skip = new DefaultGUI.GUIObject(LocaleManager.getLiteral("skip"), TextAnchor.UpperLeft, skip_x, skip_y, DefaultGUI.default_skin.GetStyle("buttontactic"));
         }
         else
         {
@@ -97,16 +97,16 @@ public class CareerLevels : DefaultGUI
         this.bar1.draw();
         this.bar2.draw();
 
-        if (this.last_level_completed >= 10)
+        if (this.last_level_completed >= GlobalData.carrer_levels_count)
         {
             this.trofeo.drawShrink(80);
         }
 
-        System.Int32 i = 0;
+        int i = 0;
         while (i < GlobalData.carrer_levels_count)
         {
             //Boton per carregar la partida
-            if (((DefaultGUI.GUIObject)this.botons[i]).button() && (i + 1) <= (this.last_level_completed + 1))
+            if (this.botons[i].button() && (i + 1) <= (this.last_level_completed + 1))
             {
                 GlobalData.type_carrer = 0;
                 GlobalData.current_carrer_level = i + 1;
@@ -115,12 +115,12 @@ public class CareerLevels : DefaultGUI
 
             if ((i + 1) > (this.last_level_completed + 1))//Si encara no esta desbloquejat
             {
-                ((DefaultGUI.GUIObject)this.candaus[i]).draw();
+                this.candaus[i].draw();
             }
 
             if ((i + 1) <= this.last_level_completed)
             {
-                ((DefaultGUI.GUIObject)this.validars[i]).draw();
+                this.validars[i].draw();
             }
 
             GUI.Label(this.levels[i], RuntimeServices.op_Addition(RuntimeServices.op_Addition(LocaleManager.getLiteral("Level"), " "), (i + 1)), "centeredlabel");
@@ -128,19 +128,19 @@ public class CareerLevels : DefaultGUI
             i += 1;
         }
 
-        if (((DefaultGUI.GUIObject)this.skip).button())
+        if (this.skip.button())
         {
-            if (this.last_level_completed < 10)
+            if (this.last_level_completed < GlobalData.carrer_levels_count)
             {
                 popupBalones(Coins.skip_career_level, "skip_career_level", this.last_level_completed);
             }
             else
             {
-                System.Int32 v1 = 0;
-                while (v1 < GlobalData.carrer_levels_count)
+                int level = 0;
+                while (level < GlobalData.carrer_levels_count)
                 {
-                    PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("career_level_", (v1 + 1)));
-                    v1 += 1;
+                    PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("career_level_", (level + 1)));
+                    level += 1;
                 }
 
                 GlobalData.type_carrer = 0;
@@ -189,14 +189,14 @@ public class CareerLevels : DefaultGUI
 
             if (GlobalData.carrer_levels_count > this.last_level_completed)
             {
-                float v1 = (float)(((Rect)this.botons[this.last_level_completed].rect).xMin / DefaultGUI.xp) - 18;
-                float v2 = 5 + (float)(((Rect)this.botons[this.last_level_completed].rect).yMax / DefaultGUI.yp);
+                float skip_x = (this.botons[this.last_level_completed].rect.xMin / DefaultGUI.xp) - 18;
+                float skip_y = 5 + (this.botons[this.last_level_completed].rect.yMax / DefaultGUI.yp);
 
-                this.skip = new DefaultGUI.GUIObject(LocaleManager.getLiteral("skip"), 0, v1, v2, DefaultGUI.default_skin.GetStyle("buttontactic"));
+                this.skip = new DefaultGUI.GUIObject(LocaleManager.getLiteral("skip"), TextAnchor.UpperLeft, skip_x, skip_y, DefaultGUI.default_skin.GetStyle("buttontactic"));
             }
             else
             {
-                ((DefaultGUI.GUIObject)this.skip).alpha = 0;
+                this.skip.alpha = 0;
             }
         }
 

@@ -17,23 +17,23 @@ public class CareerOptions : DefaultGUI
 
     public Rect label_rect_team;
 
-    public String player_name = String.Empty;
-    public String team_name = String.Empty;
+    public string player_name = string.Empty;
+    public string team_name = string.Empty;
 
     public DefaultGUI.GUIObject rik = null;
 
-    public Int32 tutorial_done = 0;
+    public int tutorial_done = 0;
 
     public DefaultGUI.GUIPopUp popAlert = null;
     private bool alertPopupOn  = false;
 
     [System.NonSerialized]
-    public static String next_jump = "main_menu";
+    public static string next_jump = "main_menu";
 
     public void jumpNext()
     {
         iTween.StopByName(this.gameObject, "careeroptions");
-        tutorial_done = (int)PlayerPrefs.GetInt("TutorialDone", 0);
+        tutorial_done = PlayerPrefs.GetInt("TutorialDone", 0);
 
         if (tutorial_done == 0)
         {
@@ -84,18 +84,18 @@ public class CareerOptions : DefaultGUI
         popAlert = new DefaultGUI.GUIPopUp(LocaleManager.getLiteral("Atention"), LocaleManager.getLiteral("You must enter your name and team name"), LocaleManager.getLiteral("OK"), LocaleManager.getLiteral("NO"), false);
 
 
-        player_name = PlayerPrefs.GetString("CareerPlayerName", String.Empty);
-        team_name = PlayerPrefs.GetString("CareerTeamName", String.Empty);
+        player_name = PlayerPrefs.GetString("CareerPlayerName", string.Empty);
+        team_name = PlayerPrefs.GetString("CareerTeamName", string.Empty);
 
         this.has_home_button = false;
         int careerNamesSaved = PlayerPrefs.GetInt("CareerNamesSaved", 0);
 
         //Probablement es la primera entrada al cmenu career
-        if (player_name == String.Empty || careerNamesSaved == 0)
+        if (player_name == string.Empty || careerNamesSaved == 0)
             player_name = LocaleManager.getLiteral("Player name");
 
         //Probablement es la primera entrada al cmenu career
-        if (team_name == String.Empty || careerNamesSaved == 0)
+        if (team_name == string.Empty || careerNamesSaved == 0)
             team_name = LocaleManager.getLiteral("Team name");
 
         has_bg = true;
@@ -161,7 +161,7 @@ public class CareerOptions : DefaultGUI
         {
             this.fireButtonAnim("next", DefaultGUI.botNext.rect);
 
-            if(player_name == String.Empty || team_name == String.Empty || player_name == LocaleManager.getLiteral("Player name") || team_name == LocaleManager.getLiteral("Team name"))
+            if(player_name == string.Empty || team_name == string.Empty || player_name == LocaleManager.getLiteral("Player name") || team_name == LocaleManager.getLiteral("Team name"))
             {
                 this.alertPopupOn = true;
             }

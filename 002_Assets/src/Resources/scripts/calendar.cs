@@ -49,8 +49,7 @@ public class Calendar : DefaultGUI
 			{
 				DataRow division;
 				{
-					object current = enumerator.Current;
-					division = (DataRow)((current is DataRow) ? current : Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(DataRow)));
+					division = (DataRow)enumerator.Current;
 				}
 
 				this.leagues.Add(division["id"], Competition.loadCompetition(division));
@@ -172,8 +171,7 @@ public class Calendar : DefaultGUI
 			posy = Mathf.Floor(i / 3) * height;
 			t_local = Team.loadTeam(DefaultGUI.database, UnityBuiltins.parseInt(matches.Rows[i]["id_team_1"]));
 			t_visit = Team.loadTeam(DefaultGUI.database, UnityBuiltins.parseInt(matches.Rows[i]["id_team_2"]));
-			var league = leagues[matches.Rows[i]["id_competition"]];
-			comp = (Competition)((league is Competition) ? league : Boo.Lang.Runtime.RuntimeServices.Coerce(league, typeof(Competition)));
+			comp = (Competition)leagues[matches.Rows[i]["id_competition"]];
 			string calendar_url = "newGUI/calendario_liga";
 			if (comp.league_groups > 1)
 			{

@@ -215,8 +215,8 @@ public class GroupBoard : DefaultGUI
 				games[i].xMin = box2.rect.xMin + colspos2[2]*xp;
 				GUI.Label (games[i], teamsgames[currentGroup,i*2+1].name, (teamsgames[currentGroup,i*2+1].id != GlobalData.currentcompetition.user_team ? "leftlabelblack":"leftlabelblack"));
 				
-				guiteamsgames[currentGroup,i*2].drawShrink(45);
-				guiteamsgames[currentGroup,i*2+1].drawShrink(45);
+				guiteamsgames[currentGroup,i*2].drawShrink(shrink);
+				guiteamsgames[currentGroup,i*2+1].drawShrink(shrink);
 			}
 		}
 		

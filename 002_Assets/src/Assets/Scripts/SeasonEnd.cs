@@ -49,8 +49,8 @@ public class SeasonEnd : DefaultGUI {
 			escudo_comp[i] = new DefaultGUI.GUIObject("competitions/"+GlobalData.currentcompetition.competitions[i].competition.icon,TextAnchor.UpperLeft,box.rect.x/xp+competition_menu_margin-128,box.rect.y/yp+competition_menu_margin+155*i-128+34, null);
 			if (GlobalData.currentcompetition.competitions[i].competition.league_groups > 1) {
 				comp_desc[i] = new DefaultGUI.GUILabel(TextAnchor.UpperLeft,LocaleManager.getLiteral("Winner"),"leftlabelblack",box.rect.x/xp+competition_menu_margin+160,box.rect.y/yp+competition_menu_margin+155*i+34+35,500,40);
-				var winners = GlobalData.currentcompetition.getWinnersChampions (GlobalData.currentcompetition.competitions[i].competition);
-				winner_team = new TeamWithLogo(TextAnchor.UpperLeft,winners,database,box.rect.x/xp+competition_menu_margin+160,box.rect.y/yp+competition_menu_margin+155*i+34+70);
+				var winner_id = GlobalData.currentcompetition.getWinnersChampions (GlobalData.currentcompetition.competitions[i].competition);
+				winner_team = new TeamWithLogo(TextAnchor.UpperLeft,winner_id,database,box.rect.x/xp+competition_menu_margin+160,box.rect.y/yp+competition_menu_margin+155*i+34+70);
 				international_competition = GlobalData.currentcompetition.competitions[i].competition.id;
 			}
 			else {
@@ -58,7 +58,7 @@ public class SeasonEnd : DefaultGUI {
 				class_teams = new TeamWithLogo[GlobalData.currentcompetition.competitions[i].competition.number_classified_teams];
 				winners = GlobalData.currentcompetition.getWinnersLeague(GlobalData.currentcompetition.competitions[i].competition,GlobalData.currentcompetition.competitions[i].competition.number_classified_teams);
 				for (var j=0;j<winners.Length;j++)
-					class_teams[j] = new TeamWithLogo (TextAnchor.UpperLeft, winners[j],database,box.rect.x/xp+competition_menu_margin+160+(j%2)*260,box.rect.y/yp+competition_menu_margin+155*i+34+70+(int)(j/2)*35);
+					class_teams[j] = new TeamWithLogo (TextAnchor.UpperLeft, winners[j],database,box.rect.x/xp+competition_menu_margin+160+(j%2)*260,box.rect.y/yp+competition_menu_margin+155*i+34+70+(j/2)*35);
 				national_competition = GlobalData.currentcompetition.competitions[i].competition.id;
 			}
 		}

@@ -33,14 +33,14 @@ public class TeamEdit : DefaultGUI
 		this.custome = new PlayerCustomization(this.textgen, GameObject.Find("player 1"));
 
 		this.player = new GUIObject(TextAnchor.MiddleRight, 90, 0, 300, 600, false);
-		Rect tactics = new Rect(-(64*xp)/2, Screen.height/2 - 420 * yp, 1024 * xp , 840 * yp);
-		this.input_rect = new Rect(50 * DefaultGUI.xp, tactics.yMin + 230 * DefaultGUI.yp, 500 * DefaultGUI.xp, 50 * DefaultGUI.yp);
-		this.equipacio = new DefaultGUI.GUISelect(new Rect(50 * xp, tactics.yMin + 290 * yp, 500 * xp, 220 * yp), new string[]{"First","Second"}, 0, "Equipment");
-		this.shirt_type = new DefaultGUI.GUISelect(new Rect(50 * xp, tactics.yMin + 350 * yp, 500 * xp, 220 * yp), new string[]{"Plain", "Vert.Lines", "Horiz.Lines", "Wide Vert.", "Diag.Line", "Wide Horiz.", "Sleeves", "Half", "Diagonal", "Top Lines"}, GlobalData.team1.shirt_type, "Shirt style");
-		this.col_base = new DefaultGUI.GUISelect(new Rect(50 * xp, tactics.yMin + 410 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_base), "Base color");
-		this.col_overlay = new DefaultGUI.GUISelect(new Rect(50 * xp, tactics.yMin + 470 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_overlay), "Overlay color");
-		this.col_pants = new DefaultGUI.GUISelect(new Rect(50 * xp, tactics.yMin + 530 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_pants), "Pants color");
-		this.col_dorsal = new DefaultGUI.GUISelect(new Rect(50 * xp, tactics.yMin + 590 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_dorsal), "Number color");
+		Rect panel = new Rect(-(64*xp)/2, Screen.height/2 - 420 * yp, 1024 * xp , 840 * yp);
+		this.input_rect = new Rect(50 * DefaultGUI.xp, panel.yMin + 230 * DefaultGUI.yp, 500 * DefaultGUI.xp, 50 * DefaultGUI.yp);
+		this.equipacio = new DefaultGUI.GUISelect(new Rect(50 * xp, panel.yMin + 290 * yp, 500 * xp, 220 * yp), new string[]{"First","Second"}, 0, "Equipment");
+		this.shirt_type = new DefaultGUI.GUISelect(new Rect(50 * xp, panel.yMin + 350 * yp, 500 * xp, 220 * yp), new string[]{"Plain", "Vert.Lines", "Horiz.Lines", "Wide Vert.", "Diag.Line", "Wide Horiz.", "Sleeves", "Half", "Diagonal", "Top Lines"}, GlobalData.team1.shirt_type, "Shirt style");
+		this.col_base = new DefaultGUI.GUISelect(new Rect(50 * xp, panel.yMin + 410 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_base), "Base color");
+		this.col_overlay = new DefaultGUI.GUISelect(new Rect(50 * xp, panel.yMin + 470 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_overlay), "Overlay color");
+		this.col_pants = new DefaultGUI.GUISelect(new Rect(50 * xp, panel.yMin + 530 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_pants), "Pants color");
+		this.col_dorsal = new DefaultGUI.GUISelect(new Rect(50 * xp, panel.yMin + 590 * yp, 500 * xp, 220 * yp), this.color_types, this.findColorIndex(GlobalData.team1.col_dorsal), "Number color");
 
 		this.escudo = new GUIObject(GlobalData.team1.getEscudoURL(), TextAnchor.MiddleRight, 90, 0, null);
 		this.botplayers = new GUIObject(LocaleManager.getLiteral("Players"), TextAnchor.UpperRight, 20, 80, DefaultGUI.default_skin.GetStyle("buttontactic"));
@@ -168,10 +168,10 @@ public class TeamEdit : DefaultGUI
 		DefaultGUI.database.ExecuteNonQuery(GlobalData.team1.getUpdate());
 		PlayerCustomization.removeTexturePlayers(GlobalData.team1.players, 0);
 		
-		DataTable tabla_partidos = DefaultGUI.database.ExecuteQuery("select * from saved_games;");
-		for (int i = 0; i < tabla_partidos.Rows.Count; i++)
+		DataTable saved_games = DefaultGUI.database.ExecuteQuery("select * from saved_games;");
+		for (int i = 0; i < saved_games.Rows.Count; i++)
 		{
-			SavedCompetition c = SavedCompetition.loadCompetition(tabla_partidos.Rows[i]);
+			SavedCompetition c = SavedCompetition.loadCompetition(saved_games.Rows[i]);
 			PlayerCustomization.removeTexturePlayers(GlobalData.team1.players, c.id);
 		}
 	}

@@ -136,13 +136,13 @@ public class CareerDefault : DefaultGUI
 		loadingLabel2.alpha = 0;
 		if (current_steps[current_step].type == 0) {
 			news.SetActiveRecursively(false);
-			frame.renderer.material.mainTexture = (Texture)CacheTextures.getTexture(RuntimeServices.op_Addition("history/", current_steps[current_step].image));
+			frame.renderer.material.mainTexture = CacheTextures.getTexture(RuntimeServices.op_Addition("history/", current_steps[current_step].image));
 		} else {
 			news.SetActiveRecursively(true);
-			frame.renderer.material.mainTexture = (Texture)CacheTextures.getTexture("history/vinyeta_diari");
+			frame.renderer.material.mainTexture = CacheTextures.getTexture("history/vinyeta_diari");
 			news_title.GetComponent<TextMesh>().text = current_steps[current_step].newspaper_title.Replace("[name]", GlobalData.career_player_name).Replace("[team]", GlobalData.career_team_name);
 			news_subtitle.GetComponent<TextMesh>().text = current_steps[current_step].newspaper_subtitle.Replace("[name]", GlobalData.career_player_name).Replace("[team]", GlobalData.career_team_name);
-			news_picture.renderer.material.mainTexture = (Texture)CacheTextures.getTexture(RuntimeServices.op_Addition("history/", current_steps[current_step].image));
+			news_picture.renderer.material.mainTexture = CacheTextures.getTexture(RuntimeServices.op_Addition("history/", current_steps[current_step].image));
 		}
 		tutorial_text.text = current_steps[current_step].caption.Replace("[name]", GlobalData.career_player_name).Replace("[team]", GlobalData.career_team_name);
 		tutorial_text.animAlpha(0);
@@ -150,25 +150,25 @@ public class CareerDefault : DefaultGUI
 		centrer_text.animAlpha(0);
 		GameObject gameObject = base.gameObject;
 		Hash hash = new Hash();
-		((Hashtable)hash).Add("name", "careeranim");
-		((Hashtable)hash).Add("from", 0.0f);
-		((Hashtable)hash).Add("to", 1f);
-		((Hashtable)hash).Add("delay", 0.4f);
-		((Hashtable)hash).Add("onstart", "startAnim");
-		((Hashtable)hash).Add("onupdate", "startAnimUpdate");
-		((Hashtable)hash).Add("oncomplete", "completeAnim");
-		((Hashtable)hash).Add("time", 2);
-		((Hashtable)hash).Add("easetype", "easeOutCubic");
-		iTween.ValueTo(gameObject, (Hashtable)hash);
+		hash.Add("name", "careeranim");
+		hash.Add("from", 0.0f);
+		hash.Add("to", 1f);
+		hash.Add("delay", 0.4f);
+		hash.Add("onstart", "startAnim");
+		hash.Add("onupdate", "startAnimUpdate");
+		hash.Add("oncomplete", "completeAnim");
+		hash.Add("time", 2);
+		hash.Add("easetype", "easeOutCubic");
+		iTween.ValueTo(gameObject, hash);
 	}
 
 	public override void completeAnim ()
 	{
 		if (!(tutorial_text.alpha >= 0.5f)) {
-			if (current_step == ((System.Array)current_steps).Length - 1) {
+			if (current_step == current_steps.Length - 1) {
 			} else {
 				current_step++;
-				if (current_step < ((System.Array)current_steps).Length) {
+				if (current_step < current_steps.Length) {
 					loadStep();
 				} else {
 					goBack();
@@ -176,22 +176,22 @@ public class CareerDefault : DefaultGUI
 			}
 			return;
 		}
-		if (current_step == ((System.Array)current_steps).Length - 1) {
+		if (current_step == current_steps.Length - 1) {
 			loadingLabel2.alpha = 1;
 			return;
 		}
 		GameObject gameObject = base.gameObject;
 		Hash hash = new Hash();
-		((Hashtable)hash).Add("name", "careeranim");
-		((Hashtable)hash).Add("from", 1f);
-		((Hashtable)hash).Add("to", 0.0f);
-		((Hashtable)hash).Add("delay", 7);
-		((Hashtable)hash).Add("onstart", "startAnim");
-		((Hashtable)hash).Add("onupdate", "startAnimUpdate");
-		((Hashtable)hash).Add("oncomplete", "completeAnim");
-		((Hashtable)hash).Add("time", 2);
-		((Hashtable)hash).Add("easetype", "easeOutCubic");
-		iTween.ValueTo(gameObject, (Hashtable)hash);
+		hash.Add("name", "careeranim");
+		hash.Add("from", 1f);
+		hash.Add("to", 0.0f);
+		hash.Add("delay", 7);
+		hash.Add("onstart", "startAnim");
+		hash.Add("onupdate", "startAnimUpdate");
+		hash.Add("oncomplete", "completeAnim");
+		hash.Add("time", 2);
+		hash.Add("easetype", "easeOutCubic");
+		iTween.ValueTo(gameObject, hash);
 	}
 
 	public override void startAnimUpdate (float size)
@@ -206,10 +206,10 @@ public class CareerDefault : DefaultGUI
 			if (GlobalData.type_carrer != 0) {
 				goBack();
 			} else {
-				if (current_step <= ((System.Array)current_steps).Length - 2) {
+				if (current_step <= current_steps.Length - 2) {
 					iTween.Stop();
 					current_step++;
-					if (current_step < ((System.Array)current_steps).Length) {
+					if (current_step < current_steps.Length) {
 						loadStep();
 					} else {
 						goBack();
@@ -239,12 +239,12 @@ public class CareerDefault : DefaultGUI
 			richard_bar.draw();
 			tutorial_text.draw();
 		}
-		if (current_step <= ((System.Array)current_steps).Length - 2 && bot_skip.button()) {
+		if (current_step <= current_steps.Length - 2 && bot_skip.button()) {
 			if (GlobalData.type_carrer != 0) {
 				goBack();
 			} else {
 				iTween.Stop();
-				current_step = ((System.Array)current_steps).Length - 1;
+				current_step = current_steps.Length - 1;
 				loadStep();
 			}
 		}
@@ -325,7 +325,7 @@ public class CareerDefault : DefaultGUI
 			GlobalData.team1.siglas_name = GlobalData.team1.siglas_name.Substring(0, 3);
 		}
 		Player player = null;
-		for (int i = 0; i < ((System.Array)GlobalData.team1.players).Length; i++) {
+		for (int i = 0; i < GlobalData.team1.players.Length; i++) {
 			player = GlobalData.team1.players[i];
 			player.stamina = (int) ((float)initial_state_stamina * (198f + player.strength) / 297f);
 		}

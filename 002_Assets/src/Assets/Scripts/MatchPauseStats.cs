@@ -111,9 +111,9 @@ public class MatchPauseStats : DefaultGUI {
 		tarj_rojas_visit_rect = new Rect(box.rect.xMin+460*xp, box.rect.yMin + 140.0f*yp, 250*xp, 300*yp);
 		posesion_visit_rect = new Rect(box.rect.xMin+460*xp, box.rect.yMin + 170.0f*yp, 250*xp, 300*yp);
 	
-		botonstats = new GUIObject(LocaleManager.getLiteral("STATS"), TextAnchor.UpperCenter, -100, (float)box.rect.yMin/yp - 45, default_skin.GetStyle("buttontactic_select"));
-		botongoals = new GUIObject(LocaleManager.getLiteral("GOALS"), TextAnchor.UpperCenter, 100, (float)box.rect.yMin/yp - 45, default_skin.GetStyle("buttontactic" ));
-		botonmore = new GUIObject( LocaleManager.getLiteral("extra_time"), TextAnchor.UpperCenter, 0, (float)box.rect.yMax/yp + 20, default_skin.GetStyle("buttontactic") );
+		botonstats = new GUIObject(LocaleManager.getLiteral("STATS"), TextAnchor.UpperCenter, -100, box.rect.yMin/yp - 45, default_skin.GetStyle("buttontactic_select"));
+		botongoals = new GUIObject(LocaleManager.getLiteral("GOALS"), TextAnchor.UpperCenter, 100, box.rect.yMin/yp - 45, default_skin.GetStyle("buttontactic" ));
+		botonmore = new GUIObject( LocaleManager.getLiteral("extra_time"), TextAnchor.UpperCenter, 0, box.rect.yMax/yp + 20, default_skin.GetStyle("buttontactic") );
 
 		res_rect = new Rect(box.rect.xMin+220*xp, box.rect.yMin + -70.0f*yp, 250*xp, 300*yp);
 		goal_local_rect = new Rect(box.rect.xMin+10*xp, box.rect.yMin + -70.0f*yp, 250*xp, 300*yp);

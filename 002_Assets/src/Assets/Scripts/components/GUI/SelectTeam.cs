@@ -29,14 +29,14 @@ public class SelectTeam :  DefaultGUI{
 	private string best_player="-";
 	private string other_competition="-";
 	private Rect rect_selected;
-	private Rect textLevel;
-	private Rect textMain;
+	private Rect textAttack;
+	private Rect textDefense;
 	private Rect textOverall;
 	private Rect textBest;
 	private Rect textOther;
 	private Rect textComp;
 		
-	private GUILabel competition_name;
+	private GUILabel team_name_label;
 	
 	
 	private GUIStars attackbar;
@@ -56,8 +56,8 @@ public class SelectTeam :  DefaultGUI{
 		scrollWidth = 170;
 		scrollCount = teams.Rows.Count;
 		bar = new DefaultGUI.GUIObject ("newGUI/menu_banderes_xs",TextAnchor.LowerCenter,0,74,null,960);
-		competition_name = new DefaultGUI.GUILabel (TextAnchor.UpperCenter,"","centeredlabelwhite", 0,bar.rect.yMin/yp-50, 300,60);
-		competition_name.has_shadow=true;
+		team_name_label = new DefaultGUI.GUILabel (TextAnchor.UpperCenter,"","centeredlabelwhite", 0,bar.rect.yMin/yp-50, 300,60);
+		team_name_label.has_shadow=true;
 		rect_selected=new Rect(
 		(Screen.width-bar.rect.height)/2,
 		Screen.height- (bar.rect.y)-bar.rect.height,
@@ -117,8 +117,8 @@ public class SelectTeam :  DefaultGUI{
 		rtitle = new Rect(sel.rect.xMin+30*xp, sel.rect.yMin+12*yp, 300*xp, 44*yp);
 		scrollRect=bar.rect;
 		
-		textLevel= new Rect(sel.rect.xMin+60*xp, sel.rect.yMin+80*yp, 400*xp, 36*yp);
-		textMain= new Rect(sel.rect.xMin+60*xp, sel.rect.yMin+80*yp+36*yp, 400*xp, 36*yp);
+		textAttack= new Rect(sel.rect.xMin+60*xp, sel.rect.yMin+80*yp, 400*xp, 36*yp);
+		textDefense= new Rect(sel.rect.xMin+60*xp, sel.rect.yMin+80*yp+36*yp, 400*xp, 36*yp);
 		textOverall= new Rect(sel.rect.xMin+60*xp, sel.rect.yMin+80*yp+36*2*yp, 400*xp, 36*yp);
 		
 		
@@ -138,8 +138,8 @@ public class SelectTeam :  DefaultGUI{
 						"round(1.4*avg(defense)) as defense "+
 						"from players where id in("+players_list+")");
 
-		attackbar=new GUIStars(TextAnchor.UpperLeft,textLevel.xMin/xp+130,textLevel.yMin/yp+5,float.Parse(stars_table.Rows[0]["attack"].ToString()));
-		defensebar=new GUIStars(TextAnchor.UpperLeft,textMain.xMin/xp+130,textMain.yMin/yp+5,float.Parse(stars_table.Rows[0]["defense"].ToString()));
+		attackbar=new GUIStars(TextAnchor.UpperLeft,textAttack.xMin/xp+130,textAttack.yMin/yp+5,float.Parse(stars_table.Rows[0]["attack"].ToString()));
+		defensebar=new GUIStars(TextAnchor.UpperLeft,textDefense.xMin/xp+130,textDefense.yMin/yp+5,float.Parse(stars_table.Rows[0]["defense"].ToString()));
 		overallbar=new GUIStars(TextAnchor.UpperLeft,textOverall.xMin/xp+130,textOverall.yMin/yp+5,float.Parse(stars_table.Rows[0]["media"].ToString()));
 
 
@@ -182,10 +182,10 @@ public class SelectTeam :  DefaultGUI{
 		if (lastSelection!=Mathf.Abs(scrollCurrentSelection) )
 		{
 			lastSelection=Mathf.Abs(scrollCurrentSelection);
-			competition_name.text=teams.Rows[lastSelection]["name"].ToString();
+			team_name_label.text=teams.Rows[lastSelection]["name"].ToString();
 			
 			if(teams.Rows[lastSelection]["open"].ToString()=="0")
-			competition_name.text+=" (not allowed)";
+			team_name_label.text+=" (not allowed)";
 			
 			selectedTeam=guiteams[lastSelection];
 			Team newTeam=Team.loadTeam(teams.Rows[lastSelection]);
@@ -199,8 +199,8 @@ public class SelectTeam :  DefaultGUI{
 			
 			fireButtonAnim("team" ,guiteams[lastSelection].rect);
 		}
-		GUI.Label(textLevel,LocaleManager.getLiteral("Attack")+": ","leftlabelblack");
-		GUI.Label(textMain,LocaleManager.getLiteral("Defense")+": ","leftlabelblack");
+		GUI.Label(textAttack,LocaleManager.getLiteral("Attack")+": ","leftlabelblack");
+		GUI.Label(textDefense,LocaleManager.getLiteral("Defense")+": ","leftlabelblack");
 		GUI.Label(textOverall,LocaleManager.getLiteral("Overall")+": ","leftlabelblack");
 		
         GUI.Label(textBest,LocaleManager.getLiteral("Best_player")+": "+best_player,"leftlabelblack");
@@ -277,7 +277,7 @@ public class SelectTeam :  DefaultGUI{
 			}
 		}
 		endScroll();
-		competition_name.draw();
+		team_name_label.draw();
 		
 	}
 

@@ -77,8 +77,8 @@ public class CompetitionMenuManager : DefaultGUI {
         DataTable matches = database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and data<="+GlobalData.currentcompetition.data+" and played=1 and (id_team_1="+GlobalData.currentcompetition.user_team+" or id_team_2="+GlobalData.currentcompetition.user_team+") order by data desc limit 1;");
         if(matches.Rows.Count > 0) {
             Match preMatch = Match.loadMatch(matches.Rows[0]);
-            int pre_competition_id = GlobalData.currentcompetition.getCompetitionType(preMatch.id_competition);
-			if(pre_competition_id == 1)
+            int pre_competition_type = GlobalData.currentcompetition.getCompetitionType(preMatch.id_competition);
+			if(pre_competition_type == 1)
 				default_standings_state = CompetitionState.COMPETITION_STANDINGS_INTER;
 			else
             	default_standings_state = CompetitionState.COMPETITION_STANDINGS_ONE;

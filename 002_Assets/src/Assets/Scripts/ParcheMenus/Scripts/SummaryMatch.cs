@@ -378,12 +378,12 @@ public class SummaryMatch : DefaultGUI {
 		}
 		if (www.error != null) yield break;
 
-		var new_id = (System.Collections.Hashtable)JSONParse.JSONParse(www.text);
-		if (new_id["result"] != null 
-		    && !"-1".Equals(new_id["result"])
-		    && !string.Empty.Equals(new_id["result"]))
+		var response = (System.Collections.Hashtable)JSONParse.JSONParse(www.text);
+		if (response["result"] != null 
+		    && !"-1".Equals(response["result"])
+		    && !string.Empty.Equals(response["result"]))
 		{
-			GlobalData.currentcompetition.record_id = new_id["result"].ToString();
+			GlobalData.currentcompetition.record_id = response["result"].ToString();
 			GlobalData.currentcompetition.update(DefaultGUI.database);
 		}
 	}

@@ -107,30 +107,15 @@ public class SelectCards : DefaultGUI
 		Powercard powercard5 = default(Powercard);
 		Powercard powercard7 = default(Powercard);
 		tutorial_cards_text = new DefaultGUI.GUILabel[5];
-		object object63 = this.powercards[(object)63];
-		if (!(object63 is Powercard))
-			object63 = Boo.Lang.Runtime.RuntimeServices.Coerce(object63, typeof(Powercard));
-		Powercard powercard = (Powercard) object63;
+		Powercard powercard = (Powercard)this.powercards[Powercards.type_speed_small];
 		tutorial_cards_text[0] = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral(powercard.name), "centeredlabelwhite", -360f, 120f, 190f, 250f);
-		object object65 = this.powercards[(object)65];
-		if (!(object65 is Powercard))
-			object65 = Boo.Lang.Runtime.RuntimeServices.Coerce(object65, typeof(Powercard));
-		Powercard powercard2 = (Powercard) object65;
+		Powercard powercard2 = (Powercard)this.powercards[Powercards.type_defense_small];
 		tutorial_cards_text[1] = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral(powercard2.name), "centeredlabelwhite", -180f, 120f, 190f, 250f);
-		object object67 = this.powercards[(object)67];
-		if (!(object67 is Powercard))
-			object67 = Boo.Lang.Runtime.RuntimeServices.Coerce(object67, typeof(Powercard));
-		powercard3 = (Powercard) object67;
+		powercard3 = (Powercard)this.powercards[Powercards.type_resistance_small];
 		tutorial_cards_text[2] = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral(powercard3.name), "centeredlabelwhite", 0f, 120f, 190f, 250f);
-		object object69 = this.powercards[(object)69];
-		if (!(object69 is Powercard))
-			object69 = Boo.Lang.Runtime.RuntimeServices.Coerce(object69, typeof(Powercard));
-		powercard4 = (Powercard) object69;
+		powercard4 = (Powercard)this.powercards[Powercards.type_technique_small];
 		tutorial_cards_text[3] = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral(powercard4.name), "centeredlabelwhite", 180f, 120f, 190f, 250f);
-		object object61 = this.powercards[(object)61];
-		if (!(object61 is Powercard))
-			object61 = Boo.Lang.Runtime.RuntimeServices.Coerce(object61, typeof(Powercard));
-		powercard5 = (Powercard) object61;
+		powercard5 = (Powercard)this.powercards[Powercards.type_shoot_small];
 		tutorial_cards_text[4] = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral(powercard5.name), "centeredlabelwhite", 360f, 120f, 190f, 250f);
 		tutorial_title = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral("tutorial_cards_title"), "centeredlabelwhite", 0f, -200f, 500f, 250f);
 		tutorial_text = new DefaultGUI.GUILabel(TextAnchor.MiddleCenter, LocaleManager.getLiteral("tutorial_cards_text"), "centeredlabelwhite", 0f, 200f, 700f, 250f);
@@ -140,10 +125,7 @@ public class SelectCards : DefaultGUI
 		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(powercards.Values);
 		while (enumerator.MoveNext())
 		{
-			object celements = enumerator.Current;
-			if (!(celements is Powercard))
-				celements = Boo.Lang.Runtime.RuntimeServices.Coerce(celements, typeof(Powercard));
-			Powercard celements2 = (Powercard) celements;
+			Powercard celements2 = (Powercard)enumerator.Current;
 			powercard7 = celements2;
 			UnityRuntimeServices.Update(enumerator, celements2);
 			if (powercard7.num > 0)
@@ -160,9 +142,9 @@ public class SelectCards : DefaultGUI
 	public void createCard(int i, string img)
 	{
 		if (img == string.Empty) img = "powercards/card_0";
-		int cardx = (((i % 2) * 2) - 1) * 65 + 15;
-		int cardy = ((((i / 2) - 1) * 93) + ((i % 2) * 0)) + 20;
-		this.baraja[i] = new DefaultGUI.GUIObject(img, TextAnchor.MiddleLeft, (float)cardy, (float)cardx, null);
+		int cardy = (((i % 2) * 2) - 1) * 65 + 15;
+		int cardx = ((((i / 2) - 1) * 93) + ((i % 2) * 0)) + 20;
+		this.baraja[i] = new DefaultGUI.GUIObject(img, TextAnchor.MiddleLeft, (float)cardx, (float)cardy, null);
 	}
 	public override void CustomUpdate()
 	{
@@ -283,32 +265,32 @@ public class SelectCards : DefaultGUI
 				if (this.popup_close_type == "velocitat")
 				{
 					this.velocitat_activat = 0;
-					this.offsetnum[Powercards.getIndexType(63)] = 0;
-					this.offsetnum[Powercards.getIndexType(64)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_speed_small)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_speed_big)] = 0;
 				}
 				else if (this.popup_close_type == "defensa")
 				{
 					this.defensa_activat = 0;
-					this.offsetnum[Powercards.getIndexType(65)] = 0;
-					this.offsetnum[Powercards.getIndexType(66)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_defense_small)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_defense_big)] = 0;
 				}
 				else if (this.popup_close_type == "resistencia")
 				{
 					this.resistencia_activat = 0;
-					this.offsetnum[Powercards.getIndexType(67)] = 0;
-					this.offsetnum[Powercards.getIndexType(68)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_resistance_small)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_resistance_big)] = 0;
 				}
 				else if (this.popup_close_type == "tecnica")
 				{
 					this.tecnica_activat = 0;
-					this.offsetnum[Powercards.getIndexType(69)] = 0;
-					this.offsetnum[Powercards.getIndexType(70)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_technique_small)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_technique_big)] = 0;
 				}
 				else if (this.popup_close_type == "xutar")
 				{
 					this.xutar_activat = 0;
-					this.offsetnum[Powercards.getIndexType(61)] = 0;
-					this.offsetnum[Powercards.getIndexType(62)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_shoot_small)] = 0;
+					this.offsetnum[Powercards.getIndexType(Powercards.type_shoot_big)] = 0;
 				}
 				this.show_cancel_menu = false;
 			}
@@ -334,43 +316,43 @@ public class SelectCards : DefaultGUI
 	}
 	public void activatePowercard(Powercard card)
 	{
-		if (card.type == 63)
+		if (card.type == Powercards.type_speed_small)
 		{
 			this.velocitat_activat = 1;
 		}
-		else if (card.type == 65)
+		else if (card.type == Powercards.type_defense_small)
 		{
 			this.defensa_activat = 1;
 		}
-		else if (card.type == 67)
+		else if (card.type == Powercards.type_resistance_small)
 		{
 			this.resistencia_activat = 1;
 		}
-		else if (card.type == 69)
+		else if (card.type == Powercards.type_technique_small)
 		{
 			this.tecnica_activat = 1;
 		}
-		else if (card.type == 61)
+		else if (card.type == Powercards.type_shoot_small)
 		{
 			this.xutar_activat = 1;
 		}
-		else if (card.type == 64)
+		else if (card.type == Powercards.type_speed_big)
 		{
 			this.velocitat_activat = 2;
 		}
-		else if (card.type == 66)
+		else if (card.type == Powercards.type_defense_big)
 		{
 			this.defensa_activat = 2;
 		}
-		else if (card.type == 68)
+		else if (card.type == Powercards.type_resistance_big)
 		{
 			this.resistencia_activat = 2;
 		}
-		else if (card.type == 70)
+		else if (card.type == Powercards.type_technique_big)
 		{
 			this.tecnica_activat = 2;
 		}
-		else if (card.type == 62)
+		else if (card.type == Powercards.type_shoot_big)
 		{
 			this.xutar_activat = 2;
 		}
@@ -402,43 +384,43 @@ public class SelectCards : DefaultGUI
 			GlobalData.xutar_activat = this.xutar_activat;
 			if (this.velocitat_activat == 1)
 			{
-				(this.powercards[(object)63] as Powercard).use();
+				(this.powercards[Powercards.type_speed_small] as Powercard).use();
 			}
 			if (this.defensa_activat == 1)
 			{
-				(this.powercards[(object)65] as Powercard).use();
+				(this.powercards[Powercards.type_defense_small] as Powercard).use();
 			}
 			if (this.resistencia_activat == 1)
 			{
-				(this.powercards[(object)67] as Powercard).use();
+				(this.powercards[Powercards.type_resistance_small] as Powercard).use();
 			}
 			if (this.tecnica_activat == 1)
 			{
-				(this.powercards[(object)69] as Powercard).use();
+				(this.powercards[Powercards.type_technique_small] as Powercard).use();
 			}
 			if (this.xutar_activat == 1)
 			{
-				(this.powercards[(object)61] as Powercard).use();
+				(this.powercards[Powercards.type_shoot_small] as Powercard).use();
 			}
 			if (this.velocitat_activat == 2)
 			{
-				(this.powercards[(object)64] as Powercard).use();
+				(this.powercards[Powercards.type_speed_big] as Powercard).use();
 			}
 			if (this.defensa_activat == 2)
 			{
-				(this.powercards[(object)66] as Powercard).use();
+				(this.powercards[Powercards.type_defense_big] as Powercard).use();
 			}
 			if (this.resistencia_activat == 2)
 			{
-				(this.powercards[(object)68] as Powercard).use();
+				(this.powercards[Powercards.type_resistance_big] as Powercard).use();
 			}
 			if (this.tecnica_activat == 2)
 			{
-				(this.powercards[(object)70] as Powercard).use();
+				(this.powercards[Powercards.type_technique_big] as Powercard).use();
 			}
 			if (this.xutar_activat == 2)
 			{
-				(this.powercards[(object)62] as Powercard).use();
+				(this.powercards[Powercards.type_shoot_big] as Powercard).use();
 			}
 			if (this.velocitat_activat > 0)
 			{
@@ -478,35 +460,34 @@ public class SelectCards : DefaultGUI
 			GUI.enabled = true;
 			Color color = GUI.color;
 			GUI.color = Color.black;
-			float num4 = 0.8f;
 			Color color2 = GUI.color;
-			color2.a = num4;
+			color2.a = 0.8f;
 			GUI.color = color2;
 			GUI.DrawTexture(DefaultGUI.fullWindowRect, DefaultGUI.textoverlay);
 			GUI.color = color;
 			if (this.tutorial_cards[0].buttonShrink(45f))
 			{
-				this.activatePowercard(this.powercards[(object)63] as Powercard);
+				this.activatePowercard(this.powercards[Powercards.type_speed_small] as Powercard);
 				this.show_tutorial_menu = false;
 			}
 			else if (this.tutorial_cards[1].buttonShrink(45f))
 			{
-				this.activatePowercard(this.powercards[(object)65] as Powercard);
+				this.activatePowercard(this.powercards[Powercards.type_defense_small] as Powercard);
 				this.show_tutorial_menu = false;
 			}
 			else if (this.tutorial_cards[2].buttonShrink(45f))
 			{
-				this.activatePowercard(this.powercards[(object)67] as Powercard);
+				this.activatePowercard(this.powercards[Powercards.type_resistance_small] as Powercard);
 				this.show_tutorial_menu = false;
 			}
 			else if (this.tutorial_cards[3].buttonShrink(45f))
 			{
-				this.activatePowercard(this.powercards[(object)69] as Powercard);
+				this.activatePowercard(this.powercards[Powercards.type_technique_small] as Powercard);
 				this.show_tutorial_menu = false;
 			}
 			else if (this.tutorial_cards[4].buttonShrink(45f))
 			{
-				this.activatePowercard(this.powercards[(object)61] as Powercard);
+				this.activatePowercard(this.powercards[Powercards.type_shoot_small] as Powercard);
 				this.show_tutorial_menu = false;
 			}
 			this.tutorial_cards_text[0].draw();
@@ -537,58 +518,28 @@ public class SelectCards : DefaultGUI
 		this.big_card = null;
 		if (type == "velocitat")
 		{
-			object object63 = this.powercards[(object)63];
-			if (!(object63 is Powercard))
-				object63 = Boo.Lang.Runtime.RuntimeServices.Coerce(object63, typeof(Powercard));
-			this.small_card = (Powercard)object63;
-			object object64 = this.powercards[(object)64];
-			if (!(object64 is Powercard))
-				object64 = Boo.Lang.Runtime.RuntimeServices.Coerce(object64, typeof(Powercard));
-			this.big_card = (Powercard)object64;
+			this.small_card = (Powercard)this.powercards[Powercards.type_speed_small];
+			this.big_card = (Powercard)this.powercards[Powercards.type_speed_big];
 		}
 		else if (type == "defensa")
 		{
-			object object65 = this.powercards[(object)65];
-			if (!(object65 is Powercard))
-				object65 = Boo.Lang.Runtime.RuntimeServices.Coerce(object65, typeof(Powercard));
-			this.small_card = (Powercard)object65;
-			object object66 = this.powercards[(object)66];
-			if (!(object66 is Powercard))
-				object66 = Boo.Lang.Runtime.RuntimeServices.Coerce(object66, typeof(Powercard));
-			this.big_card = (Powercard)object66;
+			this.small_card = (Powercard)this.powercards[Powercards.type_defense_small];
+			this.big_card = (Powercard)this.powercards[Powercards.type_defense_big];
 		}
 		else if (type == "resistencia")
 		{
-			object object67 = this.powercards[(object)67];
-			if (!(object67 is Powercard))
-				object67 = Boo.Lang.Runtime.RuntimeServices.Coerce(object67, typeof(Powercard));
-			this.small_card = (Powercard)object67;
-			object object68 = this.powercards[(object)68];
-			if (!(object68 is Powercard))
-				object68 = Boo.Lang.Runtime.RuntimeServices.Coerce(object68, typeof(Powercard));
-			this.big_card = (Powercard)object68;
+			this.small_card = (Powercard)this.powercards[Powercards.type_resistance_small];
+			this.big_card = (Powercard)this.powercards[Powercards.type_resistance_big];
 		}
 		else if (type == "tecnica")
 		{
-			object object69 = this.powercards[(object)69];
-			if (!(object69 is Powercard))
-				object69 = Boo.Lang.Runtime.RuntimeServices.Coerce(object69, typeof(Powercard));
-			this.small_card = (Powercard)object69;
-			object object70 = this.powercards[(object)70];
-			if (!(object70 is Powercard))
-				object70 = Boo.Lang.Runtime.RuntimeServices.Coerce(object70, typeof(Powercard));
-			this.big_card = (Powercard)object70;
+			this.small_card = (Powercard)this.powercards[Powercards.type_technique_small];
+			this.big_card = (Powercard)this.powercards[Powercards.type_technique_big];
 		}
 		else if (type == "xutar")
 		{
-			object object61 = this.powercards[(object)61];
-			if (!(object61 is Powercard))
-				object61 = Boo.Lang.Runtime.RuntimeServices.Coerce(object61, typeof(Powercard));
-			this.small_card = (Powercard)object61;
-			object object62 = this.powercards[(object)62];
-			if (!(object62 is Powercard))
-				object62 = Boo.Lang.Runtime.RuntimeServices.Coerce(object62, typeof(Powercard));
-			this.big_card = (Powercard)object62;
+			this.small_card = (Powercard)this.powercards[Powercards.type_shoot_small];
+			this.big_card = (Powercard)this.powercards[Powercards.type_shoot_big];
 		}
 		this.close_card_view.alpha = 1;
 

@@ -105,9 +105,9 @@ public class Lottery : DefaultGUI{
 	{
 		if (img==string.Empty)
 			img="powercards/card_0";
-		int x=(i%2*2-1)*50+15;
-		int y=(i/2-1)*55+i%2*10-10;
-		baraja[i]=new GUIObject(img, TextAnchor.MiddleLeft, y, x);
+		int y=(i%2*2-1)*50+15;
+		int x=(i/2-1)*55+i%2*10-10;
+		baraja[i]=new GUIObject(img, TextAnchor.MiddleLeft, x, y);
 	}
 
 	//Animate buttons
@@ -338,27 +338,27 @@ public class Lottery : DefaultGUI{
 			}
 			else
 			{
-				power=(Powercard)powercards[61];
+				power=(Powercard)powercards[Powercards.type_shoot_small];
 				if (p>85)
-					power=(Powercard)powercards[61];
+					power=(Powercard)powercards[Powercards.type_shoot_small];
 				else if (p>80)
-					power=(Powercard)powercards[62];
+					power=(Powercard)powercards[Powercards.type_shoot_big];
 				else if (p>65)
-					power=(Powercard)powercards[63];
+					power=(Powercard)powercards[Powercards.type_speed_small];
 				else if (p>60)
-					power=(Powercard)powercards[64];
+					power=(Powercard)powercards[Powercards.type_speed_big];
 				else if (p>45)
-					power=(Powercard)powercards[65];
+					power=(Powercard)powercards[Powercards.type_defense_small];
 				else if (p>40)
-					power=(Powercard)powercards[66];
+					power=(Powercard)powercards[Powercards.type_defense_big];
 				else if (p>25)
-					power=(Powercard)powercards[67];
+					power=(Powercard)powercards[Powercards.type_resistance_small];
 				else if (p>20)
-					power=(Powercard)powercards[68];
+					power=(Powercard)powercards[Powercards.type_resistance_big];
 				else if (p>5)
-					power=(Powercard)powercards[69];
+					power=(Powercard)powercards[Powercards.type_technique_small];
 				else if (p>=0)
-					power=(Powercard)powercards[70];
+					power=(Powercard)powercards[Powercards.type_technique_big];
 				setLotteryValues(LocaleManager.getLiteral(power.name),4,power.val,power.icon);
 				Missions.addMission(Missions.lottery_caracteristica,1);
 			}

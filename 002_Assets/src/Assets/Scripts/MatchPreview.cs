@@ -189,10 +189,10 @@ public class MatchPreview : DefaultGUI {
 		hasFooter = true;
 		has_corners = true;
 
-		if(TutorialBeginner.current_tutorial == 9 || TutorialBeginner.current_tutorial == 10)
+		if(TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_ALINEACION || TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_TITULAR_CANSADO)
 		{
 			bot_lineup.setTutorial(true, tutorial_state);
-			setTutorialText(TutorialBeginner.getStringTutorial("",9,true));
+			setTutorialText(TutorialBeginner.getStringTutorial("",TutorialBeginner.TUTORIAL_ALINEACION,true));
 		}
 		else if(TutorialBeginner.current_tutorial == 11)
 		{
@@ -295,7 +295,7 @@ public class MatchPreview : DefaultGUI {
 
 		if(bot_lineup.buttonShrink(value))
 		{
-			TutorialBeginner.successTutorialState(9);
+			TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_ALINEACION);
 			jumpScene("select_lineup");
 		}
 		

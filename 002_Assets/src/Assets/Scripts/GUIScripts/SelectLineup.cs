@@ -78,7 +78,7 @@ public class SelectLineup : DefaultGUI {
 		team=GlobalData.team1;
 		total_players=team.substitutes.Length+1;
 		
-		if(TutorialBeginner.current_tutorial==10) team.players[0].stamina=50;
+		if(TutorialBeginner.current_tutorial==TutorialBeginner.TUTORIAL_TITULAR_CANSADO) team.players[0].stamina=50;
 		
 		title=LocaleManager.getLiteral("Select_your_lineup");
 		has_bg=true;

@@ -258,7 +258,7 @@ public class CompetitionMenuManager : DefaultGUI {
         if (menu_home.button()) { 
             tutorial_state.is_tutorial_top = false;
 			tutorial_state.draw_flecha = false;
-			TutorialBeginner.successTutorialState(18);        
+			TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_SUERTE);        
             GlobalData.competition_state = CompetitionState.HOME;
         }
         if (menu_standings.button()) {
@@ -335,7 +335,7 @@ public class CompetitionMenuManager : DefaultGUI {
 		}
 		else {
 			if (botNext.button()) {
-				TutorialBeginner.successTutorialState(8);
+				TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_PRIMER_PARTIDO);
 				GlobalData.goals_1_ida = -1;
 				GlobalData.goals_2_ida = -1;
 	            Competition comp = Competition.getByPK(database, next_match.id_competition, GlobalData.currentcompetition.id);

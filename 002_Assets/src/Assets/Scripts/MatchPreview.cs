@@ -194,7 +194,7 @@ public class MatchPreview : DefaultGUI {
 			bot_lineup.setTutorial(true, tutorial_state);
 			setTutorialText(TutorialBeginner.getStringTutorial("",TutorialBeginner.TUTORIAL_ALINEACION,true));
 		}
-		else if(TutorialBeginner.current_tutorial == 11)
+		else if(TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_LESIONADOS)
 		{
 			if(GlobalData.TestMode)
 				modo_resultado.setTutorial(true, tutorial_state);
@@ -315,7 +315,7 @@ public class MatchPreview : DefaultGUI {
 			else
 			{
 				GlobalData.spendGameLeft();
-				TutorialBeginner.successTutorialState(11);
+				TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_LESIONADOS);
 				forceLoading = true;
 				StartCoroutine(playMatch());
 			}
@@ -379,7 +379,7 @@ public class MatchPreview : DefaultGUI {
 			{
 				fireButtonAnim("next",botNext.rect);
 
-				TutorialBeginner.successTutorialState(11);
+				TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_LESIONADOS);
 			
 				if(!lineup_ok)
 					repairPopupOn = true;

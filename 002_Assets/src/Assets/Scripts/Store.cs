@@ -286,15 +286,15 @@ public class Store : DefaultGUI{
 		
 		back_button = "main_menu";
 		
-		if (TutorialBeginner.current_tutorial == 5 && Store.selected_type == 1){
+		if (TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_POWERUP_BOTAS && Store.selected_type == 1){
 			buybuttons[0].setTutorial(true, tutorial_state, 23*xp, 90*yp);
-			setTutorialText(TutorialBeginner.getStringTutorial(string.Empty, 5));
+			setTutorialText(TutorialBeginner.getStringTutorial(string.Empty, TutorialBeginner.TUTORIAL_POWERUP_BOTAS));
 		}
-		else if (TutorialBeginner.current_tutorial == 14 && Store.selected_type == 3){
+		else if (TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_MEJORAR_INSTALACIONES && Store.selected_type == 3){
 			buybuttons[0].setTutorial(true, tutorial_state, 23*xp, 90*yp);
-			setTutorialText(TutorialBeginner.getStringTutorial(string.Empty, 14));
+			setTutorialText(TutorialBeginner.getStringTutorial(string.Empty, TutorialBeginner.TUTORIAL_MEJORAR_INSTALACIONES));
 		}
-		else if (TutorialBeginner.current_tutorial == 16 && Store.selected_type == 4){
+		else if (TutorialBeginner.current_tutorial == TutorialBeginner.TUTORIAL_ESTRELLAS && Store.selected_type == 4){
 			botPrev.setTutorial(true, tutorial_state);		
 		}
 		
@@ -351,7 +351,7 @@ public class Store : DefaultGUI{
 
 			if(show_button && buybuttons[offset].button()){
 
-				TutorialBeginner.successTutorialState(14);
+				TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_MEJORAR_INSTALACIONES);
 
 				if( Store.selected_type == 0 ){
 
@@ -434,7 +434,7 @@ public class Store : DefaultGUI{
 	public override void CustomPostGUI(){
 
 		if (botPrev.button()){
-			TutorialBeginner.successTutorialState(16);	
+			TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_ESTRELLAS);	
 			goBack();
 		}				
 

@@ -361,10 +361,10 @@ public class SelectLineup : DefaultGUI {
 		if(DefaultGUI.referer_popGoldenBalls=="compra_sancion") DefaultGUI.database.ExecuteNonQuery("update players_stats set red_cards=0,yellow_cards=0,sanction=0 where id="+DefaultGUI.object_popGoldenBalls+" and id_saved_game="+GlobalData.currentcompetition.id+";");
 		else if(DefaultGUI.referer_popGoldenBalls=="compra_lesion") DefaultGUI.database.ExecuteNonQuery("update players_stats set injured=0 where id="+DefaultGUI.object_popGoldenBalls+" and id_saved_game="+GlobalData.currentcompetition.id+";");
 		else if(DefaultGUI.referer_popGoldenBalls=="compra_stamina_jugador"){
-					TutorialBeginner.successTutorialState(10);
-					if(TutorialBeginner.current_tutorial==11) {
+					TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_TITULAR_CANSADO);
+					if(TutorialBeginner.current_tutorial==TutorialBeginner.TUTORIAL_LESIONADOS) {
 						botNextOK.setTutorial(true,tutorial_state);
-						base.setTutorialText(TutorialBeginner.getStringTutorial("",11));
+						base.setTutorialText(TutorialBeginner.getStringTutorial("",TutorialBeginner.TUTORIAL_LESIONADOS));
 					}		
 					DefaultGUI.database.ExecuteNonQuery("update players_stats set stamina=99,stamina_time=-1 where id="+DefaultGUI.object_popGoldenBalls+" and id_saved_game="+GlobalData.currentcompetition.id+";");
 		}

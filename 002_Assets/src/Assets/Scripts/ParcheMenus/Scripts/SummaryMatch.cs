@@ -304,7 +304,7 @@ public class SummaryMatch : DefaultGUI {
 	{
 		if (DefaultGUI.botNext.button() && this.fase >= 5)
 		{
-			TutorialBeginner.successTutorialState(12);
+			TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_INSTALACIONES);
 			this.goBack();
 		}
 	}

@@ -184,7 +184,7 @@ public static class Scenes
 		MatchEngine e = Obj("MatchEngine").AddComponent<MatchEngine>();
 		e.pause = Obj("MatchPauseStats");
 		e.pause.AddComponent<MatchPauseStats>();
-		if (GlobalData.state == GameState.tutorial)
+		if (GlobalData.state == GameState.Tutorial)
 			Obj("TutorialInGame").AddComponent<TutorialInGame>();
 		Obj("public");
 		Obj("ball").AddComponent<SphereCollider>();

@@ -78,7 +78,7 @@ public class CareerTests
 		Assert.Equal("match_preview", Host.Scene);
 		Assert.Equal("Leo", PlayerPrefs.GetString("CareerPlayerName", ""));
 		Assert.Equal("Rovers", PlayerPrefs.GetString("CareerTeamName", ""));
-		Assert.Equal(GameState.tutorial, GlobalData.state);
+		Assert.Equal(GameState.Tutorial, GlobalData.state);
 		Assert.True(Shown("Rovers"));
 		Host.Click("ball_button");
 		Assert.EndsWith("StadiumLevel", Host.Scene);
@@ -154,7 +154,7 @@ public class CareerTests
 		Assert.Equal(CareerDefault.scene_name, Host.Scene);
 		Assert.Equal(8, GlobalData.team2.id);
 		Assert.Equal("Rovers", GlobalData.team1.name);
-		Assert.Equal(CareerSuccessConditions.WIN, CareerConfig.career_success_condition);
+		Assert.Equal(CareerSuccessConditions.Win, CareerConfig.career_success_condition);
 		Assert.Equal(45, CareerConfig.minutePart);
 		Assert.True(Shown("Rovers 2 - 0 Redmoor  45'"));
 		Assert.Empty(Host.Errors);

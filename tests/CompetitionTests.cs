@@ -270,7 +270,7 @@ public class CompetitionTests
 		Host.Click("Purchase");
 		Assert.Equal("14", Value("select ps.id_team as v from players_stats ps, players p where p.id=ps.id and p.name='Leo Nessi';"));
 		Assert.Equal(4000, GlobalData.golden_balls);
-		Assert.Equal(CompetitionState.HOME, GlobalData.competition_state);
+		Assert.Equal(CompetitionState.Menu, GlobalData.competition_state);
 		Menu(3);
 		Assert.False(Shown("Leo Nessi"));
 		Assert.Empty(Host.Errors);

@@ -96,7 +96,7 @@ public class MainMenuTests
 		GameRun.Start();
 		Host.Click("COMPETITIONS");
 		Assert.Equal("select_competition", Host.Scene);
-		Assert.Equal(GameState.MENU, GlobalData.state);
+		Assert.Equal(GameState.CompetitionCreation, GlobalData.state);
 		Assert.Equal(1, GlobalData.currentcompetition.id);
 		Assert.Empty(Host.Errors);
 	}

@@ -9,7 +9,7 @@ public class CareerConfig
 	public static int goals_offset_1 = 0;
 	public static int goals_offset_2 = 0;
 	public static int[] redcarded_players = new int[0];
-	public static CareerSuccessConditions career_success_condition = CareerSuccessConditions.WIN;
+	public static CareerSuccessConditions career_success_condition = CareerSuccessConditions.Win;
 	public static int career_id_player = 0;
 	public static bool career_penalty_shootout = false;
 }

@@ -247,9 +247,9 @@ public class FinalsGames : DefaultGUI
 		{
 			y+=competition_menu_margin*2;
 			if (boton_league.button())
-				GlobalData.competition_state = CompetitionState.LeagueGames;
+				GlobalData.competition_state = CompetitionState.Standings;
 			if (boton_champions.button())
-				GlobalData.competition_state = CompetitionState.ChampionsGames;		
+				GlobalData.competition_state = CompetitionState.FinalsGames;		
 		}	
 		if (state == 0)
 		{

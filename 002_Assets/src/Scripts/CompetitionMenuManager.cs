@@ -14,7 +14,7 @@ public class CompetitionMenuManager : DefaultGUI {
 	public GameObject market;
 	public GameObject rankings;
 	public GameObject selected_object;
-	public CompetitionState default_standings_state = CompetitionState.COMPETITION_STANDINGS_ONE;
+	public CompetitionState default_standings_state = CompetitionState.Standings;
 	public Team teamdb;
 	public Competition competition_type;
 	public Match next_match;
@@ -43,7 +43,7 @@ public class CompetitionMenuManager : DefaultGUI {
 	GUIPopUp toogoodPopUp = null;
 	bool toGoodDebug = false;
 	bool started;
-	CompetitionState last_state = CompetitionState.HOME;
+	CompetitionState last_state = CompetitionState.Menu;
 	bool finished;
 	
     public override void CustomStart() {
@@ -71,7 +71,7 @@ public class CompetitionMenuManager : DefaultGUI {
 
 
 		MyUnitySingleton.setBGMusic();
-		GlobalData.state = GameState.COMPETITION;
+		GlobalData.state = GameState.Competition;
         GlobalData.setControl(GlobalData.currentcompetition.control);
 
         DataTable matches = database.ExecuteQuery("select * from matches where id_saved_game="+GlobalData.currentcompetition.id+" and data<="+GlobalData.currentcompetition.data+" and played=1 and (id_team_1="+GlobalData.currentcompetition.user_team+" or id_team_2="+GlobalData.currentcompetition.user_team+") order by data desc limit 1;");
@@ -79,26 +79,26 @@ public class CompetitionMenuManager : DefaultGUI {
             Match preMatch = Match.loadMatch(matches.Rows[0]);
             int pre_competition_type = GlobalData.currentcompetition.getCompetitionType(preMatch.id_competition);
 			if(pre_competition_type == 1)
-				default_standings_state = CompetitionState.COMPETITION_STANDINGS_INTER;
+				default_standings_state = CompetitionState.GroupBoard;
 			else
-            	default_standings_state = CompetitionState.COMPETITION_STANDINGS_ONE;
+            	default_standings_state = CompetitionState.Standings;
 		}
 		else if(GlobalData.currentcompetition.hasNationalLeague())
 		{
-			default_standings_state = CompetitionState.COMPETITION_STANDINGS_ONE;
+			default_standings_state = CompetitionState.Standings;
 		}
 		else if(GlobalData.currentcompetition.hasInternationalLeague())
 		{
-			default_standings_state = CompetitionState.COMPETITION_STANDINGS_INTER;
+			default_standings_state = CompetitionState.GroupBoard;
 		}
 		else
-			default_standings_state = CompetitionState.HOME;
+			default_standings_state = CompetitionState.Menu;
 		
-		if(default_standings_state == CompetitionState.COMPETITION_STANDINGS_INTER)
+		if(default_standings_state == CompetitionState.GroupBoard)
 		{
 			SavedGameCompetitions comp = GlobalData.currentcompetition.getInternationalLeague();
 			if(comp.fase > 1)
-				default_standings_state = CompetitionState.COMPETITION_FINALS;
+				default_standings_state = CompetitionState.FinalsGames;
 			
 		}
         
@@ -191,59 +191,59 @@ public class CompetitionMenuManager : DefaultGUI {
     void changeStateObject(CompetitionState object_type, bool new_state) {
         GameObject obj = null;
         switch(object_type) {
-            case CompetitionState.HOME:
+            case CompetitionState.Menu:
                 obj = competition_menu;
                 menu_selected.rect.y = menu_home.rect.y;
                 if (new_state) icon_home.setTexture(1);
-                else if (GlobalData.competition_state != CompetitionState.RANKING) icon_home.setTexture(2);
+                else if (GlobalData.competition_state != CompetitionState.Rankings) icon_home.setTexture(2);
                 break;
-            case CompetitionState.COMPETITION_STANDINGS_ONE:
+            case CompetitionState.Standings:
 				obj = standings;
                 menu_selected.rect.y = menu_standings.rect.y;
                 if (new_state) icon_standings.setTexture(1);
                 else icon_standings.setTexture(2);
                 break;
 			
-			case CompetitionState.COMPETITION_STANDINGS_INTER:
+			case CompetitionState.GroupBoard:
 				obj = groupboard;
                 menu_selected.rect.y = menu_standings.rect.y;
                 if (new_state) icon_standings.setTexture(1);
                 else icon_standings.setTexture(2);
                 break;
 			
-			case CompetitionState.COMPETITION_FINALS:
+			case CompetitionState.FinalsGames:
 				obj = finals;
                 menu_selected.rect.y = menu_standings.rect.y;
                 if (new_state) icon_standings.setTexture(1);
                 else icon_standings.setTexture(2);
                 break;
 			
-			case CompetitionState.COMPETITION_CALENDAR:
+			case CompetitionState.Calendar:
 				obj = calendar;
                 menu_selected.rect.y = menu_calendar.rect.y;
                 if (new_state) icon_calendar.setTexture(1);
                 else icon_calendar.setTexture(2);
                 break;
-            case CompetitionState.MARKET:
+            case CompetitionState.Market:
                 obj = market;
                 obj.GetComponent<Market>().CustomStart();
                 menu_selected.rect.y = menu_market.rect.y;
                 if (new_state) icon_market.setTexture(1);
                 else icon_market.setTexture(2);
                 break;
-            case CompetitionState.RANKING:
+            case CompetitionState.Rankings:
 				obj = rankings;
                 obj.GetComponent<Rankings>().CustomStart();
                 menu_selected.rect.y = menu_home.rect.y;
                 if (!new_state) icon_home.setTexture(2);
                 break;
-            case CompetitionState.LIGA_ESPANOLA:
+            case CompetitionState.ReloadMenu:
 				obj = competition_menu;
                 menu_selected.rect.y = menu_home.rect.y;
                 if (new_state) icon_home.setTexture(1);
-                else if (GlobalData.competition_state != CompetitionState.RANKING) icon_home.setTexture(2);
+                else if (GlobalData.competition_state != CompetitionState.Rankings) icon_home.setTexture(2);
                 jumpScene("competition_menu");
-                GlobalData.competition_state = CompetitionState.HOME;
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
 
         }
@@ -259,7 +259,7 @@ public class CompetitionMenuManager : DefaultGUI {
             tutorial_state.is_tutorial_top = false;
 			tutorial_state.draw_flecha = false;
 			TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_SUERTE);        
-            GlobalData.competition_state = CompetitionState.HOME;
+            GlobalData.competition_state = CompetitionState.Menu;
         }
         if (menu_standings.button()) {
 			
@@ -267,8 +267,8 @@ public class CompetitionMenuManager : DefaultGUI {
 			GlobalData.competition_state = default_standings_state; 
 			
 		}
-        if (menu_calendar.button()) GlobalData.competition_state = CompetitionState.COMPETITION_CALENDAR;
-        if (menu_market.button()) GlobalData.competition_state = CompetitionState.MARKET;
+        if (menu_calendar.button()) GlobalData.competition_state = CompetitionState.Calendar;
+        if (menu_market.button()) GlobalData.competition_state = CompetitionState.Market;
 		
 		if(competition_type.fase == 100)
 			GUI.enabled = false;
@@ -375,29 +375,29 @@ public class CompetitionMenuManager : DefaultGUI {
     
     public void goBackState(CompetitionState state) {
         switch(state) {
-            case CompetitionState.HOME:
+            case CompetitionState.Menu:
                 GlobalData.currentcompetition = null;
                 
-                GlobalData.state = GameState.MENU;
+                GlobalData.state = GameState.CompetitionCreation;
                 jumpScene("create_competition");
                 break;
-            case CompetitionState.COMPETITION_STANDINGS_ONE:
-                GlobalData.competition_state = CompetitionState.HOME;
+            case CompetitionState.Standings:
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
-			case CompetitionState.COMPETITION_STANDINGS_INTER:
-                GlobalData.competition_state = CompetitionState.HOME;
+			case CompetitionState.GroupBoard:
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
-			case CompetitionState.COMPETITION_FINALS:
-                GlobalData.competition_state = CompetitionState.HOME;
+			case CompetitionState.FinalsGames:
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
-            case CompetitionState.COMPETITION_CALENDAR:
-                GlobalData.competition_state = CompetitionState.HOME;
+            case CompetitionState.Calendar:
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
-            case CompetitionState.RANKING:
-                GlobalData.competition_state = CompetitionState.HOME;
+            case CompetitionState.Rankings:
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
-            case CompetitionState.MARKET:
-                GlobalData.competition_state = CompetitionState.HOME;
+            case CompetitionState.Market:
+                GlobalData.competition_state = CompetitionState.Menu;
                 break;
   
         }

@@ -21,11 +21,11 @@ public class CreateCompetition : DefaultGUI {
     private int maxsaved_comp = 3;
     
     public override void CustomStart() {
-        GlobalData.state = GameState.MENU;
-        GlobalData.competition_state = CompetitionState.HOME;
+        GlobalData.state = GameState.CompetitionCreation;
+        GlobalData.competition_state = CompetitionState.Menu;
         saved_games = database.ExecuteQuery("select * from saved_games;");
         if(saved_games.Rows.Count == 0) {
-            GlobalData.state = GameState.MENU;
+            GlobalData.state = GameState.CompetitionCreation;
             GlobalData.currentcompetition = new SavedCompetition();
             GlobalData.currentcompetition.data = 1;
             GlobalData.currentcompetition.id = maxid + 1;
@@ -91,7 +91,7 @@ public class CreateCompetition : DefaultGUI {
 				}
 				
                 if (but[i].buttonShrink(5)) {
-					GlobalData.state = GameState.COMPETITION;
+					GlobalData.state = GameState.Competition;
 					GlobalData.currentcompetition = competitions[i];
 					GlobalData.currentcompetition.loadCompetitions(database);
 					TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_WELCOME);
@@ -102,7 +102,7 @@ public class CreateCompetition : DefaultGUI {
                 GUI.Label(tit[i], LocaleManager.getLiteral("Empty_slot"), "leftlabelwhite");
                 GUI.Label(desc[i], LocaleManager.getLiteral("Create_new_competition"), "leftlabelblack");
                 if (but[i].buttonShrink(5)) {
-                    GlobalData.state = GameState.MENU;
+                    GlobalData.state = GameState.CompetitionCreation;
                     GlobalData.currentcompetition = new SavedCompetition();
                     GlobalData.currentcompetition.data = 1;
                     GlobalData.currentcompetition.id = maxid + 1;
@@ -128,6 +128,6 @@ public class CreateCompetition : DefaultGUI {
     public override void goBack() {
         fireButtonAnim("prev", botPrev.rect);
         jumpScene("main_menu");
-        GlobalData.state = GameState.START;
+        GlobalData.state = GameState.Main;
     }
 }

@@ -177,7 +177,7 @@ public class CareerLevels : DefaultGUI
     {
         this.fireButtonAnim("prev", DefaultGUI.botPrev.rect);
         DefaultGUI.jumpScene("main_menu");
-        GlobalData.state = 0;
+        GlobalData.state = GameState.Main;
     }
 
     public override void balonesCallback()

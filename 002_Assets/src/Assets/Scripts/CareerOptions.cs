@@ -64,7 +64,7 @@ public class CareerOptions : DefaultGUI
             }
         
             TutorialInGame.current_tutorial = 0;
-            GlobalData.state = (GameState)2;
+            GlobalData.state = GameState.Tutorial;
             PlayerPrefs.SetInt("TutorialDone", 1);
             PlayerPrefs.Save();
             DefaultGUI.jumpScene("match_preview");

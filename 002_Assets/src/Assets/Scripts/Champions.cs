@@ -34,8 +34,8 @@ public class Champions : DefaultGUI
     public override void CustomStart()
     {
         MyUnitySingleton.pauseMusic();
-        team = Team.loadTeam(DefaultGUI.database, GlobalData.state != (GameState)2 && GlobalData.state != (GameState)7 && GlobalData.state != (GameState)4 ? GlobalData.currentcompetition.user_team : 294);
-        team.loadPlayers(DefaultGUI.database, GlobalData.state != (GameState)2 && GlobalData.state != (GameState)7 && GlobalData.state != (GameState)4 ? GlobalData.currentcompetition.id : 0);
+        team = Team.loadTeam(DefaultGUI.database, GlobalData.state != GameState.Tutorial && GlobalData.state != GameState.Career && GlobalData.state != GameState.Friendly ? GlobalData.currentcompetition.user_team : 294);
+        team.loadPlayers(DefaultGUI.database, GlobalData.state != GameState.Tutorial && GlobalData.state != GameState.Career && GlobalData.state != GameState.Friendly ? GlobalData.currentcompetition.id : 0);
 
         champ = new DefaultGUI.GUIObject("newGUI/titol_champions", TextAnchor.LowerRight, 80, 50, null);
         logo = new DefaultGUI.GUIObject("newGUI/logo_striker_soccer", TextAnchor.UpperRight, 0, -10, null);
@@ -103,11 +103,11 @@ public class Champions : DefaultGUI
         MyUnitySingleton.playMusic();
         base.fireButtonAnim("prev", DefaultGUI.botPrev.rect);
         
-        if (GlobalData.state == (GameState)6)
+        if (GlobalData.state == GameState.Competition)
         {
             DefaultGUI.jumpScene("competition_menu");
         }
-        else if (GlobalData.state == (GameState)7)
+        else if (GlobalData.state == GameState.Career)
         {
             DefaultGUI.jumpScene("career_levels");
         }

@@ -211,6 +211,6 @@ public class Credits : DefaultGUI
 	public override void goBack() {
 		fireButtonAnim("prev",botPrev.rect);
 		jumpScene("main_menu");
-		GlobalData.state = GameState.WORLD;
+		GlobalData.state = GameState.Main;
 	}
 }

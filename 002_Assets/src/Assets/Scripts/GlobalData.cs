@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class GlobalData
 {
-	public static GameState state = GameState.none;
-	public static CompetitionState competition_state = CompetitionState.HOME;
+	public static GameState state = GameState.Main;
+	public static CompetitionState competition_state = CompetitionState.Menu;
 	public static string competition = string.Empty;
 	public static SavedCompetition currentcompetition;
 	public static SqliteDatabase database;
@@ -226,7 +226,7 @@ public class GlobalData
 		}
 		advanceMissions();
 		exit_scene = "main_menu";
-		if (state == GameState.exhibition)
+		if (state == GameState.Friendly)
 			Missions.addMission(Missions.friendly_match, 1);
 		if (state == GameState.Career)
 			endCareerLevel();
@@ -240,8 +240,8 @@ public class GlobalData
 		for (int i = 0; i < stats_goals_teams.Length; i++)
 			scorer |= stats_goals_teams[i] == 0 && stats_goals_player[i] >= 0 && team1.players[stats_goals_player[i]].id == CareerConfig.career_id_player;
 		CareerSuccessConditions c = CareerConfig.career_success_condition;
-		bool success = c == CareerSuccessConditions.WIN ? won
-			: c == CareerSuccessConditions.GOAL_SCORER ? scorer
+		bool success = c == CareerSuccessConditions.Win ? won
+			: c == CareerSuccessConditions.PlayerScore ? scorer
 			: c == CareerSuccessConditions.GOLDEN_GOAL ? stats_goals_teams.Length > 0 && stats_goals_teams[0] == 0
 			: goals_1 > CareerConfig.goals_offset_1;
 		if (won && goals_1 == goals_2)
@@ -315,7 +315,7 @@ public class GlobalData
 			DefaultGUI.jumpScene("competition_menu");
 			return;
 		}
-		state = GameState.TOURNAMENT_MATCH;
+		state = GameState.Competition;
 		exit_scene = "competition_menu";
 		DefaultGUI.jumpScene("summary");
 	}

@@ -312,7 +312,7 @@ public class Lottery : DefaultGUI{
 		{
 			float f=UnityEngine.Random.Range(0,100);
 			float p=UnityEngine.Random.Range(0,100);
-			if (f>80 && GlobalData.state==GameState.in_season)
+			if (f>80 && GlobalData.state==GameState.Competition)
 			{
 				if (p>25)
 					setLotteryValues("average +1",1,1,"lottery/average01");

@@ -67,7 +67,7 @@ public class MainMenu : DefaultGUI
 		MatchPreview.myAutoLineupDone = false;
 		GlobalData.Control = "2BUTTONS";
 		GlobalData.setControl(PlayerPrefs.GetInt("Control", 0));
-		GlobalData.state = GameState.none;
+		GlobalData.state = GameState.Main;
 		asTexture = Resources.Load("newGUI/blackBackGround") as Texture;
 		if (asState == 1)
 		{
@@ -319,7 +319,7 @@ public class MainMenu : DefaultGUI
 			duration = PlayerPrefs.GetInt("Duration", 1);
 			GlobalData.setDifficult(level);
 			GlobalData.setDuration(duration);
-			GlobalData.state = GameState.exhibition;
+			GlobalData.state = GameState.Friendly;
 			fireButtonAnim("friendly", bot_friendly.rect);
 			GlobalData.local_team = 1;
 			if( sender == bot_penalties)
@@ -331,7 +331,7 @@ public class MainMenu : DefaultGUI
 			GlobalData.local_team = 1;
 			GlobalData.career_player_name = PlayerPrefs.GetString("CareerPlayerName", LocaleManager.getLiteral("Player_name"));
 			GlobalData.career_team_name = PlayerPrefs.GetString("CareerTeamName", LocaleManager.getLiteral("Player_team"));
-			GlobalData.state = GameState.loadingcar;
+			GlobalData.state = GameState.Career;
 			fireButtonAnim("history", bot_history.rect);
 			GlobalData.goals_1_ida = -1;
 			GlobalData.goals_2_ida = -1;
@@ -352,7 +352,7 @@ public class MainMenu : DefaultGUI
 		}else if (sender == bot_competitions)
 		{
 			mobileIntegration.trackUIEvent("main_menu","competition",0);
-			GlobalData.state = GameState.competitions;
+			GlobalData.state = GameState.CompetitionCreation;
 			fireButtonAnim("competitions", bot_competitions.rect);
 			jumpScene("create_competition");
 		}else if (sender == bot_editor)
@@ -360,7 +360,7 @@ public class MainMenu : DefaultGUI
 			mobileIntegration.trackUIEvent("main_menu","editor",0);
 			var editor_bool = PlayerPrefs.GetInt("editor_unlocked", 0);
 			if (editor_bool == 1) {
-				GlobalData.state = GameState.selectcar;
+				GlobalData.state = GameState.Editor;
 				jumpScene("select_competition");
 			} else {
 				Debug.Log("popupshow");
@@ -380,7 +380,7 @@ public class MainMenu : DefaultGUI
 		{
 			mobileIntegration.trackUIEvent("main_menu","options",0);
 			fireButtonAnim("options", options.rect);
-			GlobalData.state = GameState.opciones;
+			GlobalData.state = GameState.Options;
 			jumpScene("match_options");
 		}
 		if (sound.button())
@@ -557,7 +557,7 @@ public class MainMenu : DefaultGUI
 	{
 		if (referer_popGoldenBalls == "compra_editor") {
 			PlayerPrefs.SetInt("editor_unlocked", 1);
-			GlobalData.state = GameState.selectcar;
+			GlobalData.state = GameState.Editor;
 			jumpScene("select_competition");
 		}
 		base.balonesCallback();

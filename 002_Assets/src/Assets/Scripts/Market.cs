@@ -297,7 +297,7 @@ public class Market : DefaultGUI {
 		base.balonesCallback();
 			if(referer_popGoldenBalls=="compra_estrella"){
 				PlayerPrefs.SetInt("star_player_"+object_popGoldenBalls,1);
-				GlobalData.competition_state = CompetitionState.home_menu;	
+				GlobalData.competition_state = CompetitionState.Menu;	
 			}
 	}
 }

@@ -36,13 +36,13 @@ public class MatchOptions : DefaultGUI {
 		float yps = 180;
 		dificultat = new GUISelect(new Rect(220 * xp, bar.rect.yMin + ypr*yp, 500 * xp, 220 * yp),
 			new string[] { LocaleManager.getLiteral("easy"), LocaleManager.getLiteral("medium"), LocaleManager.getLiteral("hard") },
-			GlobalData.state != GameState.competition ? pos_dificultad : GlobalData.currentcompetition.dificulty, LocaleManager.getLiteral("Difficulty"));
+			GlobalData.state != GameState.Competition ? pos_dificultad : GlobalData.currentcompetition.dificulty, LocaleManager.getLiteral("Difficulty"));
 		duracion = new GUISelect(new Rect(220 * xp, bar.rect.yMin + ypi*yp, 500 * xp, 220 * yp),
 			new string[] { LocaleManager.getLiteral("num_minutes","num","3") ,LocaleManager.getLiteral("num_minutes","num","5") ,LocaleManager.getLiteral("num_minutes","num","10") ,LocaleManager.getLiteral("num_minutes","num","15")},
-			GlobalData.state != GameState.competition ? pos_duracion : GlobalData.currentcompetition.match_time, LocaleManager.getLiteral("Match duration"));
+			GlobalData.state != GameState.Competition ? pos_duracion : GlobalData.currentcompetition.match_time, LocaleManager.getLiteral("Match duration"));
 		control = new GUISelect(new Rect(220 * xp,  bar.rect.yMin + yps*yp, 500 * xp, 220 * yp),
 			new string[] { LocaleManager.getLiteral("Normal"), LocaleManager.getLiteral("Kids mode")},
-			GlobalData.state != GameState.competition ? pos_control : GlobalData.currentcompetition.control, LocaleManager.getLiteral("Game control"));
+			GlobalData.state != GameState.Competition ? pos_control : GlobalData.currentcompetition.control, LocaleManager.getLiteral("Game control"));
 		
 		iTween.ValueTo(gameObject,iTween.Hash("from",0.0f,"to",1f,"onupdate","startAnimUpdate","time",1,"easetype","easeOutCubic"));
 		has_home_button = true;
@@ -70,12 +70,12 @@ public class MatchOptions : DefaultGUI {
 		if (botNextOK.button()) {
 			saveState();
 			fireButtonAnim("next", botNext.rect);
-			if (GlobalData.state == GameState.tablet_match) {
+			if (GlobalData.state == GameState.Friendly) {
 				jumpScene("match_preview");
-			} else if (GlobalData.state == GameState.friendy_match) {
+			} else if (GlobalData.state == GameState.Options) {
 				jumpScene("main_menu");
-				GlobalData.state = GameState.main;
-			} else if (GlobalData.state  == GameState.tablet_competition) {
+				GlobalData.state = GameState.Main;
+			} else if (GlobalData.state  == GameState.CompetitionCreation) {
 				Missions.addMission(Missions.create_competition, 1);
 				GlobalData.currentcompetition.dificulty = dificultat.selectval;
 				GlobalData.currentcompetition.match_time = duracion.selectval;
@@ -84,10 +84,10 @@ public class MatchOptions : DefaultGUI {
 				GlobalData.currentcompetition.createYear(database, true, null);
 				GlobalData.currentcompetition.save(database);
 				GlobalData.currentcompetition.loadCompetitions(database);
-				GlobalData.state = GameState.competition;
+				GlobalData.state = GameState.Competition;
 				TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_WELCOME);
 				jumpScene("competition_menu");	
-			} else if (GlobalData.state == GameState.competition) {
+			} else if (GlobalData.state == GameState.Competition) {
 				if(bFromComp){
 					GlobalData.currentcompetition.dificulty = dificultat.selectval;
 					GlobalData.currentcompetition.match_time = duracion.selectval;
@@ -104,20 +104,20 @@ public class MatchOptions : DefaultGUI {
 	
 	public override void goBack() {
 		fireButtonAnim("prev", botPrev.rect);
-		if (GlobalData.state == GameState.tablet_match) {
+		if (GlobalData.state == GameState.Friendly) {
 		 jumpScene("match_preview");
-		} else if (GlobalData.state == GameState.friendy_match) {
+		} else if (GlobalData.state == GameState.Options) {
 			jumpScene("main_menu");	
 			saveState();
-			GlobalData.state = GameState.main;
-		} else if (GlobalData.state == GameState.competition) {
+			GlobalData.state = GameState.Main;
+		} else if (GlobalData.state == GameState.Competition) {
 			if(bFromComp){
 				bFromComp = false;
 				jumpScene("competition_menu");	
 			}else{
 				jumpScene("match_preview");		
 			}			
-		}else if (GlobalData.state == GameState.tablet_competition) {			
+		}else if (GlobalData.state == GameState.CompetitionCreation) {			
 			jumpScene("select_team");		
 		}
 	}

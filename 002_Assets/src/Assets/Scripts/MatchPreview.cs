@@ -66,14 +66,14 @@ public class MatchPreview : DefaultGUI {
 	public override void  CustomStart ()
 	{
 		started = false;
-		int compid = (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0);
+		int compid = (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0);
 		GlobalData.team1.loadPlayers(database, compid);
 		GlobalData.team2.loadPlayers(database, compid);
 
 		int tactic = PlayerPrefs.GetInt("TacticSelected", 0);
 		Tactic[] tactics = Tactic.loadTactics();
 
-		if(GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW)
+		if(GlobalData.state == GameState.Competition)
 		{
 			if(GlobalData.team1.players[0].lineup == 0)
 			{
@@ -113,7 +113,7 @@ public class MatchPreview : DefaultGUI {
 		custome3 = new PlayerCustomization(textgen, GameObject.Find("player 3"));
 
 		int skin_id;
-		skin_id = (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0);
+		skin_id = (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0);
 
 		faceTexture = new Texture2D(128,128);
 		RenderTexture saveActive = RenderTexture.active;
@@ -151,7 +151,7 @@ public class MatchPreview : DefaultGUI {
 		p1_shirt = new GUIObject("newGUI/boton_shirt_petit",TextAnchor.MiddleLeft,30,-50,null);
 		p2_shirt = new GUIObject("newGUI/boton_shirt_petit",TextAnchor.MiddleRight,30,-50,null);
 
-		if(GlobalData.state == GameState.FRIENDLY_MATCH_PREVIEW)
+		if(GlobalData.state == GameState.Friendly)
 		{
 			change1 = new GUIObject(LocaleManager.getLiteral("Change"),TextAnchor.MiddleLeft,250,65,default_skin.GetStyle("buttontactic"));
 			change2 = new GUIObject(LocaleManager.getLiteral("Change"),TextAnchor.MiddleRight,250,65,default_skin.GetStyle("buttontactic"));
@@ -240,8 +240,8 @@ public class MatchPreview : DefaultGUI {
 	{
 		if(!started)
 		{
-			custome1.setPlayerCostume(captain1, team1, (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0), false);
-			custome2.setPlayerCostume(captain2, team2, (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0), false);
+			custome1.setPlayerCostume(captain1, team1, (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0), false);
+			custome2.setPlayerCostume(captain2, team2, (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0), false);
 			started = true;
 		}
 	}
@@ -260,16 +260,16 @@ public class MatchPreview : DefaultGUI {
 		bandera2.drawShrink(10);
 		player1.draw();
 
-		if(GlobalData.state == GameState.FRIENDLY_MATCH_PREVIEW)
+		if(GlobalData.state == GameState.Friendly)
 		{
 			if(change1.button())
 			{
-				GlobalData.state = GameState.FRIENDLY_MATCH_PREVIEW;
+				GlobalData.state = GameState.Friendly;
 				jumpScene("select_competition");
 			}
 			if(change2.button())
 			{
-				GlobalData.state = GameState.TWO_PLAYERS_MATCH_PREVIEW;
+				GlobalData.state = GameState.Friendly2;
 				jumpScene("select_competition");
 			}
 		}
@@ -330,10 +330,10 @@ public class MatchPreview : DefaultGUI {
 			if(team1.id == team2.id && team1.selected_shirt == team2.selected_shirt)
 			{
 				team2.selected_shirt = 1 - team1.selected_shirt;
-				custome2.setPlayerCostume(captain2, team2, (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0), false);
+				custome2.setPlayerCostume(captain2, team2, (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0), false);
 			}
 
-			custome1.setPlayerCostume(captain1, team1, (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0), false);
+			custome1.setPlayerCostume(captain1, team1, (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0), false);
 		}
 		if(p2_shirt.button())
 		{
@@ -344,10 +344,10 @@ public class MatchPreview : DefaultGUI {
 			if(team1.id == team2.id && team1.selected_shirt == team2.selected_shirt)
 			{
 				team1.selected_shirt = 1 - team2.selected_shirt;
-				custome1.setPlayerCostume(captain1, team1, (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0), false);
+				custome1.setPlayerCostume(captain1, team1, (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0), false);
 			}
 
-			custome2.setPlayerCostume(captain2, team2, (GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW ? GlobalData.currentcompetition.id : 0), false);
+			custome2.setPlayerCostume(captain2, team2, (GlobalData.state == GameState.Competition ? GlobalData.currentcompetition.id : 0), false);
 		}
 
 		if(repairPopupOn)
@@ -439,12 +439,12 @@ public class MatchPreview : DefaultGUI {
 	public override void  goBack ()
 	{
 		fireButtonAnim("prev",botPrev.rect);
-		if(GlobalData.state == GameState.FRIENDLY_MATCH_PREVIEW)
+		if(GlobalData.state == GameState.Friendly)
 		{
-			GlobalData.state = GameState.TWO_PLAYERS_MATCH_PREVIEW;
+			GlobalData.state = GameState.Friendly2;
 			jumpScene("main_menu");
 		}
-		else if(GlobalData.state == GameState.COMPETITION_MATCH_PREVIEW)
+		else if(GlobalData.state == GameState.Competition)
 			jumpScene("competition_menu");
 	}
 	

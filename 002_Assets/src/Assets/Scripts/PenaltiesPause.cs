@@ -27,7 +27,7 @@ public class PenaltiesPause : DefaultGUI {
 		if(botPrevCancel.button())
 		{
 			MyUnitySingleton.playMusic();
-			GlobalData.state = GameState.MAIN_MENU;
+			GlobalData.state = GameState.Main;
 			GlobalData.goToInterstital("main_menu", string.Empty);
 		}
 
@@ -46,7 +46,7 @@ public class PenaltiesPause : DefaultGUI {
 	public override void  goBack ()
 	{
 		MyUnitySingleton.playMusic();
-		GlobalData.state = GameState.MAIN_MENU;
+		GlobalData.state = GameState.Main;
 		GlobalData.goToInterstital("main_menu", string.Empty);
 	}
 }

@@ -106,7 +106,7 @@ public class SeasonEnd : DefaultGUI {
 					GlobalData.currentcompetition.save(database);
 					GlobalData.currentcompetition.loadCompetitions(database);
 					
-					GlobalData.competition_state = CompetitionState.COMPETITION;
+					GlobalData.competition_state = CompetitionState.Menu;
 					
 					jumpScene ("competition_menu");
 				}
@@ -127,7 +127,7 @@ public class SeasonEnd : DefaultGUI {
 	}
 	
 	public override void goBack () {
-		GlobalData.competition_state = CompetitionState.COMPETITION;
+		GlobalData.competition_state = CompetitionState.Menu;
 		jumpScene ("competition_menu");
 	}
 	

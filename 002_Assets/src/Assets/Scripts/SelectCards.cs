@@ -150,7 +150,7 @@ public class SelectCards : DefaultGUI
 	{
 		if (!this.started)
 		{
-			this.custome1.setPlayerCostume(this.captain1, GlobalData.team1, GlobalData.state != GameState.Training ? 0 : GlobalData.currentcompetition.id, false);
+			this.custome1.setPlayerCostume(this.captain1, GlobalData.team1, GlobalData.state != GameState.Competition ? 0 : GlobalData.currentcompetition.id, false);
 			this.started = true;
 		}
 	}

@@ -16,7 +16,7 @@ public class Standings : DefaultGUI {
 	private DefaultGUI.GUIObject boton_league;
 	private DefaultGUI.GUIObject boton_champions;
 	
-	private CompetitionState default_standings_state = CompetitionState.STANDINGS_CHAMPIONS;
+	private CompetitionState default_standings_state = CompetitionState.GroupBoard;
 	
 	private DefaultGUI.GUILabel[] tit_pos;
 	private DefaultGUI.GUILabel[] tit_team;
@@ -88,7 +88,7 @@ public class Standings : DefaultGUI {
 			
 			SavedGameCompetitions sgc = GlobalData.currentcompetition.getInternationalLeague();
 			if (sgc.fase > 1){
-				default_standings_state = CompetitionState.STANDINGS_KNOCKOUT;
+				default_standings_state = CompetitionState.FinalsGames;
 			}
 			
 		}else{
@@ -174,7 +174,7 @@ public class Standings : DefaultGUI {
 		if (boton_league != null){
 
 			if(boton_league.button())
-				GlobalData.competition_state = CompetitionState.STANDINGS;
+				GlobalData.competition_state = CompetitionState.Standings;
 			if(boton_champions.button())
 				GlobalData.competition_state = default_standings_state;
 

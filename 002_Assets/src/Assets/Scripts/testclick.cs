@@ -18,13 +18,13 @@ public class testclick : DefaultGUI {
   private int                 maxsaved_comp = 3;
   
   public override void CustomStart(){
-    GlobalData.state = GameState.CAREER;
-    GlobalData.competition_state = CompetitionState.NONE;
+    GlobalData.state = GameState.CompetitionCreation;
+    GlobalData.competition_state = CompetitionState.Menu;
     
     saved_games = database.ExecuteQuery("select * from saved_games;");
     
     if(saved_games.Rows.Count == 0){
-      GlobalData.state = GameState.CAREER;
+      GlobalData.state = GameState.CompetitionCreation;
       GlobalData.currentcompetition = new SavedCompetition();
       GlobalData.currentcompetition.data = 1;
       GlobalData.currentcompetition.id = maxid+1;
@@ -102,7 +102,7 @@ public class testclick : DefaultGUI {
         }
         
         if(but[i].buttonShrink(5)){
-          GlobalData.state = GameState.COMPETITION;
+          GlobalData.state = GameState.Competition;
           GlobalData.currentcompetition = competitions[i];
           GlobalData.currentcompetition.loadCompetitions(database);
           TutorialBeginner.successTutorialState(TutorialBeginner.TUTORIAL_WELCOME);
@@ -112,7 +112,7 @@ public class testclick : DefaultGUI {
         UnityEngine.GUI.Label(tit[i], LocaleManager.getLiteral("Empty_slot"), "leftlabelwhite");
         UnityEngine.GUI.Label(desc[i], LocaleManager.getLiteral("Create_new_competition"), "leftlabelblack");
         if(but[i].buttonShrink(5)){
-          GlobalData.state = GameState.CAREER;
+          GlobalData.state = GameState.CompetitionCreation;
           GlobalData.currentcompetition = new SavedCompetition();
           GlobalData.currentcompetition.data = 1;
           GlobalData.currentcompetition.id = maxid+1;
@@ -137,6 +137,6 @@ public class testclick : DefaultGUI {
   public override void goBack(){
     fireButtonAnim("prev", botPrev.rect);
     jumpScene("main_menu");
-    GlobalData.state = GameState.INTRO;
+    GlobalData.state = GameState.Main;
   }
 }

@@ -237,10 +237,10 @@ public class GroupBoard : DefaultGUI
 
 		if(boton_league != null){
 				if(boton_league.button()){
-					GlobalData.competition_state = CompetitionState.national;		
+					GlobalData.competition_state = CompetitionState.Standings;		
 				}
 				if(boton_champions.button()){
-					GlobalData.competition_state = CompetitionState.europe;		
+					GlobalData.competition_state = CompetitionState.GroupBoard;		
 				}
 		}
 		

@@ -4,7 +4,5 @@ public enum CareerSuccessConditions {
 	NoCards, // No cards... Normal. You must tell him how many bookings he has to get.
 	NoGoalsAgainst, // Clean sheet. I mean, player does not get any goals against
 	GOLDEN_GOAL,
-	SUPERGOAL,
-	WIN = Win,
-	GOAL_SCORER = PlayerScore
+	SUPERGOAL
 }

@@ -1332,7 +1332,7 @@ public virtual void  OnGUI (  ){
 			GUI.enabled = true;
 			DefaultGUI.botHomePopup.draw ( );
 			if ( DefaultGUI.botHomePopup.buttonOK() ){
-				GlobalData.state = GameState.INITGAME;
+				GlobalData.state = GameState.Main;
 				jumpScene ( "main_menu" );
 				DefaultGUI.botHomePopup_visible = false;
 			}
@@ -1619,11 +1619,11 @@ public virtual void  balonesCallback ( ) {
 	if ( DefaultGUI.referer_popGoldenBalls == "select_team" ){
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("team",DefaultGUI.object_popGoldenBalls),1);
 		PlayerPrefs.Save ( );
-		if ( GlobalData.state == GameState.PURCHANSED_VIEW ){
+		if ( GlobalData.state == GameState.Editor ){
 			jumpScene ( "team_edit" );
 			GlobalData.team1 = Team.loadTeam(database, DefaultGUI.object_popGoldenBalls);
 		}
-		else if ( GlobalData.state == GameState.TEAM_CHOICE ){
+		else if ( GlobalData.state == GameState.CompetitionCreation ){
 			jumpScene ( "match_options" );
 			GlobalData.currentcompetition.user_team = DefaultGUI.object_popGoldenBalls;
 		}

@@ -26,7 +26,7 @@ public class CareerLevel1 : CareerDefault
 		initial_state_goals_2 = 0;
 		initial_id_rival_team = 8;
 		initial_rival_ia = 4;
-		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_success_condition = CareerSuccessConditions.Win;
 		CareerConfig.career_id_player = 0;
 		CareerConfig.career_penalty_shootout = false;
 	}

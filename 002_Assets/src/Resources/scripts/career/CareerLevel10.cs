@@ -42,7 +42,7 @@ public class CareerLevel10 : CareerDefault
 		initial_state_goals_2 = 2;
 		initial_id_rival_team = 2;
 		initial_rival_ia = 3;
-		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_success_condition = CareerSuccessConditions.Win;
 		CareerConfig.career_id_player = 0;
 		CareerConfig.career_penalty_shootout = true;
 	}

@@ -27,7 +27,7 @@ public class CareerLevel2 : CareerDefault
 		initial_id_rival_team = 14;
 		initial_rival_ia = 1;
 		
-		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_success_condition = CareerSuccessConditions.Win;
 		CareerConfig.career_id_player = 0;
 		CareerConfig.career_penalty_shootout = false;
 	}

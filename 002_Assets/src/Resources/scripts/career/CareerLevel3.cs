@@ -26,7 +26,7 @@ public class CareerLevel3 : CareerDefault
 		initial_state_goals_2 = 1;
 		initial_id_rival_team = 18;
 		initial_rival_ia = 1;
-		CareerConfig.career_success_condition = CareerSuccessConditions.GOAL_SCORER;
+		CareerConfig.career_success_condition = CareerSuccessConditions.PlayerScore;
 		CareerConfig.career_id_player = 16065;
 		CareerConfig.career_penalty_shootout = false;
 	}

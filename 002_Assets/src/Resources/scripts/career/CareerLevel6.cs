@@ -27,7 +27,7 @@ public class CareerLevel6 : CareerDefault
 		initial_state_stamina = 50;
 		initial_id_rival_team = 74;
 		initial_rival_ia = 2;
-		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_success_condition = CareerSuccessConditions.Win;
 		CareerConfig.career_id_player = 0;
 		CareerConfig.career_penalty_shootout = false;
 	}

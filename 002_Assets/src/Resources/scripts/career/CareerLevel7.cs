@@ -26,7 +26,7 @@ public class CareerLevel7 : CareerDefault
 		initial_state_goals_2 = 0;
 		initial_id_rival_team = 116;
 		initial_rival_ia = 2;
-		CareerConfig.career_success_condition = CareerSuccessConditions.GOAL_SCORER;
+		CareerConfig.career_success_condition = CareerSuccessConditions.PlayerScore;
 		CareerConfig.career_id_player = 16055;
 		CareerConfig.career_penalty_shootout = false;
 	}

@@ -28,7 +28,7 @@ public class CareerLevel8 : CareerDefault
 		initial_id_rival_team = 214;
 		initial_rival_ia = 2;
 		initial_state_redcards = new int[]{1, 4};
-		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_success_condition = CareerSuccessConditions.Win;
 		CareerConfig.career_id_player = 0;
 		CareerConfig.career_penalty_shootout = false;
 	}

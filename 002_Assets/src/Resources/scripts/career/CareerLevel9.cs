@@ -26,7 +26,7 @@ public class CareerLevel9 : CareerDefault
 		initial_state_goals_2 = 3;
 		initial_id_rival_team = 27;
 		initial_rival_ia = 3;
-		CareerConfig.career_success_condition = CareerSuccessConditions.WIN;
+		CareerConfig.career_success_condition = CareerSuccessConditions.Win;
 		CareerConfig.career_id_player = 0;
 		CareerConfig.career_penalty_shootout = true;
 	}

@@ -226,7 +226,7 @@ public class InAppPayments : MonoBehaviour
 				PlayerPrefs.SetInt("editor_unlocked",1);
 				if(!restore)
 				{
-					GlobalData.state = GameState.TeamEditor;
+					GlobalData.state = GameState.Editor;
 					DefaultGUI.jumpScene("select_competition");
 				}
 			}

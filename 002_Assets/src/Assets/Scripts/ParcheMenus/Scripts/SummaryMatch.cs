@@ -84,7 +84,7 @@ public class SummaryMatch : DefaultGUI {
 
 		this.box = new DefaultGUI.GUIObject("newGUI/pastilla_summary", TextAnchor.MiddleCenter, 0, 120, null);
 		float y_pos = -90;
-		if (GlobalData.state != GameState.TOURNAMENT_MATCH)
+		if (GlobalData.state != GameState.Competition)
 		{
 			y_pos = 0;
 		}
@@ -120,7 +120,7 @@ public class SummaryMatch : DefaultGUI {
 			player1.animation.wrapMode = WrapMode.Loop;
 		}
 
-		if (GlobalData.state == GameState.PENALTIES)
+		if (GlobalData.state == GameState.Penalties)
 		{
 			int[] result = GlobalData.getPenaltyResult();
 			this.goals_1 = result[0];
@@ -147,7 +147,7 @@ public class SummaryMatch : DefaultGUI {
 		this.red2.style = "rightlabelblack";
 		this.total2.style = "rightlabelblack";
 
-		if (GlobalData.state == GameState.TOURNAMENT_MATCH)//partit de lliga
+		if (GlobalData.state == GameState.Competition)//partit de lliga
 		{
 			this.ticket2.Text("0");
 			this.goals2.Text("0");
@@ -193,7 +193,7 @@ public class SummaryMatch : DefaultGUI {
 	{
 		if (!this.started)
 		{
-			if (GlobalData.state == GameState.TOURNAMENT_MATCH)
+			if (GlobalData.state == GameState.Competition)
 			{
 				this.custome1.setPlayerCostume(this.captain1, this.team1, GlobalData.currentcompetition.id, false);
 				this.custome2.setPlayerCostume(this.captain2, this.team2, GlobalData.currentcompetition.id, false);
@@ -268,7 +268,7 @@ public class SummaryMatch : DefaultGUI {
 			GuiStaticFunctions.showLabel(this.fondo_result2.rect.x, this.fondo_result2.rect.y + 50 * DefaultGUI.yp, this.fondo_result2.rect.width, this.fondo_result2.rect.height, 24, "(" + this.goals_2_ida + ")", true, GuiStaticFunctions.style_24);
 		}
 
-		if (GlobalData.state == GameState.TOURNAMENT_MATCH)
+		if (GlobalData.state == GameState.Competition)
 		{
 			this.box.draw();
 			GUI.Label(this.ticket1,LocaleManager.getLiteral("income"), "leftlabelblack");
@@ -283,7 +283,7 @@ public class SummaryMatch : DefaultGUI {
 			this.red2.drawWithText();
 			this.total2.drawWithText();
 		}
-		else if (GlobalData.state == GameState.LEAGUE_MATCH)
+		else if (GlobalData.state == GameState.Friendly)
 		{
 			if (this.bot_rematch.button())
 			{
@@ -311,21 +311,21 @@ public class SummaryMatch : DefaultGUI {
 	
 	public override void goBack()
 	{
-		if (GlobalData.state == GameState.LEAGUE_MATCH)
+		if (GlobalData.state == GameState.Friendly)
 		{
-			GlobalData.state = GameState.NOTHING;
+			GlobalData.state = GameState.Main;
 		}
-		else if (GlobalData.state == GameState.TOURNAMENT_MATCH)
+		else if (GlobalData.state == GameState.Competition)
 		{
-			GlobalData.competition_state = CompetitionState.IDLE;
+			GlobalData.competition_state = CompetitionState.Menu;
 		}
-		if (GlobalData.state == GameState.PENALTIES || GlobalData.state == GameState.PLAYER_STATS)
+		if (GlobalData.state == GameState.Penalties || GlobalData.state == GameState.PLAYER_STATS)
 		{
 			DefaultGUI.jumpScene("main_menu");
 		}
 		else if (GlobalData.DurationMinutes > 1)
 		{
-			if (GlobalData.state == GameState.TOURNAMENT_MATCH)
+			if (GlobalData.state == GameState.Competition)
 			{
 				if ((GlobalData.currentcompetition.user_team == this.team1.id && this.last_winner == 1)
 				    || (GlobalData.currentcompetition.user_team == this.team2.id && this.last_winner == 2))

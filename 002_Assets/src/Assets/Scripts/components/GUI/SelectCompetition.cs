@@ -44,7 +44,7 @@ public class SelectCompetition :  DefaultGUI{
 			if (botons[i].button())
 			{
 				GlobalData.competition=competitions.Rows[i]["id"];
-				if (GlobalData.state==GameState.SCREEN_STATE)
+				if (GlobalData.state==GameState.CompetitionCreation)
 					GlobalData.currentcompetition.id_competition=int.Parse(GlobalData.competition);
 				fireButtonAnim ("next",botNext.rect);
 				jumpScene ("select_team");
@@ -58,16 +58,16 @@ public class SelectCompetition :  DefaultGUI{
 	public override void goBack(){
 		fireButtonAnim ("prev",botPrev.rect);
 
-		if (GlobalData.state==GameState.FRIENDLY_MATCH_PREVIEW || GlobalData.state==GameState.TWO_PLAYERS_MATCH_PREVIEW) {
-			GlobalData.state=GameState.FRIENDLY_MATCH_PREVIEW;
+		if (GlobalData.state==GameState.Friendly || GlobalData.state==GameState.Friendly2) {
+			GlobalData.state=GameState.Friendly;
 			jumpScene ("match_preview");
 		}
-		else if (GlobalData.state==GameState.SELECT_USER_TEAM_EDIT)
+		else if (GlobalData.state==GameState.Editor)
 			jumpScene ("main_menu");
 		else if (database.ExecuteQuery("select * from saved_games;").Rows.Count > 0)
 			jumpScene ("create_competition");
 		else {
-			GlobalData.state=GameState.START;
+			GlobalData.state=GameState.Main;
 			jumpScene ("main_menu");
 		}
 	}

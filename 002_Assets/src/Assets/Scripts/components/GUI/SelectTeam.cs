@@ -74,7 +74,7 @@ public class SelectTeam :  DefaultGUI{
 			int cost=int.Parse(teams.Rows[i]["ia"].ToString())-80;
 			if (cost<0) cost=0;
 			
-			if (GlobalData.state!=GameState.SELECT_USER_TEAM_EDIT && GlobalData.state!=GameState.SCREEN_STATE)
+			if (GlobalData.state!=GameState.Editor && GlobalData.state!=GameState.CompetitionCreation)
 			cost=0;
 			
 				int v_purchased=PlayerPrefs.GetInt("team"+teams.Rows[i]["id"],0);
@@ -89,9 +89,9 @@ public class SelectTeam :  DefaultGUI{
 			if (cost>0 ) guiteams[i].alpha=0.3f;
 		
 		}
-		if (GlobalData.state == GameState.SELECT_USER_TEAM || GlobalData.state == GameState.SCREEN_STATE) 
+		if (GlobalData.state == GameState.Friendly || GlobalData.state == GameState.CompetitionCreation) 
 			title = LocaleManager.getLiteral ("Select_your_team");
-		else if ( GlobalData.state == GameState.SELECT_RANDOM_TEAM ) 
+		else if ( GlobalData.state == GameState.Friendly2 ) 
 			title = LocaleManager.getLiteral ("Select_opponent");
 		else 
 			title = LocaleManager.getLiteral ("Select_team");
@@ -230,12 +230,12 @@ public class SelectTeam :  DefaultGUI{
 					{
 					var is_team_free=! 	 (guiteamscost[i].image!=null && guiteamscost[i].cost!="0");
 					MatchPreview.myAutoLineupDone=false;
-					if ( GlobalData.state ==GameState.SELECT_USER_TEAM ) {
+					if ( GlobalData.state ==GameState.Friendly ) {
 						jumpScene("match_preview");
-						GlobalData.state = GameState.SELECT_USER_TEAM;
+						GlobalData.state = GameState.Friendly;
 						GlobalData.team1 = Team.loadTeam(database,int.Parse(teams[lastSelection]["id"].ToString()));
 					}
-					else if ( GlobalData.state ==GameState.SELECT_USER_TEAM_EDIT ) {
+					else if ( GlobalData.state ==GameState.Editor ) {
 						
 						if (is_team_free) {
 							GlobalData.team1 = Team.loadTeam(database,int.Parse(teams[lastSelection]["id"].ToString()));
@@ -244,9 +244,9 @@ public class SelectTeam :  DefaultGUI{
 						else 
 							popupBalones(UnityBuiltins.parseInt(guiteamscost[i].cost),"select_team",int.Parse(teams[lastSelection]["id"].ToString()));
 					}
-					else if ( GlobalData.state == GameState.SELECT_RANDOM_TEAM ){
+					else if ( GlobalData.state == GameState.Friendly2 ){
 						jumpScene("match_preview");
-						GlobalData.state = GameState.SELECT_USER_TEAM;
+						GlobalData.state = GameState.Friendly;
 						GlobalData.team2 = Team.loadTeam(database,int.Parse(teams[lastSelection]["id"].ToString()));
 						GlobalData.TacticTeam1="newTactics/"+GlobalData.team2.tactic;
 						int dif=PlayerPrefs.GetInt("DifficultyLevel",0);
@@ -257,7 +257,7 @@ public class SelectTeam :  DefaultGUI{
 						
 					}
 					
-					else if ( GlobalData.state == GameState.SCREEN_STATE ){
+					else if ( GlobalData.state == GameState.CompetitionCreation ){
 						if (is_team_free) {
 							jumpScene("match_options");
 							GlobalData.currentcompetition.user_team = int.Parse(teams[lastSelection]["id"].ToString());
@@ -267,8 +267,8 @@ public class SelectTeam :  DefaultGUI{
 					}
 					}
 				}
-				if (GlobalData.state ==GameState.SCREEN_STATE ||
-				GlobalData.state ==GameState.SELECT_USER_TEAM_EDIT)
+				if (GlobalData.state ==GameState.CompetitionCreation ||
+				GlobalData.state ==GameState.Editor)
 				if (	 guiteamscost[i].image!=null)
 				guiteamscost[i].draw();
 			} 
@@ -289,15 +289,15 @@ public class SelectTeam :  DefaultGUI{
 	public override void goBack(){
 		fireButtonAnim ("prev",botPrev.rect);
 
-		if (GlobalData.state ==GameState.SELECT_USER_TEAM ||
-		GlobalData.state ==GameState.SELECT_USER_TEAM_EDIT )
+		if (GlobalData.state ==GameState.Friendly ||
+		GlobalData.state ==GameState.Editor )
 		jumpScene("select_competition");
-		else if (GlobalData.state == GameState.SELECT_RANDOM_TEAM)
+		else if (GlobalData.state == GameState.Friendly2)
 		{
 		jumpScene("select_team");
-		GlobalData.state =GameState.SELECT_USER_TEAM;
+		GlobalData.state =GameState.Friendly;
 		}
-		else if (GlobalData.state ==GameState.SCREEN_STATE )
+		else if (GlobalData.state ==GameState.CompetitionCreation )
 		jumpScene("select_competition");
 	}
 

@@ -28,7 +28,7 @@ public class TutorialInGame : DefaultGUI
 	public override void Awake()
 	{
 		
-		if(GlobalData.state == GameState.tutorial)
+		if(GlobalData.state == GameState.Tutorial)
 		{
 			GlobalData.tutorial_config = new TutorialConfig();
 			GlobalData.tutorial_config.enabled_players1 = tutorial_players_enabled1[current_tutorial];
@@ -39,7 +39,7 @@ public class TutorialInGame : DefaultGUI
 
 	public override void CustomStart()
 	{
-		if(GlobalData.state == GameState.tutorial) 
+		if(GlobalData.state == GameState.Tutorial) 
 		{
 			tutorial = new GUIObject("newGUI/richard_bar",TextAnchor.LowerLeft,96,15);
 			tutorial.animAlpha(0);
@@ -66,7 +66,7 @@ public class TutorialInGame : DefaultGUI
 
 		GameObject pub = GameObject.Find("/public");
 		if(pub != null) pub.SetActiveRecursively(false);
-		if(GlobalData.state != GameState.tutorial) transform.gameObject.SetActiveRecursively(false);
+		if(GlobalData.state != GameState.Tutorial) transform.gameObject.SetActiveRecursively(false);
         else
         {
             PlayerPrefs.SetInt("TutorialDone", 1);
@@ -146,7 +146,7 @@ public class TutorialInGame : DefaultGUI
 	public override void goBack ()
 	{
 		jumpScene("main_menu");
-		GlobalData.state = GameState.normal;
+		GlobalData.state = GameState.Main;
 	}
 
 

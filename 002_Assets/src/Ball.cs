@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -93,7 +92,7 @@ public class Ball : MonoBehaviour
 		shadow.localScale = shadowScale;
 		base.transform.Rotate(- Time.realtimeSinceStartup, 0, - 0.7853982f);
 		shadow.rotation = Quaternion.EulerRotation(0, 0, 0);
-		txt.text = RuntimeServices.op_Addition(string.Empty, base.transform.position.z);
+		txt.text = string.Empty + base.transform.position.z;
 	}
 
 	public virtual void checkSuelo ()

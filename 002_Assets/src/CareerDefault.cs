@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -136,13 +135,13 @@ public class CareerDefault : DefaultGUI
 		loadingLabel2.alpha = 0;
 		if (current_steps[current_step].type == 0) {
 			news.SetActiveRecursively(false);
-			frame.renderer.material.mainTexture = CacheTextures.getTexture(RuntimeServices.op_Addition("history/", current_steps[current_step].image));
+			frame.renderer.material.mainTexture = CacheTextures.getTexture("history/" + current_steps[current_step].image);
 		} else {
 			news.SetActiveRecursively(true);
 			frame.renderer.material.mainTexture = CacheTextures.getTexture("history/vinyeta_diari");
 			news_title.GetComponent<TextMesh>().text = current_steps[current_step].newspaper_title.Replace("[name]", GlobalData.career_player_name).Replace("[team]", GlobalData.career_team_name);
 			news_subtitle.GetComponent<TextMesh>().text = current_steps[current_step].newspaper_subtitle.Replace("[name]", GlobalData.career_player_name).Replace("[team]", GlobalData.career_team_name);
-			news_picture.renderer.material.mainTexture = CacheTextures.getTexture(RuntimeServices.op_Addition("history/", current_steps[current_step].image));
+			news_picture.renderer.material.mainTexture = CacheTextures.getTexture("history/" + current_steps[current_step].image);
 		}
 		tutorial_text.text = current_steps[current_step].caption.Replace("[name]", GlobalData.career_player_name).Replace("[team]", GlobalData.career_team_name);
 		tutorial_text.animAlpha(0);
@@ -267,7 +266,7 @@ public class CareerDefault : DefaultGUI
 		GlobalData.team1 = Team.loadTeam(database, 294);
 		GlobalData.team2 = Team.loadTeam(database, initial_id_rival_team);
 		GlobalData.TacticTeam0 = "newTactics/433";
-		GlobalData.TacticTeam1 = RuntimeServices.op_Addition("newTactics/", GlobalData.team2.tactic);
+		GlobalData.TacticTeam1 = "newTactics/" + GlobalData.team2.tactic;
 		GlobalData.setDifficult(initial_rival_ia - 1);
 		GlobalData.setDuration(1);
 		GlobalData.team1.loadPlayers(database, 0);
@@ -337,7 +336,7 @@ public class CareerDefault : DefaultGUI
 		GlobalData.team1.players[4] = player;
 		CareerConfig.redcarded_players = initial_state_redcards;
 		iTween.Stop();
-		scene_name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(prefix, weatherdata), "StadiumLevel");
+		scene_name = prefix + weatherdata + "StadiumLevel";
 		jumpScene("select_cards");
 	}
 

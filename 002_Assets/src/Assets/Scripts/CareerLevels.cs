@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class CareerLevels : DefaultGUI
@@ -47,7 +46,7 @@ public class CareerLevels : DefaultGUI
         int i = 0;
         while (i < GlobalData.carrer_levels_count)
         {
-            int valor = PlayerPrefs.GetInt(RuntimeServices.op_Addition("career_level_", (i + 1)), 0);
+            int valor = PlayerPrefs.GetInt("career_level_" + (i + 1), 0);
 
             if (valor == 1)
             {
@@ -110,7 +109,7 @@ public class CareerLevels : DefaultGUI
             {
                 GlobalData.type_carrer = 0;
                 GlobalData.current_carrer_level = i + 1;
-                DefaultGUI.jumpScene(RuntimeServices.op_Addition("career_level_", (i + 1)));
+                DefaultGUI.jumpScene("career_level_" + (i + 1));
             }
 
             if ((i + 1) > (this.last_level_completed + 1))//Si encara no esta desbloquejat
@@ -123,7 +122,7 @@ public class CareerLevels : DefaultGUI
                 this.validars[i].draw();
             }
 
-            GUI.Label(this.levels[i], RuntimeServices.op_Addition(RuntimeServices.op_Addition(LocaleManager.getLiteral("Level"), " "), (i + 1)), "centeredlabel");
+            GUI.Label(this.levels[i], LocaleManager.getLiteral("Level") + " " + (i + 1), "centeredlabel");
 
             i += 1;
         }
@@ -139,7 +138,7 @@ public class CareerLevels : DefaultGUI
                 int level = 0;
                 while (level < GlobalData.carrer_levels_count)
                 {
-                    PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("career_level_", (level + 1)));
+                    PlayerPrefs.DeleteKey("career_level_" + (level + 1));
                     level += 1;
                 }
 
@@ -163,7 +162,7 @@ public class CareerLevels : DefaultGUI
             }
             else
             {
-                DefaultGUI.jumpScene(RuntimeServices.op_Addition("career_level_", (this.last_level_completed + 1)));
+                DefaultGUI.jumpScene("career_level_" + (this.last_level_completed + 1));
             }
         }
 
@@ -185,7 +184,7 @@ public class CareerLevels : DefaultGUI
         if (DefaultGUI.referer_popGoldenBalls == "skip_career_level")
         {
             this.last_level_completed += 1;//Desbloqueja la pantalla
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition("career_level_", this.last_level_completed), (1));
+            PlayerPrefs.SetInt("career_level_" + this.last_level_completed, (1));
 
             if (GlobalData.carrer_levels_count > this.last_level_completed)
             {

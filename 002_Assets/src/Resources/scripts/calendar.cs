@@ -118,7 +118,7 @@ public class Calendar : DefaultGUI
 	public override void CustomGUI()
 	{
 		scrollPositionY = GUI.BeginScrollView(scrollRectY, scrollPositionY, scrollRectY2);
-		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator((object)(matches), (object)(null)))
+		if (matches != null)
 		{
 			float posx = 0;
 			float posy = 0;

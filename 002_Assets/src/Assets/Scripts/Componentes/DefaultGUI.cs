@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public partial class DefaultGUI : MonoBehaviour {
@@ -842,11 +841,11 @@ public static bool  substractGoldenBalls ( int gb, string lab ){
 }
 
 public static void  updateGoldenBalls ( ){
-	DefaultGUI.userBarGoldenBall.text = DefaultGUI.formatNumber ( RuntimeServices.op_Addition("", GlobalData.golden_balls) );
+	DefaultGUI.userBarGoldenBall.text = DefaultGUI.formatNumber ( "" + GlobalData.golden_balls );
 }
 
 public static void  updateGoldenBalls ( int num ){
-	DefaultGUI.userBarGoldenBall.text = DefaultGUI.formatNumber ( RuntimeServices.op_Addition("", num) );
+	DefaultGUI.userBarGoldenBall.text = DefaultGUI.formatNumber ( "" + num );
 }
 
 public virtual void  updateGoldenBallsAward ( ){
@@ -864,7 +863,7 @@ public virtual void  updateGoldenBallsAward ( ){
 }
 
 public virtual void  Awake (  ){
-	if ( RuntimeServices.EqualityOperator(DefaultGUI.tutorial_state, null) )
+	if ( DefaultGUI.tutorial_state == null )
 		DefaultGUI.tutorial_state = new DefaultGUI.TutorialState ( );
 
 	DefaultGUI.tutorial_state.is_tutorial_top = false;
@@ -903,8 +902,8 @@ public virtual void  Start (  ){
 	fullRect = new Rect ( 0, y_*2, w_, h_ );
 
 	//Database
-	if ( RuntimeServices.EqualityOperator(database, null) ){
-		if ( ! RuntimeServices.EqualityOperator(GlobalData.database, null) ){
+	if ( database == null ){
+		if ( GlobalData.database != null ){
 			database = GlobalData.database;
 		}
 		else{
@@ -1100,10 +1099,10 @@ public static string InputText ( string text, bool is_password, Rect rect, int n
  		s = "|";
 
 	if ( is_password == true ){
-		GUI.Label( rect, RuntimeServices.op_Addition(new string(Convert.ToChar("*"), text.Length), s), "textfield"  );
+		GUI.Label( rect, new string(Convert.ToChar("*"), text.Length) + s, "textfield"  );
 	}
 	else{
-		GUI.Label( rect, RuntimeServices.op_Addition(text, s), "textfield"  );
+		GUI.Label( rect, text + s, "textfield"  );
 	}
 	
 	return text;
@@ -1189,7 +1188,7 @@ public virtual void  OnGUI (  ){
 
 		GuiStaticFunctions.default_anchor = TextAnchor.MiddleLeft;
 		GuiStaticFunctions.showLabel ( DefaultGUI.headerBar1.rect.x + DefaultGUI.headerBar1.rect.width * (!this.has_home_button? 0.02f : 0.078f), DefaultGUI.headerBar1.rect.y, DefaultGUI.headerBar1.rect.width, DefaultGUI.headerBar1.rect.height, 30, title, true, GuiStaticFunctions.style_30 );
-		if ( ! RuntimeServices.EqualityOperator(this.escudo_title, null) ){
+		if ( this.escudo_title != null ){
 			this.escudo_title.drawShrink ( 30 );
 		}
 	}
@@ -1597,16 +1596,16 @@ public static string formatNumber ( string num ){
 }
 
 public static string formatCurrency ( string num ){
-	return RuntimeServices.op_Addition("$", DefaultGUI.formatNumber ( num ));
+	return "$" + DefaultGUI.formatNumber ( num );
 }
 
 public static string getRoundName ( int num, bool league ){
-	return ( (! league)? ( (num<=1)? "groups" : ((num<=2)? "1/8" : ((num<=3)? "1/4" : ((num<=4)? "semifinal" : ((num <= 50)? "final" : ((num <= 100)? "ended" : null ))))) ): RuntimeServices.op_Addition("round ", num) );
+	return ( (! league)? ( (num<=1)? "groups" : ((num<=2)? "1/8" : ((num<=3)? "1/4" : ((num<=4)? "semifinal" : ((num <= 50)? "final" : ((num <= 100)? "ended" : null ))))) ): "round " + num );
 }
 
 public virtual void  popupBalones ( int cant, string referer, int obj ) {
 	DefaultGUI.cant_popGoldenBalls = cant;
-	DefaultGUI.popGoldenBalls.message = LocaleManager.getLiteral("sure_to_spend_gold","balones", RuntimeServices.op_Addition(cant, "") );
+	DefaultGUI.popGoldenBalls.message = LocaleManager.getLiteral("sure_to_spend_gold","balones", cant + "" );
 	DefaultGUI.referer_popGoldenBalls = referer;
 	DefaultGUI.object_popGoldenBalls = obj;
 	if ( cant == 0 )
@@ -1617,7 +1616,7 @@ public virtual void  popupBalones ( int cant, string referer, int obj ) {
 
 public virtual void  balonesCallback ( ) {
 	if ( DefaultGUI.referer_popGoldenBalls == "select_team" ){
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("team",DefaultGUI.object_popGoldenBalls),1);
+		PlayerPrefs.SetInt("team" + DefaultGUI.object_popGoldenBalls,1);
 		PlayerPrefs.Save ( );
 		if ( GlobalData.state == GameState.Editor ){
 			jumpScene ( "team_edit" );
@@ -1631,8 +1630,8 @@ public virtual void  balonesCallback ( ) {
 	else if ( DefaultGUI.referer_popGoldenBalls == "compra_estrella" ){
 		Player player = Player.loadPlayer ( database, DefaultGUI.object_popGoldenBalls );
 		player.loadStats ( DefaultGUI.database, GlobalData.currentcompetition.id, 0);
-		DataTable dt = DefaultGUI.database.ExecuteQuery( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("select count(*) as cn from players_stats where id_team=",GlobalData.currentcompetition.user_team)," and id_saved_game="),GlobalData.currentcompetition.id),";"));
-		DefaultGUI.database.ExecuteNonQuery( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("update players_stats set id_team=",GlobalData.currentcompetition.user_team),", lineup=" ),dt.Rows[0]["cn"]), " where id="),player.id)," and id_saved_game="),GlobalData.currentcompetition.id),";"));
+		DataTable dt = DefaultGUI.database.ExecuteQuery( "select count(*) as cn from players_stats where id_team=" + GlobalData.currentcompetition.user_team + " and id_saved_game=" + GlobalData.currentcompetition.id + ";");
+		DefaultGUI.database.ExecuteNonQuery( "update players_stats set id_team=" + GlobalData.currentcompetition.user_team + ", lineup=" + dt.Rows[0]["cn"] + " where id=" + player.id + " and id_saved_game=" + GlobalData.currentcompetition.id + ";");
 		PlayerCustomization.removeTexturePlayer ( player, GlobalData.currentcompetition.id );
 		Missions.addMission ( Missions.buy_player, 1 );
 	}
@@ -1645,29 +1644,29 @@ public virtual string formatTime ( int seconds ){
 	string retval="";
 	int hours = (int)Mathf.Floor(seconds/3600);
 	if ( hours < 1 ){
-		retval = RuntimeServices.op_Addition(retval, "" );
+		retval = retval + "";
 	}
 	else if ( hours < 10 ){
-		retval = RuntimeServices.op_Addition(retval, RuntimeServices.op_Addition("0",hours) );
-		retval = RuntimeServices.op_Addition(retval, ":" );
+		retval = retval + ("0" + hours);
+		retval = retval + ":";
 	}
 	else{
-		retval = RuntimeServices.op_Addition(retval, hours );
-		retval = RuntimeServices.op_Addition(retval, ":" );
+		retval = retval + hours;
+		retval = retval + ":";
 	}
 	int minutes = (int)(Mathf.Floor(seconds / 60) % 60);
 	if ( minutes < 10 ){
-		retval = RuntimeServices.op_Addition(retval, RuntimeServices.op_Addition("0", minutes ) );
+		retval = retval + ("0" + minutes);
 	}
 	else{
-		retval = RuntimeServices.op_Addition(retval, minutes );
+		retval = retval + minutes;
 	}
 	int secs = seconds % 60;
 	if ( secs < 10 ){
-		retval = RuntimeServices.op_Addition(retval, RuntimeServices.op_Addition(":0",secs) );
+		retval = retval + (":0" + secs);
 	}
 	else{
-		retval = RuntimeServices.op_Addition(retval, RuntimeServices.op_Addition(":",secs) );
+		retval = retval + (":" + secs);
 	}
 	return retval;
 }
@@ -1678,7 +1677,7 @@ public virtual DefaultGUI.GUIPopupIAP popupBalonesRich ( float quant, string tex
 
 public virtual DefaultGUI.GUIPopupIAP popupBalonesRich ( float quant, string text, int object_id, string type, string image, string extra_title) {
 	string title = (extra_title != "")? extra_title : text;
-	DefaultGUI.GUIPopupIAP pop = new DefaultGUI.GUIPopupIAP ( this, LocaleManager.getLiteral(title), LocaleManager.getLiteral(RuntimeServices.op_Addition(text , "_desc")), RuntimeServices.op_Addition(quant , ""), type, image );
+	DefaultGUI.GUIPopupIAP pop = new DefaultGUI.GUIPopupIAP ( this, LocaleManager.getLiteral(title), LocaleManager.getLiteral(text + "_desc"), quant + "", type, image );
 	pop.visible = true;
 	referer_popGoldenBalls = text;
 	object_popGoldenBalls = object_id;
@@ -1796,7 +1795,7 @@ public class GUINumericText : GUIText {
 	public int min = 0;
 	public int max = 0;
 	
-	public GUINumericText ( Rect r, int initval, string lab, int mi, int ma ) : base (r, RuntimeServices.op_Addition("", initval) , lab) {
+	public GUINumericText ( Rect r, int initval, string lab, int mi, int ma ) : base (r, "" + initval , lab) {
 		this.min = mi;
 		this.max = ma;
 	}
@@ -1810,10 +1809,10 @@ public class GUINumericText : GUIText {
 			else if ( res < this.min )
 				res = this.min;
 
-			t = RuntimeServices.op_Addition("", res);
+			t = "" + res;
 		}
 		else{
-			t = RuntimeServices.op_Addition("", this.min);
+			t = "" + this.min;
 		}
 
 		return t;
@@ -1845,7 +1844,7 @@ public class GUIStars {
 		colorbar = getColorBarra ( valor );
 		bovr = new GUIObject ( "newGUI/stars_ovr", anchor, offsetx, offsety, null );
 		bprev = new GUIObject ( "newGUI/stars_grey", TextAnchor.UpperLeft, bovr.rect.x / DefaultGUI.xp + 9, bovr.rect.y / DefaultGUI.yp + 2, null );
-		label = new GUILabel ( TextAnchor.UpperLeft, RuntimeServices.op_Addition( Mathf.Floor(valor) , ""), "dinamicrightwhite", bprev.rect.x/DefaultGUI.xp+25, bprev.rect.y/DefaultGUI.yp, bprev.rect.width/DefaultGUI.xp, bprev.rect.height/DefaultGUI.yp );
+		label = new GUILabel ( TextAnchor.UpperLeft, Mathf.Floor(valor) + "", "dinamicrightwhite", bprev.rect.x/DefaultGUI.xp+25, bprev.rect.y/DefaultGUI.yp, bprev.rect.width/DefaultGUI.xp, bprev.rect.height/DefaultGUI.yp );
 		bnext_t = (Texture)UnityEngine.Resources.Load("newGUI/stars_gold");
 		bnext_r = new Rect ( bprev.rect.x, bprev.rect.y, bnext_t.width*DefaultGUI.xp*val , bnext_t.height*DefaultGUI.yp );
 		has_red = false;
@@ -1903,7 +1902,7 @@ public class GUIStars {
 		}
 		bnext_r.width = animation_base_width * animation_current/99;
 		colorbar = getColorBarra ( animation_current );
-		label.text = RuntimeServices.op_Addition( Mathf.Floor(animation_current) , "");
+		label.text = Mathf.Floor(animation_current) + "";
 		
 	}
 
@@ -1953,7 +1952,7 @@ public class GUIMiniStars {
 
 	public GUIMiniStars ( TextAnchor anchor, float offsetx, float offsety, float valor ){
 		fullvalue = Mathf.Floor(valor);
-		label = new GUILabel ( anchor, RuntimeServices.op_Addition( fullvalue, "" ), "centeredlabel", offsetx, offsety, 80, 35 );
+		label = new GUILabel ( anchor, fullvalue + "", "centeredlabel", offsetx, offsety, 80, 35 );
 		val = Mathf.Max ( 0, Mathf.Min( valor/99, 1 ));
 
 		bar_text = (Texture)UnityEngine.Resources.Load("newGUI/starsmini_grey");
@@ -2236,7 +2235,7 @@ public class GUIGoldCost {
 	public string cost;
 	private bool is_money;
 	
-	public GUIGoldCost ( int c, TextAnchor anchor, float offx, float offy ) : this ( RuntimeServices.op_Addition(c, ""), anchor, offx, offy, false ){
+	public GUIGoldCost ( int c, TextAnchor anchor, float offx, float offy ) : this ( c + "", anchor, offx, offy, false ){
 	}
 	
 	public GUIGoldCost ( string c, TextAnchor anchor, float offx, float offy, bool _is_money ){
@@ -2255,7 +2254,7 @@ public class GUIGoldCost {
 	}
 
 	public virtual void  draw ( ){
-		if ( RuntimeServices.EqualityOperator(this.cost, "0") )
+		if ( this.cost == "0" )
 			return;
 		if ( ! is_money )
 			image.draw ( );
@@ -2333,7 +2332,7 @@ public class GUIGold {
 				this.subiendo = false;
 				MyUnitySingleton.playMoneyAward ( );
 			}
-			text = DefaultGUI.formatNumber ( RuntimeServices.op_Addition("", Mathf.Round(this.valor_actual)) );
+			text = DefaultGUI.formatNumber ( "" + Mathf.Round(this.valor_actual) );
 		}
 		if ( this.bajando ){
 			this.valor_actual -= subiendo_speed * Time.deltaTime;
@@ -2342,7 +2341,7 @@ public class GUIGold {
 				this.bajando = false;
 				MyUnitySingleton.playMoneyAward ( );
 			}
-			text = DefaultGUI.formatNumber ( RuntimeServices.op_Addition("",Mathf.Round(this.valor_actual)) );
+			text = DefaultGUI.formatNumber ( "" + Mathf.Round(this.valor_actual) );
 		}
 
 		draw ( );
@@ -2448,9 +2447,9 @@ public class GUIMenuMission {
 					lab_desc[i] = new GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral(mis.description), "leftlabelblack", box.rect.xMin/DefaultGUI.xp+95, cont, 200, box.rect.height/DefaultGUI.yp );
 				string prog = "";
 				if ( mis.quota > 1 )
-					prog = RuntimeServices.op_Addition(LocaleManager.getLiteral("faltan: "),mis.quota - mis.val);
+					prog = LocaleManager.getLiteral("faltan: ") + (mis.quota - mis.val);
 				lab_progress[i] = new GUILabel ( TextAnchor.UpperLeft, prog, "centeredlabel", box.rect.xMin/DefaultGUI.xp+305, cont, 90, box.rect.height/DefaultGUI.yp );
-				lab_limit[i] = new GUILabel ( TextAnchor.UpperLeft, RuntimeServices.op_Addition(mis.stars, ""), "centeredlabel", box.rect.xMin/DefaultGUI.xp+500, cont-25, 70, box.rect.height/DefaultGUI.yp);
+				lab_limit[i] = new GUILabel ( TextAnchor.UpperLeft, mis.stars + "", "centeredlabel", box.rect.xMin/DefaultGUI.xp+500, cont-25, 70, box.rect.height/DefaultGUI.yp);
 				skip[i] = new GUIObject ( LocaleManager.getLiteral("skip"), TextAnchor.UpperLeft, box.rect.xMin/DefaultGUI.xp+420, cont+50, DefaultGUI.default_skin.GetStyle("buttontactic") );
 				i++;
 				cont += box.rect.height/DefaultGUI.yp + 14;
@@ -2458,8 +2457,8 @@ public class GUIMenuMission {
 		}
 
 		//nivel
-		this.level_title = new GUILabel ( TextAnchor.UpperLeft, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(LocaleManager.getLiteral("Level")," "), Missions.actual_rank.id), ": "), LocaleManager.getLiteral(Missions.actual_rank.name)), "leftlabelblack", box2.rect.xMin/DefaultGUI.xp+35, box2.rect.yMin/DefaultGUI.yp+8, 205, 35 );
-		this.level_progress = new GUILabel ( TextAnchor.UpperLeft, RuntimeServices.op_Addition(RuntimeServices.op_Addition(Missions.actual_stars, "/"), Missions.actual_rank.stars), "leftlabelblack", box2.rect.xMin/DefaultGUI.xp+415, box2.rect.yMin/DefaultGUI.yp+8, 70, 35 );
+		this.level_title = new GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral("Level") + " " + Missions.actual_rank.id + ": " + LocaleManager.getLiteral(Missions.actual_rank.name), "leftlabelblack", box2.rect.xMin/DefaultGUI.xp+35, box2.rect.yMin/DefaultGUI.yp+8, 205, 35 );
+		this.level_progress = new GUILabel ( TextAnchor.UpperLeft, Missions.actual_stars + "/" + Missions.actual_rank.stars, "leftlabelblack", box2.rect.xMin/DefaultGUI.xp+415, box2.rect.yMin/DefaultGUI.yp+8, 70, 35 );
 		int rank_level_stars_counter = (100*Missions.actual_stars) / (Missions.actual_rank.stars);
 		stars = new GUIStars ( TextAnchor.UpperLeft, box2.rect.xMin/DefaultGUI.xp+220, box2.rect.yMin/DefaultGUI.yp+12, rank_level_stars_counter );
 		stars.show_label = false;
@@ -2648,11 +2647,11 @@ public class GUIMenuMission {
 			this.lab_desc[index].text = LocaleManager.getLiteral(Missions.misiones_actuales[index].description);
 			string prog = "";
 			if ( Missions.misiones_actuales[index].quota > 1 )
-				prog = RuntimeServices.op_Addition(LocaleManager.getLiteral("faltan: "),Missions.misiones_actuales[index].quota - Missions.misiones_actuales[index].val);
+				prog = LocaleManager.getLiteral("faltan: ") + (Missions.misiones_actuales[index].quota - Missions.misiones_actuales[index].val);
 			this.lab_progress[index].text = prog;
 			string clms = "";
 			for ( int i = 0; i < Missions.misiones_actuales[index].stars; i++ )
-				clms = RuntimeServices.op_Addition(clms,"*");
+				clms = clms + "*";
 			this.lab_limit[index].text = clms;
 			this.icon[index] = new GUIObject ( Missions.misiones_actuales[index].image, TextAnchor.UpperLeft, icon[index].rect.x/DefaultGUI.xp, icon[index].rect.y/DefaultGUI.yp, null );
 		}
@@ -2667,8 +2666,8 @@ public class GUIMenuMission {
 	
 	public virtual void  updateRank ( ){
 		DefaultGUI.userBarRank.text = LocaleManager.getLiteral(Missions.actual_rank.name);
-		this.level_title.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(LocaleManager.getLiteral("Level")," "), Missions.actual_rank.id), ": "), LocaleManager.getLiteral(Missions.actual_rank.name));
-		this.level_progress.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Missions.actual_stars, "/"), Missions.actual_rank.stars);
+		this.level_title.text = LocaleManager.getLiteral("Level") + " " + Missions.actual_rank.id + ": " + LocaleManager.getLiteral(Missions.actual_rank.name);
+		this.level_progress.text = Missions.actual_stars + "/" + Missions.actual_rank.stars;
 		int rank_level_stars_counter = (100*Missions.actual_stars) / (Missions.actual_rank.stars);
 		stars.updateStars ( rank_level_stars_counter );
 	}
@@ -2682,7 +2681,7 @@ public class GUIMenuMission {
 			}
 			string prog = "";
 			if ( mis.quota > 1 )
-				prog = RuntimeServices.op_Addition(LocaleManager.getLiteral("faltan: "),mis.quota - mis.val);
+				prog = LocaleManager.getLiteral("faltan: ") + (mis.quota - mis.val);
 			this.lab_progress[q].text = prog;
 		}
 	}
@@ -2761,10 +2760,7 @@ public class RowFeeder {
 		}
 		IEnumerator me1 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.lists);
 		while (me1.MoveNext()){
-			object oo = me1.Current;
-			if ( !(oo is DefaultGUI.GUIObject[]) )
-				oo = RuntimeServices.Coerce(oo, typeof(DefaultGUI.GUIObject[]));
-			DefaultGUI.GUIObject[] list = (DefaultGUI.GUIObject[]) oo;
+			DefaultGUI.GUIObject[] list = (DefaultGUI.GUIObject[]) me1.Current;
 			if ( list == null ){
 				continue;
 			}
@@ -2787,10 +2783,7 @@ public class RowFeeder {
 		}
 		IEnumerator me2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.lists);
 		while (me2.MoveNext()){
-			object oo = me2.Current;
-			if ( !(oo is DefaultGUI.GUIObject[]) )
-				oo = RuntimeServices.Coerce(oo, typeof(DefaultGUI.GUIObject[]));
-			DefaultGUI.GUIObject[] list = (DefaultGUI.GUIObject[]) oo;
+			DefaultGUI.GUIObject[] list = (DefaultGUI.GUIObject[]) me2.Current;
 			if ( list == null ){
 				continue;
 			}
@@ -2837,10 +2830,10 @@ public class GUIPremioBalones {
 	}
 	
 	public virtual void  showBalones ( int balones, string lab, string extra ) {
-		mobileIntegration.trackCoinsRewardEvent ( RuntimeServices.op_Addition(lab, extra), balones );
+		mobileIntegration.trackCoinsRewardEvent ( lab + extra, balones );
 
 		this.award = balones;
-		this.text_gb.text = RuntimeServices.op_Addition("+" , DefaultGUI.formatNumber ( RuntimeServices.op_Addition("", balones) ));
+		this.text_gb.text = "+" + DefaultGUI.formatNumber ( "" + balones );
 		this.text.text = LocaleManager.getLiteral(lab);
 		this.show = true;
 		this.showTime = Time.time;
@@ -2937,7 +2930,7 @@ public class GUIPlayer {
 		back = new GUIObject ( "newGUI/pastilla_jugador_alineacion", TextAnchor.UpperLeft, photo.rect.x/DefaultGUI.xp + faceShrink, photo.rect.y/DefaultGUI.yp + 88, null );
 		back_average = new GUIObject ( "newGUI/avg_back", TextAnchor.UpperLeft, photo.rect.x/DefaultGUI.xp + faceShrink + 52, photo.rect.y/DefaultGUI.yp + 64, null );
         dorsal_rect = new Rect(back.rect.xMin, back.rect.yMin, 22 * DefaultGUI.xp, 22 * DefaultGUI.yp);
-		dorsal = RuntimeServices.op_Addition(player.dorsal, "");
+		dorsal = player.dorsal + "";
 		average = new GUIObject ( "newGUI/fondo_energia", TextAnchor.UpperLeft, back.rect.xMin/DefaultGUI.xp+23, back.rect.yMin/DefaultGUI.yp+1, null );
 		animation_base_width = average.rect.width;
 		average.rect.width = average.rect.width * player.average / 99;
@@ -2949,7 +2942,7 @@ public class GUIPlayer {
 		string t = "icon_tarjetas01";
 		if ( player.sanction > 0 )
 			t = "icon_tarjetas02";
-		sanction = new GUIObject ( RuntimeServices.op_Addition("newGUI/", t), TextAnchor.UpperLeft, photo.rect.xMax/DefaultGUI.xp - 55, photo.rect.yMin/DefaultGUI.yp + 25, null );
+		sanction = new GUIObject ( "newGUI/" + t, TextAnchor.UpperLeft, photo.rect.xMax/DefaultGUI.xp - 55, photo.rect.yMin/DefaultGUI.yp + 25, null );
 		lesion = new GUIObject ( "newGUI/icon_lesion", TextAnchor.UpperLeft, photo.rect.xMin/DefaultGUI.xp, photo.rect.yMin/DefaultGUI.yp + 25, null );
 		if ( player.injured < 1 )
 			lesion.alpha = 0;
@@ -3072,7 +3065,7 @@ public class GUIPlayer {
 		lesion.drawShrink (15);
 		back_average.draw ( );
         GUI.Label(this.dorsal_rect, this.dorsal, "dinamiccenteredwhite");
-        GUI.Label(back_average.rect, RuntimeServices.op_Addition("", player.average), "dinamiccenteredblack");
+        GUI.Label(back_average.rect, "" + player.average, "dinamiccenteredblack");
 	}
 
 	public virtual void  drawLight ( ){
@@ -3094,7 +3087,7 @@ public class GUIPlayer {
 		lesion.drawShrink (15);
 		back_average.draw ( );
         GUI.Label(this.dorsal_rect, this.dorsal, "dinamiccenteredwhite");
-        GUI.Label(back_average.rect, RuntimeServices.op_Addition("", player.average), "dinamiccenteredblack");
+        GUI.Label(back_average.rect, "" + player.average, "dinamiccenteredblack");
 		return pressed;
 	}
 	
@@ -3117,7 +3110,7 @@ public class GUIPlayer {
 	public virtual void  changePlayer ( Player pl, Texture2D tex, Texture2D pastilla ){
 		player = pl;
 		photo.setTexture1 ( tex );
-		dorsal = RuntimeServices.op_Addition(player.dorsal, "");
+		dorsal = player.dorsal + "";
 		setPastilla ( pastilla );
 		average = new GUIObject ( "newGUI/fondo_energia", TextAnchor.UpperLeft, back.rect.xMin/DefaultGUI.xp+23, back.rect.yMin/DefaultGUI.yp+1, null );
 		animation_base_width = average.rect.width;
@@ -3128,7 +3121,7 @@ public class GUIPlayer {
 		string t = "icon_tarjetas01";
 		if ( player.sanction > 0 )
 			t = "icon_tarjetas02";
-		sanction = new GUIObject ( RuntimeServices.op_Addition("newGUI/", t), TextAnchor.UpperLeft, photo.rect.xMax/DefaultGUI.xp - 60, photo.rect.yMin/DefaultGUI.yp + 28, null );
+		sanction = new GUIObject ( "newGUI/" + t, TextAnchor.UpperLeft, photo.rect.xMax/DefaultGUI.xp - 60, photo.rect.yMin/DefaultGUI.yp + 28, null );
 		lesion = new GUIObject ( "newGUI/icon_lesion", TextAnchor.UpperLeft, photo.rect.xMax/DefaultGUI.xp - 60, photo.rect.yMin/DefaultGUI.yp + 50, null );
 		if ( player.injured < 1 )
 			lesion.alpha = 0;
@@ -3198,7 +3191,7 @@ public class GUIPopupIAP {
 		title = new GUILabel ( TextAnchor.UpperLeft, t, "leftlabelwhite", this.bg.rect.xMin/DefaultGUI.xp + 14, this.bg.rect.yMin/DefaultGUI.xp + 12, 333, 34 );
 		string valueCost = "0";
 		if ( type == "coins" )
-			valueCost = RuntimeServices.op_Addition(Mathf.Floor(quant), "");
+			valueCost = Mathf.Floor(quant) + "";
 		else
 			valueCost = quant_iap;
 		cost = new DefaultGUI.GUIGoldCost ( valueCost, TextAnchor.UpperLeft, this.bg.rect.xMin/DefaultGUI.xp + 145, this.bg.rect.yMin/DefaultGUI.xp + 240, type != "coins" );
@@ -3305,7 +3298,7 @@ public class GUIPopupBuyMatches {
 		buy_title2 = new GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral(iapRefill.name_literal), "leftlabelwhite", this.buy_bg2.rect.xMin/DefaultGUI.xp + 14, this.buy_bg2.rect.yMin/DefaultGUI.xp + 12, 333, 34 );
 		buy_cost2 = new DefaultGUI.GUIGoldCost ( this.iapRefill.price, TextAnchor.UpperLeft, this.buy_bg2.rect.xMin/DefaultGUI.xp + 115, this.buy_bg2.rect.yMin/DefaultGUI.xp + 250, true );
 		buy_desctiption2 = new GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral(iapRefill.desc_literal), "leftlabelblack", this.buy_bg2.rect.xMin/DefaultGUI.xp + 150, this.buy_bg2.rect.yMin/DefaultGUI.xp + 10, 190, 250 );
-		buy_games2 = new GUILabel ( TextAnchor.UpperLeft, RuntimeServices.op_Addition(RuntimeServices.op_Addition(games_left_num," "), LocaleManager.getLiteral("Games left")), "leftlabelblack", this.buy_bg2.rect.xMin/DefaultGUI.xp + 150, this.buy_bg2.rect.yMin/DefaultGUI.xp + 170, 190, 50 );
+		buy_games2 = new GUILabel ( TextAnchor.UpperLeft, games_left_num + " " + LocaleManager.getLiteral("Games left"), "leftlabelblack", this.buy_bg2.rect.xMin/DefaultGUI.xp + 150, this.buy_bg2.rect.yMin/DefaultGUI.xp + 170, 190, 50 );
 		buy_time2 = new GUILabel ( TextAnchor.UpperLeft, LocaleManager.getLiteral("Full"), "leftlabelblack", this.buy_bg2.rect.xMin/DefaultGUI.xp + 150, this.buy_bg2.rect.yMin/DefaultGUI.xp + 200, 190, 50 );
 		buy_icon2 = new GUIObject ( iapRefill.icon, TextAnchor.UpperLeft, this.buy_bg2.rect.xMin/DefaultGUI.xp + 15, this.buy_bg2.rect.yMin/DefaultGUI.yp + 85, null );
 		buy_button_ok2 = new GUIObject ( LocaleManager.getLiteral("purchase"), TextAnchor.UpperLeft, this.buy_bg2.rect.xMin/DefaultGUI.xp + 100, this.buy_bg2.rect.yMax/DefaultGUI.yp - 77, DefaultGUI.default_skin.GetStyle("buttontactic") );
@@ -3366,7 +3359,7 @@ public class GUIPopupBuyMatches {
 			seg = 1800;
 			this.last_time = System.DateTime.Now;
 			this.games_left_num ++;
-			this.buy_games2.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.games_left_num, " "), LocaleManager.getLiteral("Games left")) ;
+			this.buy_games2.text = this.games_left_num + " " + LocaleManager.getLiteral("Games left") ;
 		}
 		int h = (int)Mathf.Floor((float)(seg/60));
 		seg = seg - h*60;
@@ -3374,7 +3367,7 @@ public class GUIPopupBuyMatches {
 		if ( this.games_left_num >= this.games_left_limit )
 			this.buy_time2.text = LocaleManager.getLiteral("Full");
 		else
-			this.buy_time2.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((h>=10)? "" : "0", h), ":"), (m>=10)? "" : "0"), m);
+			this.buy_time2.text = ((h>=10)? "" : "0") + h + ":" + ((m>=10)? "" : "0") + m;
 	}
 }
 }

@@ -147,7 +147,6 @@ public class CareerDefault : DefaultGUI
 		tutorial_text.animAlpha(0);
 		centrer_text.text = tutorial_text.text;
 		centrer_text.animAlpha(0);
-		GameObject gameObject = base.gameObject;
 		Hash hash = new Hash();
 		hash.Add("name", "careeranim");
 		hash.Add("from", 0.0f);
@@ -179,7 +178,6 @@ public class CareerDefault : DefaultGUI
 			loadingLabel2.alpha = 1;
 			return;
 		}
-		GameObject gameObject = base.gameObject;
 		Hash hash = new Hash();
 		hash.Add("name", "careeranim");
 		hash.Add("from", 1f);
